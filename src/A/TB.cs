@@ -1,0 +1,42 @@
+using Ixtador.Framework.Hatching;
+using System.Collections.Generic;
+namespace A
+{
+    /// <summary>
+    /// A containment tree node that holds a polyline, its area and orientation, and its directly
+    /// nested child nodes.
+    /// </summary>
+    internal class TB
+    {
+        private System.Collections.Generic.List<TB> innerNodes;
+        private JB outerPolyline;
+        private bool clockwise;
+        private double outerArea;
+
+        public TB(JB polyline, double area, bool isClockwise)
+        {
+            FJD.B(this, polyline);
+            KJD.A(this, area);
+            JJD.A(this, isClockwise);
+            IJD.A(this, new System.Collections.Generic.List<TB>());
+        }
+
+        public System.Collections.Generic.List<TB> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
+
+        public JB OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
+
+        public bool ClockwisePolygon { get { return clockwise; } set { clockwise = value; } }
+
+        public double OuterPolyArea { get { return outerArea; } set { outerArea = value; } }
+
+        /// <summary>
+        /// Compares nodes by area with the arguments swapped, so sorting puts the largest area
+        /// first.
+        /// </summary>
+        public static int A(TB first, TB second)
+        {
+            var value = RHD.A(second);
+            return MN.A(ref value, RHD.A(first));
+        }
+    }
+}

@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using Ixtador.Framework.Shapes;
+
+namespace Ixtador.Framework.Algorithms {
+	/// <summary>
+	/// A polygon clipping algorithm class.
+	/// </summary>
+	public sealed class PolygonClipper {
+		/// <summary>
+		/// Only static members are used, so no instance is ever created.
+		/// </summary>
+		private PolygonClipper() {
+		}
+
+		/// <summary>
+		/// Clips a list of unintersected polylines using a clipping operator.
+		/// </summary>
+		/// <param name="polylineList">A list of unintersected polylines to clip.</param>
+		/// <param name="clippingType">The clipping operation to apply.</param>
+		/// <returns>A list intersected polylines.</returns>
+		public static IList<IxtadorPolyline> PolygonClip(IList<IxtadorPolyline> polylineList, ClipOperation clippingType) {
+			List<IxtadorPolyline> clippedPolylineList = new List<IxtadorPolyline>();
+			Polygon polygon = null;
+			if (clippingType.Equals(ClipOperation.Xor) ||
+				clippingType.Equals(ClipOperation.Union)) {
+				polygon = UnionAllSubJacent(polylineList, clippingType);
+			}
+			if (polygon != null) {
+				clippedPolylineList = ExpandPolygon(polygon);
+			}
+			// Resetting the count restarts the node position values for the next clip.
+			Polygon.PolygonCount = 0;
+			return clippedPolylineList;
+		}
+
+		/// <summary>
+		/// Clips two disjoint lists of polylines that represent polygons using a clipping operator.
+		/// </summary>
+		/// <param name="polylineListA">A list of unintersected polylines to clip.</param>
+		/// <param name="polylineListB">A list of unintersected polylines to clip.</param>
+		/// <param name="clippingType">The clipping operation to apply.</param>
+		/// <returns>A list of clipped polylines.</returns>
+		public static IList<IxtadorPolyline> PolygonClip(IList<IxtadorPolyline> polylineListA, IList<IxtadorPolyline> polylineListB, ClipOperation clippingType) {
+			IList<IxtadorPolyline> clippedPolylineList = new List<IxtadorPolyline>();
+			Polygon polygon = null;
+			if (clippingType.Equals(ClipOperation.ASubtractB) ||
+				clippingType.Equals(ClipOperation.BSubtractA)) {
+				polygon = UnionAndOr(polylineListA, polylineListB, clippingType);
+			}
+
+			if (polygon != null) {
+				clippedPolylineList = ExpandPolygon(polygon);
+			}
+			Polygon.PolygonCount = 0;
+			return clippedPolylineList;
+		}
+
+		/// <summary>
+		/// Folds the polylines left to right into one polygon. For Xor, a null result stops the
+		/// fold and is returned as it is.
+		/// </summary>
+		private static Polygon UnionAllSubJacent(IList<IxtadorPolyline> polylineList, ClipOperation clippingType) {
+			Polygon aggregatedPolygon = null;
+
+			if (clippingType.Equals(ClipOperation.Xor)) {
+				aggregatedPolygon = ShapeToPolygon(polylineList[0]);
+
+				for (int i = 1; i < polylineList.Count; i++) {
+					Polygon targetPolygon = ShapeToPolygon(polylineList[i]);
+					aggregatedPolygon = aggregatedPolygon.Clip(targetPolygon, clippingType);
+
+					if (aggregatedPolygon == null) {
+						break;
+					}
+				}
+			} else {
+				aggregatedPolygon = ShapeToPolygon(polylineList[0]);
+
+				for (int i = 1; i < polylineList.Count; i++) {
+					Polygon targetPolygon = ShapeToPolygon(polylineList[i]);
+					aggregatedPolygon = aggregatedPolygon.Clip(targetPolygon, clippingType);
+				}
+			}
+
+			return aggregatedPolygon;
+		}
+
+		/// <summary>
+		/// Each list is first merged by union. BSubtractA is done as B.Clip(A, ASubtractB). If only
+		/// one side has geometry, that side's merge is returned unchanged.
+		/// </summary>
+		private static Polygon UnionAndOr(IList<IxtadorPolyline> polylineListA, IList<IxtadorPolyline> polylineListB, ClipOperation clippingType) {
+			Polygon returnValue = null;
+
+			Polygon polylineAggregateA = UnionAllSubJacent(polylineListA, ClipOperation.Union);
+			Polygon polylineAggregateB = UnionAllSubJacent(polylineListB, ClipOperation.Union);
+
+			if (polylineAggregateA != null && clippingType != ClipOperation.BSubtractA) {
+				returnValue = polylineAggregateA;
+
+				if (polylineAggregateB != null) {
+					returnValue = polylineAggregateA.Clip(polylineAggregateB, clippingType);
+				}
+			} else {
+				if (polylineAggregateB != null) {
+					returnValue = polylineAggregateB;
+					// if B has geometry in it as well as A,
+					// B becomes the clippee in the B-A operation.
+					if (polylineAggregateA != null) {
+						returnValue = polylineAggregateB.Clip(polylineAggregateA, ClipOperation.ASubtractB);
+					}
+				}
+			}
+
+			return returnValue;
+		}
+
+		/// <summary>
+		/// Every vertex becomes one node with direction 0. All nodes share the same NodePoint
+		/// instance at (0,0) as their centre.
+		/// </summary>
+		private static Polygon ShapeToPolygon(IxtadorPolyline polyline) {
+			NodePoint mouspSnap = NodePoint.Empty;
+			NodePoint node = new NodePoint(0, 0);
+			Polygon gisPolygon = new Polygon(null);
+			for (int j = 0; j < polyline.Points.Count; j++) {
+				NodePoint point = new NodePoint(polyline.Points[j].X, polyline.Points[j].Y);
+				mouspSnap = new NodePoint(point.X, point.Y);
+				gisPolygon.AddNode(mouspSnap, node, 0);
+			}
+			return gisPolygon;
+		}
+
+		/// <summary>
+		/// Walks each ring once from its first node, converts the doubles to float and marks each
+		/// polyline closed. It then follows the NextPolygon chain until null.
+		/// </summary>
+		private static List<IxtadorPolyline> ExpandPolygon(Polygon polygon) {
+			List<IxtadorPolyline> polylineList = new List<IxtadorPolyline>();
+			Node firstNode = null;
+
+			firstNode = polygon.FirstNode;
+			Node current = firstNode;
+
+			while (firstNode != null) {
+				IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)IxtadorShape.Make(IxtadorShapeType.Polyline);
+				NodePoint np = current.P1;
+				ixtadorPolyline.Points.Add(IxtadorPoint.Make((float)np.X, (float)np.Y));
+
+				current = current.Next;
+
+				while (current != firstNode) {
+					np = current.P1;
+					ixtadorPolyline.Points.Add(IxtadorPoint.Make((float)np.X, (float)np.Y));
+					current = current.Next;
+				}
+
+				ixtadorPolyline.Closed = true;
+				polylineList.Add(ixtadorPolyline);
+
+				polygon = firstNode.NextPolygon;
+				if (polygon != null) {
+					firstNode = polygon.FirstNode;
+					current = firstNode;
+				} else {
+					firstNode = null;
+				}
+			}
+
+			return polylineList;
+		}
+	}
+
+}

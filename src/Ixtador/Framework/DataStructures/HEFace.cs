@@ -1,0 +1,124 @@
+using System;
+using Ixtador.Framework.DataStructures;
+using Ixtador.Framework.Shapes;
+
+namespace Ixtador.Framework.DataStructures
+{
+  public class HEFace
+  {
+    private HalfEdge _halfEdge;
+
+    #region Constructors
+    /// <summary>
+    /// An empty constructor
+    /// </summary>
+    public HEFace()
+    {
+    }
+    #endregion
+
+    #region Properties
+    /// <summary>
+    /// Gets edge on the face
+    /// </summary>
+    public HalfEdge Edge
+    {
+      get { return _halfEdge; }
+      set { _halfEdge = value; }
+    }
+    #endregion
+
+    #region Public Methods
+    /// <summary>
+    /// Checks if given edge is on this face
+    /// </summary>
+    public bool IsEdgeOnFace(HalfEdge edge)
+    {
+      // Walks the face loop through PreviousEdge until it is back at the stored edge, so Edge must
+      // be set and the PreviousEdge links must close into a ring, or this throws or never ends.
+      HalfEdge tEdge = _halfEdge;
+      do
+      {
+        if (tEdge == edge)
+        {
+          return true;
+        }
+        tEdge = tEdge.PreviousEdge;
+      } while (tEdge != _halfEdge);
+
+      return false;
+    }
+
+    /// <summary>
+    /// Checks if given vertex is on this face
+    /// </summary>
+    public bool IsVertexOnFace(HEVertex vertex)
+    {
+      HalfEdge tEdge = _halfEdge;
+      do
+      {
+        if (tEdge.StartVertex == vertex)
+        {
+          return true;
+        }
+        tEdge = tEdge.PreviousEdge;
+      } while (tEdge != _halfEdge);
+
+      return false;
+    }
+
+    /// <summary>
+    /// Checks if given point is in this face
+    /// </summary>
+    public bool IsPointInFace(float x, float y)
+    {
+      int nCounter = 0;
+      HalfEdge tEdge = _halfEdge;
+      do
+      {
+        // Ray-casting parity test: only edges whose Y range spans the query Y are counted, with
+        // the ray going toward +X.
+        if ((y - tEdge.TwinHalfEdge.StartVertex.Y) * (y - tEdge.StartVertex.Y) <= 0)
+        {
+          // The names are swapped: xIntercept holds the edge's Y difference and yIntercept its X
+          // difference. A horizontal edge makes xIntercept zero and the division gives infinity or
+          // NaN.
+          float xIntercept = tEdge.StartVertex.Y - tEdge.TwinHalfEdge.StartVertex.Y;
+          float yIntercept = tEdge.StartVertex.X - tEdge.TwinHalfEdge.StartVertex.X;
+          float xInter = ((y - tEdge.TwinHalfEdge.StartVertex.Y) * yIntercept / xIntercept + tEdge.TwinHalfEdge.StartVertex.X);
+          // A crossing counts only if it lies within the edge's X range and at or to the right of
+          // the query point.
+          if ((xInter - tEdge.TwinHalfEdge.StartVertex.X) * (xInter - tEdge.StartVertex.X) <= 0 && xInter >= x)
+          {
+            double angle = Math.Atan2(tEdge.StartVertex.Y - tEdge.TwinHalfEdge.StartVertex.Y,
+              tEdge.StartVertex.X - tEdge.TwinHalfEdge.StartVertex.X);
+            // Only edges whose direction angle lies strictly between -1 and 1 radian are counted.
+            // For edges at other angles, no crossing is counted.
+            if (angle > 0 && angle < 1)
+            {
+              // If the crossing lands exactly on one endpoint it is skipped, so a vertex shared by
+              // two edges is not counted twice.
+              if (xInter != tEdge.TwinHalfEdge.StartVertex.X || y != tEdge.TwinHalfEdge.StartVertex.Y)
+              {
+                nCounter++;
+              }
+            }
+            else if (angle < 0 && angle > -1)
+            {
+              if (xInter != tEdge.StartVertex.X || y != tEdge.StartVertex.Y)
+              {
+                nCounter++;
+              }
+            }
+          }
+        }
+        tEdge = tEdge.PreviousEdge;
+      } while (tEdge != _halfEdge);
+
+      // An odd number of crossings means inside. For example, 1 crossing is inside and 2 crossings
+      // is outside.
+      return ((nCounter % 2) == 1);
+    }
+    #endregion
+  };
+}
