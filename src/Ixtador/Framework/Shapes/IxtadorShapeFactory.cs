@@ -1,0 +1,28 @@
+using System;
+
+namespace Ixtador.Framework.Shapes
+{
+  /// <summary>
+  /// Creates empty shapes of a given kind.
+  /// </summary>
+  public static class IxtadorShapeFactory
+  {
+    public static IxtadorShape Create(IxtadorShapeType type)
+    {
+      switch (type)
+      {
+        case IxtadorShapeType.Line:
+          return new IxtadorLine();
+        case IxtadorShapeType.Polyline:
+          return new IxtadorPolyline();
+        default:
+          throw new NotSupportedException(type.ToString());
+      }
+    }
+
+    public static IxtadorShape CreateShape(IxtadorShapeType type)
+    {
+      return Create(type);
+    }
+  }
+}
