@@ -60,6 +60,9 @@ namespace Ixtador.Framework.Text
             // indices are written, since both read sm_hatchList positions.
             CollectHatchList();
 
+            // The text of an earlier call is dropped, so each call returns one document.
+            sm_sb.Clear();
+
             sm_sb.Append(@"{\rtf1\utf8");
 
             AddHeaderColorInfo();
