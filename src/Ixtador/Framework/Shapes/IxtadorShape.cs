@@ -1,3 +1,5 @@
+using Ixtador.Framework.Shapes.Manipulator;
+
 namespace Ixtador.Framework.Shapes
 {
   /// <summary>
@@ -9,6 +11,11 @@ namespace Ixtador.Framework.Shapes
     /// The kind of the concrete shape.
     /// </summary>
     public abstract IxtadorShapeType ShapeType { get; }
+
+    /// <summary>
+    /// The manipulator of the concrete shape; null for the kinds that have none.
+    /// </summary>
+    public virtual IShapeManipulator Manipulator { get { return null; } }
 
     /// <summary>
     /// Writes the first and last end points into the given points; false when the shape has no end points.
@@ -26,6 +33,34 @@ namespace Ixtador.Framework.Shapes
     public void Clone(IxtadorShape source)
     {
       CloneFrom(source);
+    }
+
+    public void Move(float dx, float dy)
+    {
+      Manipulator.Move(this, dx, dy);
+    }
+
+    public void Scale(float scaleX, float scaleY)
+    {
+      Manipulator.Scale(this, scaleX, scaleY);
+    }
+
+    /// <summary>
+    /// Turns the shape about (0,0), in the unit of its manipulator.
+    /// </summary>
+    public void Rotate(float angle)
+    {
+      Manipulator.Rotate(this, angle);
+    }
+
+    public float ShortestDistanceFromPoint(IxtadorPoint point)
+    {
+      return Manipulator.ShortestDistanceFromPoint(this, point);
+    }
+
+    public IxtadorPoint ClosestPointTo(IxtadorPoint point)
+    {
+      return Manipulator.ClosestPointTo(this, point);
     }
 
     public static IxtadorShape Make(IxtadorShapeType type)

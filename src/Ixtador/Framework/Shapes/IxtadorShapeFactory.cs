@@ -15,6 +15,12 @@ namespace Ixtador.Framework.Shapes
           return new IxtadorLine();
         case IxtadorShapeType.Polyline:
           return new IxtadorPolyline();
+        case IxtadorShapeType.Image:
+          return new IxtadorImage();
+        case IxtadorShapeType.PolarArray:
+          return new IxtadorPolarArray();
+        case IxtadorShapeType.RectangularArray:
+          return new IxtadorRectangularArray();
         default:
           throw new NotSupportedException(type.ToString());
       }

@@ -659,12 +659,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 IxtadorPoint.Rotate(p, image.YAngle, image.StartPoint);
             }
 
-            // The loop runs only for i = 0 and i = 2, testing corners 0–2 and 2–0. Both segments
-            // are the same diagonal, so only one segment of the image is tested against the
-            // rectangle.
-            for (int i = 0; i < points.Length - 1; i += 2)
+            // The corners go round the image in order, so corner i to corner i + 1 is an edge and
+            // the loop tests all four edges against the rectangle.
+            for (int i = 0; i < points.Length; i++)
             {
-                if (IxtadorRectangle.SegmentIntersectRectangle(rect, points[i], points[(i + 2) % 4]))
+                if (IxtadorRectangle.SegmentIntersectRectangle(rect, points[i], points[(i + 1) % 4]))
                 {
                     return true;
                 }

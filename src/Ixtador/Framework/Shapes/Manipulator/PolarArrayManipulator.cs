@@ -309,6 +309,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             foreach (var shaneInCollection in collection)
             {
                 IxtadorPoint closestPoint = shaneInCollection.ClosestPointTo(point);
+                // Elements that give no closest point (images and texts give null) are skipped.
+                if (closestPoint == null)
+                {
+                    continue;
+                }
                 // The distance is measured again from the returned point, so the choice is based
                 // on the actual candidate point; ties keep the first element found.
                 float dist = closestPoint.DistanceFrom(point);

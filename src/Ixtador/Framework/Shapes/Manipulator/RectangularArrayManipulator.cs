@@ -304,6 +304,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             foreach (var shaneInCollection in collection)
             {
                 IxtadorPoint closestPoint = shaneInCollection.ClosestPointTo(point);
+                // Elements that give no closest point (images and texts give null) are skipped.
+                if (closestPoint == null)
+                {
+                    continue;
+                }
                 // The distance is measured from the returned point itself; ties keep the first
                 // element found.
                 float dist = closestPoint.DistanceFrom(point);
