@@ -26,6 +26,15 @@ namespace Ixtador.Framework.DataStructures
       get { return _halfEdge; }
       set { _halfEdge = value; }
     }
+
+    /// <summary>
+    /// Gets or sets edge on the face (the same as Edge)
+    /// </summary>
+    public HalfEdge OuterComponent
+    {
+      get { return _halfEdge; }
+      set { _halfEdge = value; }
+    }
     #endregion
 
     #region Public Methods
@@ -92,9 +101,9 @@ namespace Ixtador.Framework.DataStructures
           {
             double angle = Math.Atan2(tEdge.StartVertex.Y - tEdge.TwinHalfEdge.StartVertex.Y,
               tEdge.StartVertex.X - tEdge.TwinHalfEdge.StartVertex.X);
-            // Only edges whose direction angle lies strictly between -1 and 1 radian are counted.
-            // For edges at other angles, no crossing is counted.
-            if (angle > 0 && angle < 1)
+            // Only edges going up or down (angle strictly between 0 and π, or between -π and 0) are
+            // counted. Horizontal edges are not.
+            if (angle > 0 && angle < Math.PI)
             {
               // If the crossing lands exactly on one endpoint it is skipped, so a vertex shared by
               // two edges is not counted twice.
@@ -103,7 +112,7 @@ namespace Ixtador.Framework.DataStructures
                 nCounter++;
               }
             }
-            else if (angle < 0 && angle > -1)
+            else if (angle < 0 && angle > -Math.PI)
             {
               if (xInter != tEdge.StartVertex.X || y != tEdge.StartVertex.Y)
               {
@@ -118,6 +127,30 @@ namespace Ixtador.Framework.DataStructures
       // An odd number of crossings means inside. For example, 1 crossing is inside and 2 crossings
       // is outside.
       return ((nCounter % 2) == 1);
+    }
+
+    /// <summary>
+    /// Checks if given edge is on this face
+    /// </summary>
+    public bool Contains(HalfEdge edge)
+    {
+      return IsEdgeOnFace(edge);
+    }
+
+    /// <summary>
+    /// Checks if given vertex is on this face
+    /// </summary>
+    public bool Contains(HEVertex vertex)
+    {
+      return IsVertexOnFace(vertex);
+    }
+
+    /// <summary>
+    /// Checks if given point is in this face
+    /// </summary>
+    public bool Contains(float x, float y)
+    {
+      return IsPointInFace(x, y);
     }
     #endregion
   };

@@ -44,6 +44,15 @@ namespace Ixtador.Framework.DataStructures
       get { return _edge; }
       set { _edge = value; }
     }
+
+    /// <summary>
+    /// Gets or sets the edge leaving this vertex (the same as Edge)
+    /// </summary>
+    public HalfEdge LeaveEdge
+    {
+      get { return _edge; }
+      set { _edge = value; }
+    }
     #endregion
 
     #region Public Methods
