@@ -246,21 +246,25 @@ namespace Ixtador.Framework.Algorithms {
 			return result;
 		}
 
+		/// <summary>
+		/// Moves an end vertex that touches the other edge a little way along its own edge, off the
+		/// other edge's line, so the touch goes away.
+		/// </summary>
 		private void InsertIntersection(Node AP1, Node AP2, Node BP1, Node BP2, Double t, Double s) {
 			if ((t * t) < EPSILON) {
-				AP1.P1.X = AP1.P1.X + 0 * (AP2.P1.X - AP1.P1.X);
-				AP1.P1.Y = AP1.P1.Y + 0 * (AP2.P1.Y - AP1.P1.Y);
+				AP1.P1.X = AP1.P1.X + 0.0001 * (AP2.P1.X - AP1.P1.X);
+				AP1.P1.Y = AP1.P1.Y + 0.0001 * (AP2.P1.Y - AP1.P1.Y);
 			} else if ((1 - t) * (1 - t) < EPSILON) {
-				AP2.P1.X = AP1.P1.X + 1 * (AP2.P1.X - AP1.P1.X);
-				AP2.P1.Y = AP1.P1.Y + 1 * (AP2.P1.Y - AP1.P1.Y);
+				AP2.P1.X = AP1.P1.X + 0.9999 * (AP2.P1.X - AP1.P1.X);
+				AP2.P1.Y = AP1.P1.Y + 0.9999 * (AP2.P1.Y - AP1.P1.Y);
 			}
 
 			if ((s * s) < EPSILON) {
-				BP1.P1.X = BP1.P1.X + 0 * (BP2.P1.X - BP1.P1.X);
-				BP1.P1.Y = BP1.P1.Y + 0 * (BP2.P1.Y - BP1.P1.Y);
+				BP1.P1.X = BP1.P1.X + 0.0001 * (BP2.P1.X - BP1.P1.X);
+				BP1.P1.Y = BP1.P1.Y + 0.0001 * (BP2.P1.Y - BP1.P1.Y);
 			} else if ((1 - s) * (1 - s) < EPSILON) {
-				BP2.P1.X = BP1.P1.X + 1 * (BP2.P1.X - BP1.P1.X);
-				BP2.P1.Y = BP1.P1.Y + 1 * (BP2.P1.Y - BP1.P1.Y);
+				BP2.P1.X = BP1.P1.X + 0.9999 * (BP2.P1.X - BP1.P1.X);
+				BP2.P1.Y = BP1.P1.Y + 0.9999 * (BP2.P1.Y - BP1.P1.Y);
 			}
 		}
 
@@ -299,8 +303,8 @@ namespace Ixtador.Framework.Algorithms {
 		}
 
 		/// <summary>
-		/// Reports only touches within 1e-5 of an endpoint, not proper crossings. A true result
-		/// makes IntersectPolygonSubsets run another full pass.
+		/// Reports only touches within 1e-5 of an endpoint and on both segments, not proper
+		/// crossings. A true result makes IntersectPolygonSubsets run another full pass.
 		/// </summary>
 		private Boolean FindIntersections(Node AP1, Node AP2, Node BP1, Node BP2) {
 			Boolean result = false;
@@ -316,10 +320,11 @@ namespace Ixtador.Framework.Algorithms {
 				Double ua = (((B4.X - B3.X) * (A3.Y - B3.Y)) - ((B4.Y - B3.Y) * (A3.X - B3.X))) / denom;
 				Double ub = (((A4.X - A3.X) * (A3.Y - B3.Y)) - ((A4.Y - A3.Y) * (A3.X - B3.X))) / denom;
 
-				if (ua * ua < EPSILON ||
+				if ((ua * ua < EPSILON ||
 					(1 - ua) * (1 - ua) < EPSILON ||
 					ub * ub < EPSILON ||
-					(1 - ub) * (1 - ub) < EPSILON) {
+					(1 - ub) * (1 - ub) < EPSILON) &&
+					ua * (ua - 1) < Math.Sqrt(EPSILON) && ub * (ub - 1) < Math.Sqrt(EPSILON)) {
 					InsertIntersection(AP1, AP2, BP1, BP2, ua, ub);
 					result = true;
 				}
@@ -349,10 +354,11 @@ namespace Ixtador.Framework.Algorithms {
 			if (denom != 0) {
 				Double ua = (((B4.X - B3.X) * (A3.Y - B3.Y)) - ((B4.Y - B3.Y) * (A3.X - B3.X))) / denom;
 				Double ub = (((A4.X - A3.X) * (A3.Y - B3.Y)) - ((A4.Y - A3.Y) * (A3.X - B3.X))) / denom;
-				if (ua * ua < EPSILON ||
+				if ((ua * ua < EPSILON ||
 					(1 - ua) * (1 - ua) < EPSILON ||
 					ub * ub < EPSILON ||
-					(1 - ub) * (1 - ub) < EPSILON) {
+					(1 - ub) * (1 - ub) < EPSILON) &&
+					ua * (ua - 1) < Math.Sqrt(EPSILON) && ub * (ub - 1) < Math.Sqrt(EPSILON)) {
 					InsertIntersection(AP1, AP2, BP1, BP2, ua, ub);
 					result = true;
 				} else if (ua > 0 && ua < 1 && ub > 0 && ub < 1) {
@@ -509,7 +515,7 @@ namespace Ixtador.Framework.Algorithms {
 				operandState = false;
 				break;
 			}
-			InvertOutOrInFlagOfNodesInSide(this, ownState);
+			operand.InvertOutOrInFlagOfNodesInSide(this, ownState);
 			InvertOutOrInFlagOfNodesInSide(operand, operandState);
 		}
 
@@ -540,7 +546,7 @@ namespace Ixtador.Framework.Algorithms {
 		}
 
 		/// <summary>
-		/// From an unvisited crossing, nodes are copied forward when its flag is out and backward
+		/// From an unvisited crossing, nodes are copied backward when its flag is out and forward
 		/// otherwise, up to the next crossing. The walk then jumps through Redirect to the other
 		/// ring. Reaching a visited node closes one output ring. Rings are chained through
 		/// first_node.NextPolygon, newest first.
@@ -555,11 +561,11 @@ namespace Ixtador.Framework.Algorithms {
 				do {
 					current.PutIsVisited(true);
 
-					if (current.IsOut( )) {
+					if (!current.IsOut( )) {
 						bool pp;
 						do {
 							current = current.Next;
-							Node newNode = new Node(current.P1, current.GetP2(false), current.GetNodeDirection(false), null, null, null, false, null, -1.0, false, false, GetHash( ));
+							Node newNode = new Node(current.P1, current.GetP2(false), current.GetNodeDirection(false), null, null, null, false, null, -1.0, false, false, newPolygon.GetHash( ));
 							newPolygon.AddNode(newNode);
 							pp = current.IsIntersection;
 						} while (pp != true);
@@ -567,7 +573,7 @@ namespace Ixtador.Framework.Algorithms {
 						bool oo;
 						do {
 							current = current.Prev;
-							Node newNode = new Node(current.P1, current.GetP2(true), current.GetNodeDirection(true), null, null, null, false, null, -1.0, false, false, GetHash( ));
+							Node newNode = new Node(current.P1, current.GetP2(true), current.GetNodeDirection(true), null, null, null, false, null, -1.0, false, false, newPolygon.GetHash( ));
 							newPolygon.AddNode(newNode);
 							oo = current.IsIntersection;
 						} while (oo != true);
@@ -600,8 +606,10 @@ namespace Ixtador.Framework.Algorithms {
 					break;
 				}
 			} else {
-				if (this.first_node.NextPolygon != null)
-					clippedPolygon.first_node.NextPolygon = this.first_node.NextPolygon;
+				Polygon last = clippedPolygon;
+				while (last.first_node.NextPolygon != null)
+					last = last.first_node.NextPolygon;
+				last.first_node.NextPolygon = this.first_node.NextPolygon;
 			}
 			return clippedPolygon;
 		}

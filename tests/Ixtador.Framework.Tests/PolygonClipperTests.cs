@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Ixtador.Framework.Algorithms;
+using Ixtador.Framework.Shapes;
+using Xunit;
+
+namespace Ixtador.Framework.Tests
+{
+  public class PolygonClipperTests
+  {
+    private static IxtadorPolyline Ring(params double[] xy)
+    {
+      IxtadorPolyline polyline = (IxtadorPolyline)IxtadorShape.Make(IxtadorShapeType.Polyline);
+      for (int i = 0; i < xy.Length; i += 2)
+      {
+        polyline.Points.Add(new IxtadorPoint(xy[i], xy[i + 1]));
+      }
+      polyline.Closed = true;
+      return polyline;
+    }
+
+    private static IxtadorPolyline Box(double x0, double y0, double x1, double y1)
+    {
+      return Ring(x0, y0, x1, y0, x1, y1, x0, y1);
+    }
+
+    private static IxtadorPolyline A { get { return Box(0, 0, 2, 2); } }
+
+    private static IxtadorPolyline B { get { return Box(1, 1, 3, 3); } }
+
+    private static double Area(IxtadorPolyline p)
+    {
+      double sum = 0;
+      for (int i = 0; i < p.Points.Count; i++)
+      {
+        IxtadorPoint a = p.Points[i];
+        IxtadorPoint b = p.Points[(i + 1) % p.Points.Count];
+        sum += (double)a.X * b.Y - (double)b.X * a.Y;
+      }
+      return Math.Abs(sum / 2);
+    }
+
+    private static void AssertRing(IxtadorPolyline actual, IxtadorPolyline expected)
+    {
+      Assert.True(actual.Closed);
+      Func<IxtadorPolyline, string> key = p => string.Join(" ", p.Points.Select(q => Math.Round(q.X, 3) + "," + Math.Round(q.Y, 3)).OrderBy(s => s));
+      Assert.Equal(key(expected), key(actual));
+      Assert.Equal(Area(expected), Area(actual), 3);
+    }
+
+    private static IxtadorPolyline Single(IList<IxtadorPolyline> result)
+    {
+      Assert.Single(result);
+      return result[0];
+    }
+
+    [Fact]
+    public void Union_OfTwoSquares_IsTheOctagon()
+    {
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B }, ClipOperation.Union)),
+        Ring(0, 0, 2, 0, 2, 1, 3, 1, 3, 3, 1, 3, 1, 2, 0, 2));
+    }
+
+    [Fact]
+    public void Subtractions_GiveTheTwoLPieces()
+    {
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A }, new[] { B }, ClipOperation.ASubtractB)),
+        Ring(0, 0, 2, 0, 2, 1, 1, 1, 1, 2, 0, 2));
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A }, new[] { B }, ClipOperation.BSubtractA)),
+        Ring(2, 1, 3, 1, 3, 3, 1, 3, 1, 2, 2, 2));
+    }
+
+    [Fact]
+    public void Xor_GivesTheOverlap()
+    {
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B }, ClipOperation.Xor)), Box(1, 1, 2, 2));
+    }
+
+    [Fact]
+    public void Result_DoesNotDependOnStartVertexOrWinding()
+    {
+      IxtadorPolyline a = Ring(2, 2, 0, 2, 0, 0, 2, 0);
+      IxtadorPolyline b = Ring(3, 3, 3, 1, 1, 1, 1, 3);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { a, b }, ClipOperation.Union)),
+        Ring(0, 0, 2, 0, 2, 1, 3, 1, 3, 3, 1, 3, 1, 2, 0, 2));
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { b }, new[] { a }, ClipOperation.ASubtractB)),
+        Ring(2, 1, 3, 1, 3, 3, 1, 3, 1, 2, 2, 2));
+    }
+
+    private static Polygon Square(double x0, double y0, double x1, double y1)
+    {
+      Polygon polygon = new Polygon(null);
+      NodePoint centre = new NodePoint(0, 0);
+      polygon.AddNode(new NodePoint(x0, y0), centre, 0);
+      polygon.AddNode(new NodePoint(x1, y0), centre, 0);
+      polygon.AddNode(new NodePoint(x1, y1), centre, 0);
+      polygon.AddNode(new NodePoint(x0, y1), centre, 0);
+      return polygon;
+    }
+
+    private static IxtadorPolyline ToRing(Polygon polygon)
+    {
+      IxtadorPolyline ring = Ring();
+      Node node = polygon.FirstNode;
+      do
+      {
+        ring.Points.Add(new IxtadorPoint(node.P1.X, node.P1.Y));
+        node = node.Next;
+      } while (node != polygon.FirstNode);
+      return ring;
+    }
+
+    [Fact]
+    public void PolygonClip_Intersection_AndNoCrossingFallbacks()
+    {
+      Polygon result = Square(0, 0, 2, 2).Clip(Square(1, 1, 3, 3), ClipOperation.Intersection);
+      Assert.Null(result.FirstNode.NextPolygon);
+      AssertRing(ToRing(result), Box(1, 1, 2, 2));
+
+      Assert.Null(Square(0, 0, 2, 2).Clip(Square(5, 5, 6, 6), ClipOperation.Intersection));
+      AssertRing(ToRing(Square(0, 0, 2, 2).Clip(Square(5, 5, 6, 6), ClipOperation.Union)), A);
+    }
+
+    [Fact]
+    public void Union_OfThreeSquares_IsOneRing()
+    {
+      IxtadorPolyline c = Box(1.5, -0.5, 2.5, 1.5);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B, c }, ClipOperation.Union)),
+        Ring(0, 0, 1.5, 0, 1.5, -0.5, 2.5, -0.5, 2.5, 1, 3, 1, 3, 3, 1, 3, 1, 2, 0, 2));
+    }
+
+    [Fact]
+    public void Clip_OfASplitResult_KeepsEveryRing()
+    {
+      IxtadorPolyline u = Ring(0, 0, 3, 0, 3, 3, 2, 3, 2, 1, 1, 1, 1, 3, 0, 3);
+      IxtadorPolyline bar = Box(-1, 1.5, 4, 2.5);
+      IxtadorPolyline comb = Ring(-0.5, 1, 0.3, 1, 0.3, 2.7, 0.6, 2.7, 0.6, 1, 3.5, 1, 3.5, 3, -0.5, 3);
+      IList<IxtadorPolyline> result = PolygonClipper.PolygonClip(new[] { u, bar, comb }, ClipOperation.Xor);
+      Assert.Equal(3, result.Count);
+      Assert.Equal(1.7, result.Sum(Area), 3);
+    }
+
+    private static IList<IxtadorPolyline> WithTimeout(Func<IList<IxtadorPolyline>> clip)
+    {
+      Task<IList<IxtadorPolyline>> task = Task.Run(clip);
+      Assert.True(task.Wait(TimeSpan.FromSeconds(5)), "the clip did not finish");
+      return task.Result;
+    }
+
+    [Fact]
+    public void Touching_Inputs_Finish_WithTheRightRegion()
+    {
+      IxtadorPolyline c = Box(2, 0, 4, 2);
+      AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { A }, new[] { c }, ClipOperation.ASubtractB))), A);
+      AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { A }, new[] { c }, ClipOperation.BSubtractA))), c);
+      Assert.Empty(WithTimeout(() => PolygonClipper.PolygonClip(new[] { A, c }, ClipOperation.Xor)));
+
+      IxtadorPolyline d = Box(3, 0, 5, 2);
+      AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { A }, new[] { d }, ClipOperation.ASubtractB))), A);
+      AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { d }, new[] { A }, ClipOperation.ASubtractB))), d);
+    }
+  }
+}
