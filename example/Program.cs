@@ -37,6 +37,9 @@ namespace Example
       PolylineSimplifier.SimplifyPolyline(zigZag, 0.1f);
       Console.WriteLine("Simplified zig-zag keeps {0} points", zigZag.Points.Count);
 
+      IList<IxtadorPolyline> union = PolygonClipper.PolygonClip(new[] { Square(0, 0, 2), Square(1, 1, 2) }, ClipOperation.Union);
+      Console.WriteLine("Union of two overlapping squares: {0} ring(s), the first with {1} vertices", union.Count, union[0].Points.Count);
+
       IxtadorLayer layer = new IxtadorLayer { Name = "Input" };
       layer.Shapes.Add(Square(0, 0, 2));
       foreach (IxtadorLayer extracted in ClosedShapeExtractor.ExtractClosedShapes(new List<IxtadorLayer> { layer }, 0.01f))
