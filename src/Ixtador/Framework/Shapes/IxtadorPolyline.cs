@@ -15,6 +15,11 @@ namespace Ixtador.Framework.Shapes
 
     public bool IsClosed { get { return Closed; } set { Closed = value; } }
 
+    /// <summary>
+    /// Whether the closing edge back to the first point is drawn; the same flag as Closed.
+    /// </summary>
+    public bool BorderVisible { get { return Closed; } set { Closed = value; } }
+
     public override IxtadorShapeType ShapeType { get { return IxtadorShapeType.Polyline; } }
 
     /// <summary>

@@ -32,5 +32,29 @@ namespace Ixtador.Framework.Shapes
     {
       return IxtadorShapeFactory.Create(type);
     }
+
+    /// <summary>
+    /// The arc of a text engine arc record, starting at the pen. Words 2 and 5 are the centre's offset from the pen,
+    /// word 8 the sweep in hundredths of a degree (counterclockwise when positive), word 11 the y radius per x radius
+    /// in thousandths. Null for an arc without radius or sweep.
+    /// </summary>
+    public static IxtadorEllipticalArc GetArc(float penX, float penY, float centerOffsetX, float centerOffsetY, float sweep, float radiusRatio)
+    {
+      if ((centerOffsetX == 0 && centerOffsetY == 0) || sweep == 0 || radiusRatio <= 0)
+      {
+        return null;
+      }
+      double ratio = radiusRatio / 1000.0;
+      double x = -centerOffsetX;
+      double y = -centerOffsetY / ratio;
+      IxtadorEllipticalArc arc = new IxtadorEllipticalArc();
+      arc.CenterX = penX + centerOffsetX;
+      arc.CenterY = penY + centerOffsetY;
+      arc.RadiusX = (float)System.Math.Sqrt(x * x + y * y);
+      arc.RadiusY = (float)(arc.RadiusX * ratio);
+      arc.StartAngle = (float)(System.Math.Atan2(y, x) * 180.0 / System.Math.PI);
+      arc.SweepAngle = sweep / 100f;
+      return arc;
+    }
   }
 }

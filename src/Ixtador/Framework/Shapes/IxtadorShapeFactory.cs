@@ -11,6 +11,14 @@ namespace Ixtador.Framework.Shapes
     {
       switch (type)
       {
+        case IxtadorShapeType.Dot:
+          return new IxtadorDot();
+        case IxtadorShapeType.EllipticalArc:
+          return new IxtadorEllipticalArc();
+        case IxtadorShapeType.Text:
+          return new IxtadorText();
+        case IxtadorShapeType.PathText:
+          return new IxtadorPathText();
         case IxtadorShapeType.Line:
           return new IxtadorLine();
         case IxtadorShapeType.Polyline:

@@ -507,9 +507,9 @@ namespace Ixtador.Framework.Util
                 TtfNative.FreeTextData(textHandle, intPtr);
                 List<IxtadorShape> list = TextUtil.ConvertTextDataToShapes(array3, matrix);
                 textRenderResult.GetRenderedShapeList().AddRange(list);
-                // Translate is prepended, so each advance is added in engine space before the Zoom
+                // Translate is prepended, so each advance, in engine units, is added before the Zoom
                 // scale. Every later character is moved by the accumulated advances.
-                matrix.Translate(array[0] / Ixtador.Framework.Constant.Zoom, array[1] / Ixtador.Framework.Constant.Zoom, MatrixOrder.Prepend);
+                matrix.Translate(array[0], array[1], MatrixOrder.Prepend);
             }
             matrix.Dispose();
             TtfNative.DeleteText(textHandle);

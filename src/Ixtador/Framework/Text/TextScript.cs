@@ -1,0 +1,12 @@
+namespace Ixtador.Framework.Text
+{
+  /// <summary>
+  /// Script mode of the characters
+  /// </summary>
+  public enum TextScript
+  {
+    NoScript,
+    Subscript,
+    Superscript
+  }
+}
