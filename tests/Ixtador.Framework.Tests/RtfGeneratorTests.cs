@@ -66,7 +66,7 @@ namespace Ixtador.Framework.Tests
       Assert.Contains(@"{\*\hatchList3{\*\helix{\sphereangle 0000803F{\byte 8{\red 9{\red 10{\red 0000803F}}}", rtf);
       Assert.Contains(@"\pard\tx720\tx180{\f0\i0\b\fs12398\fscxCDCC4441\fscy", rtf);
       Assert.Contains(@"\markorder=None{\hatchs\hatch0001\wobblescale", rtf);
-      Assert.EndsWith(@"{\ms 00000000}AB{\par  }\f1\i\b0{\hatchs\hatch0203 cd}", rtf);
+      Assert.EndsWith(@"{\ms 00000000}AB{\par }\f1\i\b0{\hatchs\hatch0203 cd}", rtf);
       Assert.Equal(rtf, generator.GenerateRtf(settings));
     }
 

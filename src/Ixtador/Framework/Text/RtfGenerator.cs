@@ -298,7 +298,6 @@ namespace Ixtador.Framework.Text
                     {
                         sm_sb.Append(@"{");
                         sm_sb.Append(@"\par ");
-                        sm_sb.Append(" ");
                         sm_sb.Append(sm_characterSettingList[i].LineFeedText);
                         sm_sb.Append(@"}");
                     }
