@@ -9,7 +9,7 @@ namespace Ixtador.Framework.Mathematics
   public static class MathExtensions
   {
     /// <summary>
-    /// Brings an angle in degrees into the range (-180, 180].
+    /// Brings an angle in degrees into (-180, 180].
     /// </summary>
     public static float ConstrainAngle(float angle)
     {

@@ -41,7 +41,7 @@ public sealed class TextManipulator : IShapeManipulator
 			// negative ratio and also take this branch.
 			if (sY / sX < 1E-06f)
 			{
-				text.ScaleY = (text.ScaleY * 1E-06f);
+				text.ScaleY = (text.ScaleY * -1f);
 			}
 		}
 		else
@@ -59,7 +59,7 @@ public sealed class TextManipulator : IShapeManipulator
 			text.ScaleX = (scaleXPercent / num2);
 			if (sY / sX < 1E-06f)
 			{
-				text.ScaleY = (text.ScaleY * 1E-06f);
+				text.ScaleY = (text.ScaleY * -1f);
 			}
 		}
 	}
@@ -118,14 +118,14 @@ public sealed class TextManipulator : IShapeManipulator
 	public void Scale(IxtadorShape shape, float scaleFactor)
 	{
 		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint ixtadorPoint = new IxtadorPoint(0.0, 0.0);
-		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, 0.0);
+		IxtadorPoint ixtadorPoint = new IxtadorPoint(1.0, 0.0);
+		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, -1.0);
 		Matrix matrix = new Matrix();
 		// Appends run scale, then shear, then rotate, then translate, the same order used by the
 		// hit tests and bounds below. Changing the order here alone would put them out of step.
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		ixtadorPoint.Transform(matrix);
 		ixtadorPoint2.Transform(matrix);
@@ -141,9 +141,9 @@ public sealed class TextManipulator : IShapeManipulator
 		// angle.
 		ixtadorText.TextAngle = (Points.SlopeAngle(point, ixtadorPoint));
 		float slopeAngle = Points.SlopeAngle(point, ixtadorPoint2);
-		// ConstrainAngle keeps the stored shear in the range that helper enforces.
+		// ConstrainAngle keeps the shear within (-180, 180] degrees; ShearX holds it in radians.
 		float z = MathExtensions.ConstrainAngle((float)ixtadorText.TextAngle + 270f - slopeAngle);
-		ixtadorText.ShearX = (z);
+		ixtadorText.ShearX = (z * 0.0174532924f);
 		// For example, scaleFactor = -2 still doubles font size, stroke and spacing. The sign
 		// affects only positions.
 		float num = Math.Abs(scaleFactor);
@@ -159,12 +159,12 @@ public sealed class TextManipulator : IShapeManipulator
 	public void Scale(IxtadorShape shape, float scaleX, float scaleY)
 	{
 		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint ixtadorPoint = new IxtadorPoint(0.0, 0.0);
-		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, 0.0);
+		IxtadorPoint ixtadorPoint = new IxtadorPoint(1.0, 0.0);
+		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, -1.0);
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		ixtadorPoint.Transform(matrix);
 		ixtadorPoint2.Transform(matrix);
@@ -179,8 +179,8 @@ public sealed class TextManipulator : IShapeManipulator
 		{
 			// Both percentages come from distances measured after scaling. The second is
 			// multiplied by cos(ShearX) to take out the shear's lean.
-			float num = Points.DistanceToPoint(point, ixtadorPoint) / 1E-06f * 100.0f;
-			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) / 1E-06f * 100.0f * (float)Math.Cos(ixtadorText.ShearX);
+			float num = Points.DistanceToPoint(point, ixtadorPoint) * 100.0f;
+			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Cos(ixtadorText.ShearX);
 			ApplyNonUniformScale(ixtadorText, scaleX, scaleY, num, num2);
 		}
 		else
@@ -200,7 +200,7 @@ public sealed class TextManipulator : IShapeManipulator
 		ixtadorText.TextAngle = (Points.SlopeAngle(point, ixtadorPoint));
 		float slopeAngle = Points.SlopeAngle(point, ixtadorPoint2);
 		float z = MathExtensions.ConstrainAngle((float)ixtadorText.TextAngle + 270f - slopeAngle);
-		ixtadorText.ShearX = (z);
+		ixtadorText.ShearX = (z * 0.0174532924f);
 	}
 
 	/// <summary>
@@ -210,12 +210,12 @@ public sealed class TextManipulator : IShapeManipulator
 	public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint refPoint)
 	{
 		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint ixtadorPoint = new IxtadorPoint(0.0, 0.0);
-		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, 0.0);
+		IxtadorPoint ixtadorPoint = new IxtadorPoint(1.0, 0.0);
+		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, -1.0);
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		ixtadorPoint.Transform(matrix);
 		ixtadorPoint2.Transform(matrix);
@@ -226,8 +226,8 @@ public sealed class TextManipulator : IShapeManipulator
 		ixtadorText.Position = (point);
 		if (scaleX != scaleY)
 		{
-			float num = Points.DistanceToPoint(point, ixtadorPoint) / 1E-06f * 100.0f;
-			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) / 1E-06f * 100.0f * (float)Math.Cos(ixtadorText.ShearX);
+			float num = Points.DistanceToPoint(point, ixtadorPoint) * 100.0f;
+			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Cos(ixtadorText.ShearX);
 			ApplyNonUniformScale(ixtadorText, scaleX, scaleY, num, num2);
 		}
 		else
@@ -245,7 +245,7 @@ public sealed class TextManipulator : IShapeManipulator
 		ixtadorText.TextAngle = (Points.SlopeAngle(point, ixtadorPoint));
 		float slopeAngle = Points.SlopeAngle(point, ixtadorPoint2);
 		float z = MathExtensions.ConstrainAngle((float)ixtadorText.TextAngle + 270f - slopeAngle);
-		ixtadorText.ShearX = (z);
+		ixtadorText.ShearX = (z * 0.0174532924f);
 	}
 
 	/// <summary>
@@ -277,7 +277,7 @@ public sealed class TextManipulator : IShapeManipulator
 		// reference point.
 		if (slopeAngle != 0.0)
 		{
-			ixtadorText.Rotate((float)slopeAngle);
+			ixtadorText.Rotate((float)(slopeAngle * 180.0 / Math.PI));
 		}
 		return ixtadorText;
 	}
@@ -302,7 +302,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
 		// DrawPoints returns segment end points as consecutive pairs (start, end). pathPoints
@@ -330,7 +330,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
 		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
@@ -366,7 +366,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
 		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
@@ -404,7 +404,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
 		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
@@ -486,7 +486,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		// The corners are copied before Transform so the stored LowerLeft and UpperRight are never
 		// moved.
@@ -526,7 +526,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -563,7 +563,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -600,7 +600,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -641,7 +641,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -688,7 +688,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -735,7 +735,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -790,7 +790,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
@@ -834,7 +834,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Matrix matrix = new Matrix();
 		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
 		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle * 0.0174532924f, MatrixOrder.Append);
+		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
 		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
 		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
 		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
