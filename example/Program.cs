@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ixtador.Framework.Algorithm;
 using Ixtador.Framework.Algorithms;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Shapes;
+using Ixtador.Framework.Text;
+using Ixtador.Framework.Util;
 
 namespace Example
 {
@@ -39,6 +42,11 @@ namespace Example
 
       IList<IxtadorPolyline> union = PolygonClipper.PolygonClip(new[] { Square(0, 0, 2), Square(1, 1, 2) }, ClipOperation.Union);
       Console.WriteLine("Union of two overlapping squares: {0} ring(s), the first with {1} vertices", union.Count, union[0].Points.Count);
+
+      string rtf = new RtfGenerator().GenerateRtf("Hi".Select(c => new CharacterSetting { Character = c, FontName = "DejaVu Sans" }));
+      List<IxtadorShape> outlines = TextUtil.GetAllTextData(rtf, 0, 0, TextHorizontalAlign.Left, TextVerticalAlign.Top, false, 0,
+        TextLineSpaceStyle.Auto, TtfReturnType.Outline).GetRenderedShapeList();
+      Console.WriteLine("The text \"Hi\" becomes {0} outline(s)", outlines.Count);
 
       IxtadorLayer layer = new IxtadorLayer { Name = "Input" };
       layer.Shapes.Add(Square(0, 0, 2));

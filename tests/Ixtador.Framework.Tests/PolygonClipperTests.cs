@@ -57,14 +57,14 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void Union_OfTwoSquares_IsTheOctagon()
+    public void UnionOfTwoSquaresIsTheOctagon()
     {
       AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B }, ClipOperation.Union)),
         Ring(0, 0, 2, 0, 2, 1, 3, 1, 3, 3, 1, 3, 1, 2, 0, 2));
     }
 
     [Fact]
-    public void Subtractions_GiveTheTwoLPieces()
+    public void SubtractionsGiveTheTwoLPieces()
     {
       AssertRing(Single(PolygonClipper.PolygonClip(new[] { A }, new[] { B }, ClipOperation.ASubtractB)),
         Ring(0, 0, 2, 0, 2, 1, 1, 1, 1, 2, 0, 2));
@@ -73,13 +73,13 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void Xor_GivesTheOverlap()
+    public void XorGivesTheOverlap()
     {
       AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B }, ClipOperation.Xor)), Box(1, 1, 2, 2));
     }
 
     [Fact]
-    public void Result_DoesNotDependOnStartVertexOrWinding()
+    public void ResultDoesNotDependOnStartVertexOrWinding()
     {
       IxtadorPolyline a = Ring(2, 2, 0, 2, 0, 0, 2, 0);
       IxtadorPolyline b = Ring(3, 3, 3, 1, 1, 1, 1, 3);
@@ -113,7 +113,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void PolygonClip_Intersection_AndNoCrossingFallbacks()
+    public void PolygonClipIntersectionAndNoCrossingFallbacks()
     {
       Polygon result = Square(0, 0, 2, 2).Clip(Square(1, 1, 3, 3), ClipOperation.Intersection);
       Assert.Null(result.FirstNode.NextPolygon);
@@ -124,7 +124,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void Union_OfThreeSquares_IsOneRing()
+    public void UnionOfThreeSquaresIsOneRing()
     {
       IxtadorPolyline c = Box(1.5, -0.5, 2.5, 1.5);
       AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B, c }, ClipOperation.Union)),
@@ -132,7 +132,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void Clip_OfASplitResult_KeepsEveryRing()
+    public void ClipOfASplitResultKeepsEveryRing()
     {
       IxtadorPolyline u = Ring(0, 0, 3, 0, 3, 3, 2, 3, 2, 1, 1, 1, 1, 3, 0, 3);
       IxtadorPolyline bar = Box(-1, 1.5, 4, 2.5);
@@ -150,7 +150,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void Touching_Inputs_Finish_WithTheRightRegion()
+    public void TouchingInputsFinishWithTheRightRegion()
     {
       IxtadorPolyline c = Box(2, 0, 4, 2);
       AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { A }, new[] { c }, ClipOperation.ASubtractB))), A);

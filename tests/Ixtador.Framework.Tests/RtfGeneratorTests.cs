@@ -21,7 +21,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GenerateRtf_WritesTablesAndOnlyChangedSettings()
+    public void GenerateRtfWritesTablesAndOnlyChangedSettings()
     {
       HatchPatternLine lines = new HatchPatternLine
       {
@@ -71,14 +71,14 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GenerateRtf_EmptyList_WritesOnlyHeader()
+    public void GenerateRtfEmptyListWritesOnlyHeader()
     {
       Assert.Equal(@"{\rtf1\utf8{\colortbl}{\*\hatchListTable \f1 }\pard{}",
         new RtfGenerator().GenerateRtf(new List<CharacterSetting>()));
     }
 
     [Fact]
-    public void GenerateRtf_WritesFillingOnlyWhenItsValueChanges()
+    public void GenerateRtfWritesFillingOnlyWhenItsValueChanges()
     {
       List<CharacterSetting> settings = new List<CharacterSetting>
       {
@@ -92,7 +92,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GenerateRtf_WritesSupplementaryCharacterAsUnicodeWord()
+    public void GenerateRtfWritesSupplementaryCharacterAsUnicodeWord()
     {
       CharacterSetting setting = Char('a', "Arial", FontStyle.Regular);
       setting.Character = 0x1F600;

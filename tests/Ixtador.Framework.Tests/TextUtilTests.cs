@@ -46,7 +46,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GetAllTextData_Rtf_GivesClosedOutlinesLeftToRightAndLinesDownward()
+    public void GetAllTextDataRtfGivesClosedOutlinesLeftToRightAndLinesDownward()
     {
       List<IxtadorShape> shapes = Render(Rtf("Hi"));
 
@@ -63,7 +63,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GetAllTextData_Text_PlacesTheOutlinesByScaleRotationAndShift()
+    public void GetAllTextDataTextPlacesTheOutlinesByScaleRotationAndShift()
     {
       string rtf = Rtf("Hi");
       IxtadorText text = new IxtadorText { Text = rtf };
@@ -87,7 +87,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GetTextData_GivesJoinedDataBoundsCaretsAndLineGaps()
+    public void GetTextDataGivesJoinedDataBoundsCaretsAndLineGaps()
     {
       string rtf = Rtf("Hi");
       IntPtr handle = TtfNative.CreateText();
@@ -124,7 +124,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void ConvertTextData_DecodesRecordsThroughTheMatrix()
+    public void ConvertTextDataDecodesRecordsThroughTheMatrix()
     {
       int[] data = new[]
       {
@@ -187,7 +187,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void IsFontExist_FindsInstalledFamilies()
+    public void IsFontExistFindsInstalledFamilies()
     {
       string name = null;
       Assert.True(TextUtil.IsFontExist("DejaVu Sans", ref name));
@@ -200,7 +200,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void RtfEdits_ChangeTextFontAndHeight()
+    public void RtfEditsChangeTextFontAndHeight()
     {
       IxtadorText text = new IxtadorText { Text = Rtf("Hi") };
       RectangleF before = Bounds(TextUtil.GetAllTextData(text).GetRenderedShapeList());
@@ -224,7 +224,7 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
-    public void GetAllTextData_ReadsStyleFontTablesHatchesAndMarkingOrderOfTheDialect()
+    public void GetAllTextDataReadsStyleFontTablesHatchesAndMarkingOrderOfTheDialect()
     {
       CharacterSetting bold = Char('l', FontStyle.Bold);
       bold.HatchingOrder.Add(new HatchPatternLine { NumberOfLine = 2, LineThickness = 0.5f });
