@@ -105,6 +105,22 @@ namespace Ixtador.Framework.Tests
       Assert.Equal("P = 1, Q = -2, R = 0", new LineEquation(0, 0, 2, 1).ToString());
     }
 
+    [Fact]
+    public void RotatedEquationOfAxisParallelAndOriginLines()
+    {
+      LineEquation horizontal = new LineEquation(new IxtadorPoint(0, 1), new IxtadorPoint(3, 1)).GetRotatedEquation(90);
+      Assert.Equal(new[] { 1.0, 0, 1 }, new[] { horizontal.A, horizontal.B, horizontal.C }.Select(v => Math.Round(v, 5)));
+      LineEquation vertical = new LineEquation(2, 0, 2, 5).GetRotatedEquation(90);
+      Assert.Equal(0, vertical.A, 5);
+      Assert.Equal(-2, vertical.C / vertical.B, 5);
+
+      LineEquation sloped = new LineEquation(0, 0, 2, 1).GetRotatedEquation(30);
+      double angle = Math.Atan(0.5) + Math.PI / 6;
+      Assert.Equal(0, sloped.SubstitutePoint(0, 0), 5);
+      Assert.Equal(0, sloped.SubstitutePoint(Math.Cos(angle), Math.Sin(angle)), 5);
+      Assert.NotEqual(0, sloped.A);
+    }
+
     private class Element : ITwoDTreeElement
     {
       public Element(float x, float y)

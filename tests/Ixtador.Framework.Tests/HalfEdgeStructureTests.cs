@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using Ixtador.Framework.DataStructures;
 using Ixtador.Framework.Shapes;
 using Xunit;
@@ -156,6 +157,19 @@ namespace Ixtador.Framework.Tests
           w.Write(n);
         }
       }));
+    }
+
+    [Fact]
+    public void BinaryFormatterRoundTripKeepsTheCells()
+    {
+      MemoryStream stream = new MemoryStream();
+      new BinaryFormatter().Serialize(stream, Grid());
+      stream.Position = 0;
+      HalfEdgeStructure read = (HalfEdgeStructure)new BinaryFormatter().Deserialize(stream);
+
+      AssertTwoCells(read);
+      Assert.Equal(Outline(Grid()), Outline(read));
+      Assert.True(read.FaceList[1].IsPointInFace(0.5f, 0.5f) ^ read.FaceList[2].IsPointInFace(0.5f, 0.5f));
     }
 
     private static void Read(System.Action<BinaryWriter> write)

@@ -4,6 +4,7 @@ using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Framework.DataStructures
 {
+  [Serializable]
   public class HEFace
   {
     private HalfEdge _halfEdge;

@@ -1,7 +1,9 @@
+using System;
 using Ixtador.Framework.Shapes;
 
 namespace Ixtador.Framework.DataStructures
 {
+  [Serializable]
   public class HEVertex
   {
     private float _x;

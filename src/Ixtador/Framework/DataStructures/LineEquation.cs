@@ -131,11 +131,8 @@ namespace Ixtador.Framework.DataStructures
 
     /// <summary>
     /// Gets the rotated version of the LineEquPointation.<br/>
-    /// E.g. (1.  If a line defined by 2 points  P1(0, 0) and P2(1, 0), the line is the same though it is rotated 90 degrees,
-    /// line width is infinity.
-    /// In this situation, a line which has zero width should be returned.<br/>
-    /// 2.  If a line is vertical, and an angle is specified, the rotated line should not be vertical anymore!<br/>
-    /// 3.  If a line is horizantal, and an angle is specified, the rotated line should not be horizantal anymore!
+    /// E.g. (1.  If a line is vertical, and an angle is specified, the rotated line should not be vertical anymore!<br/>
+    /// 2.  If a line is horizantal, and an angle is specified, the rotated line should not be horizantal anymore!
     /// </summary>
     /// <param name="angle">An angle specifies the z-axis rotate angle of the equation of line. 
     /// The angle is counterclockwise.</param>
@@ -151,31 +148,26 @@ namespace Ixtador.Framework.DataStructures
       {
         if (!(A == 0 && B == 0))
         {
-          // For a horizontal or vertical line, both sample points are the same axis point. The
-          // rotated pair is then identical, so the rebuilt equation is all zeros.
+          // The first sample point is an axis point of the line, the second is that point moved
+          // along the line's direction (B, -A); both are rotated about the origin by
+          // IxtadorPoint.Rotate.
           if (A == 0)
           {
             startPoint.X = 0.0f;
             startPoint.Y = (float)(-C / B);
-            endPoint.X = 0.0f;
-            endPoint.Y = (float)(-C / B);
           }
           else if (B == 0)
           {
             startPoint.Y = 0.0f;
             startPoint.X = (float)(-C / A);
-            endPoint.Y = 0.0f;
-            endPoint.X = (float)(-C / A);
           }
           else
           {
-            // For a sloped line the two sample points are its axis intercepts, rotated about the
-            // origin by IxtadorPoint.Rotate.
             startPoint.X = 0.0f;
             startPoint.Y = (float)(-C / B);
-            endPoint.Y = 0.0f;
-            endPoint.X = (float)(-C / A);
           }
+          endPoint.X = (float)(startPoint.X + B);
+          endPoint.Y = (float)(startPoint.Y - A);
           startPoint.Rotate(angle);
           endPoint.Rotate(angle);
           lineEquation = new LineEquation(startPoint, endPoint);
