@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
+using System.Threading.Tasks;
 using Ixtador.Framework.Hatch;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Text;
@@ -242,6 +243,36 @@ namespace Ixtador.Framework.Tests
       Assert.Equal(3, shapes.Count);
       Assert.True(Bounds(shapes.Take(1)).Width > 1.5f * Bounds(shapes.Skip(1).Take(1)).Width);
       Assert.NotEqual(Bounds(shapes.Skip(1).Take(1)).Width, Bounds(shapes.Skip(2)).Width, 2);
+    }
+
+    [Fact]
+    public void GetAllTextDataKeepsBracesAndBackslashesOfTheText()
+    {
+      // C 1, { 1, d 2, } 1, \ 1.
+      Assert.Equal(6, Render(Rtf("C{d}\\")).Count);
+    }
+
+    [Fact]
+    public void GetAllTextDataEndsTheFontOfASupplementaryCharacterWithItsGroup()
+    {
+      CharacterSetting[] serif = { Char('H'), Char('H'), Char('H') };
+      serif[1].Character = 0x1D400;
+      foreach (CharacterSetting setting in serif)
+      {
+        setting.FontName = "DejaVu Serif";
+      }
+
+      List<IxtadorShape> shapes = Render(new RtfGenerator().GenerateRtf(new[] { Char('x') }.Concat(serif)));
+
+      Assert.Equal(7.62f, Bounds(shapes.Skip(shapes.Count - 1)).Width, 2);
+    }
+
+    [Fact]
+    public void GetAllTextDataReadsACutRtfToItsEnd()
+    {
+      Task<List<IxtadorShape>> task = Task.Run(() => Render(@"{\rtf1\pard{\ms 0000"));
+      Assert.True(task.Wait(TimeSpan.FromSeconds(5)), "the parser did not return");
+      Assert.Empty(task.Result);
     }
   }
 }

@@ -337,6 +337,8 @@ namespace Ixtador.Framework.Text
                                 string charData = "{" + "\\loch\\af0\\hich\\af0\\dbch\\af31505\\f0 \\u" + Convert.ToInt32(sm_characterSettingList[i].Character) + "?}";
                                 sm_sb.Append(charData);
                             }
+                            else if (intChpData == '{' || intChpData == '}' || intChpData == '\\')
+                                sm_sb.Append('\\').Append((char)intChpData);
                             else
                                 sm_sb.Append(Convert.ToChar(sm_characterSettingList[i].Character));
                         }

@@ -25,6 +25,8 @@ namespace Ixtador.Framework.Text
     private string _rtf;
     private int _position;
     private string _lastWord;
+    private string _font;
+    private string _groupFont;
     private FontStyle _fontStyle;
     private int _markingSettingCount;
 
@@ -36,8 +38,8 @@ namespace Ixtador.Framework.Text
 
     /// <summary>
     /// Parses the text. The header, up to \pard, is read by pattern for the font and hatch tables, since its
-    /// braces do not balance; the body is read word by word and its groups are not scoped. A text without \pard is
-    /// read as body only.
+    /// braces do not balance; the body is read word by word and its groups are not scoped, but for the font of a
+    /// \loch group. A text without \pard is read as body only.
     /// </summary>
     /// <param name="rtf">The RTF text</param>
     public void Parse(string rtf)
@@ -57,6 +59,11 @@ namespace Ixtador.Framework.Text
           // A variable code point written as its five decimal digits.
           AppendVariable(int.Parse(rtf.Substring(_position, 5), CultureInfo.InvariantCulture));
           _position += 5;
+        }
+        else if (c == '}' && _groupFont != null)
+        {
+          Raise(TextStateProperty.FontFace, _font = _groupFont);
+          _groupFont = null;
         }
         else if (c != '{' && c != '}' && c != '\r' && c != '\n')
         {
@@ -174,7 +181,7 @@ namespace Ixtador.Framework.Text
           Raise(TextStateProperty.IndentPosition, ReadInt(parameter) / 72f);
           break;
         case "f":
-          Raise(TextStateProperty.FontFace, _fonts[ReadInt(parameter)]);
+          Raise(TextStateProperty.FontFace, _font = _fonts[ReadInt(parameter)]);
           break;
         case "i":
           _fontStyle = parameter == "0" ? _fontStyle & ~FontStyle.Italic : _fontStyle | FontStyle.Italic;
@@ -223,6 +230,17 @@ namespace Ixtador.Framework.Text
         case "qn":
           Raise(TextStateProperty.HorizontalAlignment, TextHorizontalAlign.Left);
           break;
+        case "loch":
+          // A character past U+FFFF is written in a group of its own; the font set in it ends with the group.
+          _groupFont = _font;
+          break;
+        case "":
+          // An escaped brace or backslash is its character.
+          if (_position < _rtf.Length && "{}\\".IndexOf(_rtf[_position]) >= 0)
+          {
+            _run.Append(_rtf[_position++]);
+          }
+          break;
         case "par":
           _run.Append('\n');
           break;
@@ -238,9 +256,10 @@ namespace Ixtador.Framework.Text
           AppendVariable(_rtf[_position++] == '\uE96F' ? 0xF021 : 0xF022);
           break;
         case "ms":
-          // The filling bytes are skipped. Every filling group after the first ends an option run, and the space
-          // written after it is not text.
-          _position = _rtf.IndexOf('}', _position) + 1;
+          // The filling bytes are skipped, to the end of a cut text. Every filling group after the first ends an
+          // option run, and the space written after it is not text.
+          int end = _rtf.IndexOf('}', _position);
+          _position = end < 0 ? _rtf.Length : end + 1;
           if (_markingSettingCount++ > 0 && _position < _rtf.Length && _rtf[_position] == ' ')
           {
             _position++;
