@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using Ixtador.Framework.Shapes;
 using Ixtador.Framework.Shapes.Definitions;
@@ -98,6 +100,38 @@ namespace Ixtador.Framework.Tests
       Assert.Equal(30f, grown.FontSize, 3);
       Assert.Equal(0f, grown.TextAngle, 3);
       AssertPoint(33, 15, grown.Position);
+    }
+
+    [Fact]
+    public void TransformByAQuarterTurnKeepsTheFontSize()
+    {
+      IxtadorText text = NewText("AB");
+      text.Position = new IxtadorPoint(10, 0);
+      _manipulator.Transform(text, 0f, -1f, 1f, 0f, 0f, 0f);
+      Assert.Equal(90f, text.TextAngle, 3);
+      Assert.Equal(10f, text.FontSize, 3);
+      AssertPoint(0, 10, text.Position);
+    }
+
+    [Fact]
+    public void NonUniformScaleOfATurnedTextStretchesItsHeight()
+    {
+      IxtadorText text = NewText("AB");
+      text.Position = new IxtadorPoint(10, 0);
+      text.TextAngle = 90f;
+      _manipulator.Scale(text, 2f, 1f);
+      AssertPoint(20, 0, text.Position);
+      Assert.Equal(90f, text.TextAngle, 3);
+
+      // E(p) = FontSize / 10 * Rot(TextAngle) * Shear(tan ShearX) * Scale(ScaleX / 100, ScaleY / 100) * p.
+      Matrix frame = new Matrix();
+      frame.Scale(text.ScaleX / 100f, text.ScaleY / 100f, MatrixOrder.Append);
+      frame.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+      frame.Rotate(text.TextAngle, MatrixOrder.Append);
+      frame.Scale(text.FontSize / 10f, text.FontSize / 10f, MatrixOrder.Append);
+      PointF[] axes = { new PointF(1, 0), new PointF(0, 1) };
+      frame.TransformVectors(axes);
+      Assert.Equal(new[] { 0f, 1f, -2f, 0f }, new[] { axes[0].X, axes[0].Y, axes[1].X, axes[1].Y }, new FloatComparer());
     }
 
     [Theory]

@@ -14,13 +14,13 @@ public sealed class TextManipulator : IShapeManipulator
 {
 	/// <summary>
 	/// Splits a non-uniform scale into a uniform part and a leftover stretch. The axis whose factor
-	/// is further from 1 drives font size, stroke and spacing. The other axis is kept only as a
-	/// percentage in ScaleX or ScaleY.
+	/// is further from 1 drives font size, stroke and spacing. Both axes keep their measured
+	/// percentage in ScaleX and ScaleY, divided by the driving factor.
 	/// </summary>
 	private static void ApplyNonUniformScale(IxtadorText text, float sX, float sY, float scaleXPercent, float scaleYPercent)
 	{
 		// For example, with sX = 3 and sY = 1.5, |3 - 1| = 2 beats |1.5 - 1| = 0.5. X drives, so
-		// the font size triples and ScaleY becomes scaleYPercent / 3.
+		// the font size triples, ScaleX becomes scaleXPercent / 3 and ScaleY scaleYPercent / 3.
 		if (Math.Abs(sX - 1.0f) > Math.Abs(sY - 1.0f))
 		{
 			// Absolute value, so a mirrored axis (negative factor) never gives a negative font
@@ -36,6 +36,7 @@ public sealed class TextManipulator : IShapeManipulator
 
 			text.CharacterSpacing *= num;
 			text.LineSpacing *= num;
+			text.ScaleX = (scaleXPercent / num);
 			text.ScaleY = (scaleYPercent / num);
 			// The ratio uses the signed factors, so opposite signs (one axis mirrored) give a
 			// negative ratio and also take this branch.
@@ -57,6 +58,7 @@ public sealed class TextManipulator : IShapeManipulator
 			text.CharacterSpacing *= num2;
 			text.LineSpacing *= num2;
 			text.ScaleX = (scaleXPercent / num2);
+			text.ScaleY = (scaleYPercent / num2);
 			if (sY / sX < 1E-06f)
 			{
 				text.ScaleY = (text.ScaleY * -1f);
@@ -178,9 +180,10 @@ public sealed class TextManipulator : IShapeManipulator
 		if (scaleX != scaleY)
 		{
 			// Both percentages come from distances measured after scaling. The second is
-			// multiplied by cos(ShearX) to take out the shear's lean.
+			// multiplied by the cosine of the new shear, which the scaled points give, to take out
+			// the shear's lean; the old ShearX gives only the sign (pi marks an earlier mirror).
 			float num = Points.DistanceToPoint(point, ixtadorPoint) * 100.0f;
-			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Cos(ixtadorText.ShearX);
+			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Abs(Math.Cos((Points.SlopeAngle(point, ixtadorPoint) + 270f - Points.SlopeAngle(point, ixtadorPoint2)) * 0.0174532924f)) * Math.Sign(Math.Cos(ixtadorText.ShearX));
 			ApplyNonUniformScale(ixtadorText, scaleX, scaleY, num, num2);
 		}
 		else
@@ -227,7 +230,7 @@ public sealed class TextManipulator : IShapeManipulator
 		if (scaleX != scaleY)
 		{
 			float num = Points.DistanceToPoint(point, ixtadorPoint) * 100.0f;
-			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Cos(ixtadorText.ShearX);
+			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Abs(Math.Cos((Points.SlopeAngle(point, ixtadorPoint) + 270f - Points.SlopeAngle(point, ixtadorPoint2)) * 0.0174532924f)) * Math.Sign(Math.Cos(ixtadorText.ShearX));
 			ApplyNonUniformScale(ixtadorText, scaleX, scaleY, num, num2);
 		}
 		else
@@ -264,10 +267,12 @@ public sealed class TextManipulator : IShapeManipulator
 		float elementY;
 		// The rotation angle is taken from (c, d). Dividing a and d by its cosine removes the
 		// rotation's share of those entries. For example, at angle 0 the cosine is 1, so elementX
-		// = a and elementY = d.
+		// = a and elementY = d. Where the sine is larger (the cosine is 0 at 90 degrees), c and -b
+		// are divided by the sine instead.
 		double slopeAngle = Points.SlopeAngle(c, d);
-		elementX = (float)((double)a / Math.Cos(slopeAngle));
-		elementY = (float)((double)d / Math.Cos(slopeAngle));
+		bool bySine = Math.Abs(Math.Sin(slopeAngle)) > Math.Abs(Math.Cos(slopeAngle));
+		elementX = (float)(bySine ? (double)c / Math.Sin(slopeAngle) : (double)a / Math.Cos(slopeAngle));
+		elementY = (float)(bySine ? (double)(-b) / Math.Sin(slopeAngle) : (double)d / Math.Cos(slopeAngle));
 		// An identity scale is skipped, which leaves font size and spacing untouched.
 		if (elementX != 1.0 || elementY != 1.0)
 		{
