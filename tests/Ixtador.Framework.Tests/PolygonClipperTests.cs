@@ -161,5 +161,40 @@ namespace Ixtador.Framework.Tests
       AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { A }, new[] { d }, ClipOperation.ASubtractB))), A);
       AssertRing(Single(WithTimeout(() => PolygonClipper.PolygonClip(new[] { d }, new[] { A }, ClipOperation.ASubtractB))), d);
     }
+
+    [Fact]
+    public void UnionDoesNotDependOnWhichRingIsFirst()
+    {
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { Ring(3, 5, 2, 2, 1, 5), Box(0, 0, 4, 4) }, ClipOperation.Union)),
+        Ring(0, 0, 4, 0, 4, 4, 8 / 3.0, 4, 3, 5, 1, 5, 4 / 3.0, 4, 0, 4));
+    }
+
+    [Fact]
+    public void EmptyListsGiveTheOtherSideOrNothing()
+    {
+      List<IxtadorPolyline> none = new List<IxtadorPolyline>();
+      Assert.Empty(PolygonClipper.PolygonClip(none, ClipOperation.Union));
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A }, none, ClipOperation.ASubtractB)), A);
+      AssertRing(Single(PolygonClipper.PolygonClip(none, new[] { B }, ClipOperation.BSubtractA)), B);
+      Assert.Empty(PolygonClipper.PolygonClip(none, new[] { B }, ClipOperation.ASubtractB));
+    }
+
+    [Fact]
+    public void RingsThatDoNotCrossKeepTheirGeometry()
+    {
+      IxtadorPolyline outer = Box(0, 0, 4, 4);
+      IxtadorPolyline inner = Box(1, 1, 2, 2);
+      Assert.Equal(2, PolygonClipper.PolygonClip(new[] { Box(0, 0, 1, 1), Box(3, 0, 4, 1) }, ClipOperation.Union).Count);
+      Assert.Equal(8, PolygonClipper.PolygonClip(new[] { A, Box(2, 0, 4, 2) }, ClipOperation.Union).Sum(Area), 2);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { inner, outer }, ClipOperation.Union)), outer);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { outer, inner }, ClipOperation.Xor)), inner);
+      Assert.Empty(PolygonClipper.PolygonClip(new[] { outer }, new[] { inner }, ClipOperation.BSubtractA));
+      IList<IxtadorPolyline> holed = PolygonClipper.PolygonClip(new[] { outer }, new[] { inner }, ClipOperation.ASubtractB);
+      Assert.Equal(2, holed.Count);
+      AssertRing(holed[0], outer);
+      AssertRing(holed[1], inner);
+      IxtadorPolyline far = Box(10, 10, 11, 11);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { inner, far }, new[] { outer }, ClipOperation.ASubtractB)), far);
+    }
   }
 }

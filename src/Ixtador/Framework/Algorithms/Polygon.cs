@@ -470,7 +470,7 @@ namespace Ixtador.Framework.Algorithms {
 							if (FindIntersection(A, A1, B, B1, ref AIs1BTest, ref interPoint, ta, sa)) {
 								for (Int32 i = 0; i < AIs1BTest; i += 1) {
 									Node interSectionA = new Node(interPoint, A.GetP2(true), A.GetNodeDirection(false), null, null, null, false, null, ta[i], false, false, GetHash( ));
-									Node interSectionB = new Node(interPoint, B.GetP2(true), B.GetNodeDirection(false), null, null, null, false, null, sa[i], false, false, GetHash( ));
+									Node interSectionB = new Node(interPoint, B.GetP2(true), B.GetNodeDirection(false), null, null, null, false, null, sa[i], false, false, operant.GetHash( ));
 									interSectionA.Redirect = interSectionB;
 									interSectionB.Redirect = interSectionA;
 									InsertIsolatedNodesAfter(interSectionA, A, A1);
@@ -590,22 +590,38 @@ namespace Ixtador.Framework.Algorithms {
 			// Removing the crossing nodes brings both inputs back to their original vertices.
 			RemoveIntersectionNodes( );
 			intersectionHolder.RemoveIntersectionNodes( );
-			// With no crossings, Intersection and Xor give null, BSubtractA gives a copy of the
-			// operand, and the other operators give a copy of this polygon.
+			// With no crossings, the answer depends on which ring holds the other; a hole comes
+			// after the ring that holds it. Rings chained after this polygon stay at the end.
 			if (clippedPolygon == null) {
+				Boolean held = intersectionHolder.IsInside(first_node);
+				Boolean holds = IsInside(intersectionHolder.first_node);
+				Polygon own = InvertSense( );
+				Polygon other = intersectionHolder.InvertSense( );
 				switch (operant) {
 				case ClipOperation.Xor:
 				case ClipOperation.Intersection:
-					clippedPolygon = null;
+					clippedPolygon = held ? own : holds ? other : null;
 					break;
 				case ClipOperation.BSubtractA:
-					clippedPolygon = intersectionHolder.InvertSense( );
+					clippedPolygon = holds ? null : other;
+					if (held)
+						other.first_node.NextPolygon = own;
+					break;
+				case ClipOperation.ASubtractB:
+					clippedPolygon = held ? null : own;
+					if (holds)
+						own.first_node.NextPolygon = other;
 					break;
 				default:
-					clippedPolygon = InvertSense( );
+					clippedPolygon = held ? other : own;
+					if (!held && !holds)
+						own.first_node.NextPolygon = other;
 					break;
 				}
-			} else {
+			}
+			if (clippedPolygon == null)
+				clippedPolygon = this.first_node.NextPolygon;
+			else {
 				Polygon last = clippedPolygon;
 				while (last.first_node.NextPolygon != null)
 					last = last.first_node.NextPolygon;

@@ -62,6 +62,10 @@ namespace Ixtador.Framework.Algorithms {
 		private static Polygon UnionAllSubJacent(IList<IxtadorPolyline> polylineList, ClipOperation clippingType) {
 			Polygon aggregatedPolygon = null;
 
+			if (polylineList.Count == 0) {
+				return null;
+			}
+
 			if (clippingType.Equals(ClipOperation.Xor)) {
 				aggregatedPolygon = ShapeToPolygon(polylineList[0]);
 
@@ -87,7 +91,8 @@ namespace Ixtador.Framework.Algorithms {
 
 		/// <summary>
 		/// Each list is first merged by union. BSubtractA is done as B.Clip(A, ASubtractB). If only
-		/// one side has geometry, that side's merge is returned unchanged.
+		/// the side subtracted from has geometry, its merge is returned unchanged; if only the other
+		/// side has, the result is null.
 		/// </summary>
 		private static Polygon UnionAndOr(IList<IxtadorPolyline> polylineListA, IList<IxtadorPolyline> polylineListB, ClipOperation clippingType) {
 			Polygon returnValue = null;
@@ -101,7 +106,7 @@ namespace Ixtador.Framework.Algorithms {
 				if (polylineAggregateB != null) {
 					returnValue = polylineAggregateA.Clip(polylineAggregateB, clippingType);
 				}
-			} else {
+			} else if (clippingType == ClipOperation.BSubtractA) {
 				if (polylineAggregateB != null) {
 					returnValue = polylineAggregateB;
 					// if B has geometry in it as well as A,
