@@ -59,6 +59,23 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
+    public void ClosedGroupEndsWhereItComesBackToItsStart()
+    {
+      IxtadorLayer layer = new IxtadorLayer();
+      IxtadorPolyline square = Polyline(0, 0, 1, 0, 1, 1, 0, 1);
+      square.Closed = true;
+      layer.Shapes.Add(square);
+      IxtadorLine line = Line(0, 0, 5, 5);
+      layer.Shapes.Add(line);
+
+      IList<IxtadorLayer> result = ClosedShapeExtractor.ExtractClosedShapes(new List<IxtadorLayer> { layer }, 0.01f);
+
+      Assert.Equal(new[] { "Closed Shape 1", "None closed shape" }, result.Select(l => l.Name));
+      Assert.Same(square, Assert.Single(result[0].Shapes));
+      Assert.Same(line, Assert.Single(result[1].Shapes));
+    }
+
+    [Fact]
     public void SimplifyPolylineDropsSmallDeviationsOnly()
     {
       IxtadorPolyline zigZag = Polyline(0, 0, 1, 0.01f, 2, -0.01f, 3, 0.01f, 4, 0);
@@ -76,6 +93,18 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
+    public void SimplifyPolylineKeepsOnlyEndsOfStraightLineAtOrdinaryCoordinates()
+    {
+      IxtadorPolyline straight = new IxtadorPolyline();
+      for (int i = 0; i <= 10; i++)
+      {
+        straight.Points.Add(new IxtadorPoint((float)(200.5 + 0.1 * i), (float)(210.3 + 0.05 * i)));
+      }
+      PolylineSimplifier.SimplifyPolyline(straight, 0.01f);
+      Assert.Equal(2, straight.Points.Count);
+    }
+
+    [Fact]
     public void LineEquationIntersections()
     {
       LineEquation diagonal = new LineEquation(new IxtadorPoint(0, 0), new IxtadorPoint(2, 2));
@@ -84,6 +113,15 @@ namespace Ixtador.Framework.Tests
       Assert.Null(diagonal.Intersection(new IxtadorPoint(3, -1), new IxtadorPoint(4, -2)));
       Assert.Null(LineEquation.Intersection(Line(0, 0, 1, 0), Line(0, 1, 1, 1)));
       Assert.Null(LineEquation.Intersection(Line(0, 0, 0, 1), Line(1, 0, 1, 1)));
+    }
+
+    [Fact]
+    public void ParallelLinesHaveNoIntersection()
+    {
+      Assert.Null(LineEquation.Intersection(Line(0, 0, 1, 1), Line(0, 1, 1, 2)));
+      Assert.Null(LineEquation.Intersection(Line(0, 0, 2, 1), Line(0, 1, 2, 2)));
+      Assert.Null(LineEquation.Intersection(Line(0, 0, 1, 2), Line(0, 0, 1, 2)));
+      Assert.Null(new LineEquation(2, 2, -4).Intersection(new LineEquation(1, 1, -5)));
     }
 
     [Fact]
@@ -119,6 +157,22 @@ namespace Ixtador.Framework.Tests
       Assert.Equal(0, sloped.SubstitutePoint(0, 0), 5);
       Assert.Equal(0, sloped.SubstitutePoint(Math.Cos(angle), Math.Sin(angle)), 5);
       Assert.NotEqual(0, sloped.A);
+    }
+
+    [Fact]
+    public void RotatedEquationOfSteepLinesAwayFromOrigin()
+    {
+      foreach (float[] c in new[] { new[] { 100, 0, 100.5f, 50, 30 }, new[] { 200, 100, 200.2f, 150, 170 } })
+      {
+        IxtadorPoint start = new IxtadorPoint(c[0], c[1]);
+        IxtadorPoint end = new IxtadorPoint(c[2], c[3]);
+        LineEquation rotated = new LineEquation(start, end).GetRotatedEquation(c[4]);
+        start.Rotate(c[4]);
+        end.Rotate(c[4]);
+        double length = Math.Sqrt(rotated.A * rotated.A + rotated.B * rotated.B);
+        Assert.InRange(rotated.SubstitutePoint(start) / length, -1e-3, 1e-3);
+        Assert.InRange(rotated.SubstitutePoint(end) / length, -1e-3, 1e-3);
+      }
     }
 
     private class Element : ITwoDTreeElement

@@ -106,8 +106,10 @@ namespace Ixtador.Framework.Algorithm
                   if (currentShape.TryGetStartAndEndPoints(currentFirstPoint, currentLastPoint))
                   {
                     // Shapes chain only in list order: each must begin near where the previous one
-                    // ended. No reordering or reversing is tried.
-                    if (IxtadorPoint.DistanceBetweenPoints(lastPoint, currentFirstPoint) < maximumDistance)
+                    // ended. No reordering or reversing is tried. A group back at its first point is
+                    // closed and takes no more shapes.
+                    if (IxtadorPoint.DistanceBetweenPoints(lastPoint, currentFirstPoint) < maximumDistance &&
+                      IxtadorPoint.DistanceBetweenPoints(firstPoint, lastPoint) >= maximumDistance)
                     {
                       shapes.Add(currentShape);
                       lastPoint = currentLastPoint;

@@ -97,7 +97,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// Example: A(0,0), B(4,0), C(1,3) gives area 24, length 4, and 24 / 4 × 0.5 = 3.
 		/// </summary>
 		private static Single SqrDistanceFromSegment(IxtadorPoint A, IxtadorPoint B, IxtadorPoint C) {
-			Single area = (Single)Math.Abs(2 * (A.X * B.Y + B.X * C.Y + C.X * A.Y - B.X * A.Y - C.X * B.Y - A.X * C.Y));
+			Single area = (Single)Math.Abs(2 * ((double)A.X * B.Y + (double)B.X * C.Y + (double)C.X * A.Y - (double)B.X * A.Y - (double)C.X * B.Y - (double)A.X * C.Y));
 			Single segmentLength = (Single)Math.Sqrt((A.X - B.X) * (A.X - B.X) + (A.Y - B.Y) * (A.Y - B.Y));
 			return ((area / segmentLength) * (float)0.5);
 		}

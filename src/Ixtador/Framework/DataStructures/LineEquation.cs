@@ -148,24 +148,11 @@ namespace Ixtador.Framework.DataStructures
       {
         if (!(A == 0 && B == 0))
         {
-          // The first sample point is an axis point of the line, the second is that point moved
-          // along the line's direction (B, -A); both are rotated about the origin by
-          // IxtadorPoint.Rotate.
-          if (A == 0)
-          {
-            startPoint.X = 0.0f;
-            startPoint.Y = (float)(-C / B);
-          }
-          else if (B == 0)
-          {
-            startPoint.Y = 0.0f;
-            startPoint.X = (float)(-C / A);
-          }
-          else
-          {
-            startPoint.X = 0.0f;
-            startPoint.Y = (float)(-C / B);
-          }
+          // The first sample point is the foot of the perpendicular from the origin, the second is
+          // that point moved along the line's direction (B, -A); both are rotated about the origin
+          // by IxtadorPoint.Rotate.
+          startPoint.X = (float)(-A * C / (A * A + B * B));
+          startPoint.Y = (float)(-B * C / (A * A + B * B));
           endPoint.X = (float)(startPoint.X + B);
           endPoint.Y = (float)(startPoint.Y - A);
           startPoint.Rotate(angle);
@@ -204,13 +191,9 @@ namespace Ixtador.Framework.DataStructures
         pt.Y = (float)(-lineEquation._c / lineEquation._b);
         pt.X = (float)(-_c / _a);
       }
-      else if (_a != lineEquation._a ||
-        _b != lineEquation._b ||
-        _a != _b ||
-        lineEquation._a != lineEquation._b)
+      else if (-lineEquation._a * _b + _a * lineEquation._b != 0)
       {
-        // Solves for y by eliminating x. The denominator is zero for other parallel pairs, which
-        // gives infinity or NaN instead of null.
+        // Solves for y by eliminating x. The denominator is zero exactly for parallel lines.
         double k = (lineEquation._a * _c - _a * lineEquation._c) /
           (-lineEquation._a * _b + _a * lineEquation._b);
         pt.Y = (float)k;
