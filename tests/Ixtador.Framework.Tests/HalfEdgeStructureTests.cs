@@ -213,5 +213,26 @@ namespace Ixtador.Framework.Tests
       Assert.All(mesh.FaceList, f => Assert.True(f.IsPointInFace(5f / 3, 4f / 3)));
       Assert.All(mesh.FaceList, f => Assert.False(f.IsPointInFace(3, 3)));
     }
+
+    [Fact]
+    public void PointInFaceHoldsAtAVertexHeightOnASlantedEdge()
+    {
+      HalfEdgeStructure mesh = new HalfEdgeStructure(new IxtadorShape[] { Line(0, 0, 3, 1.7f), Line(3, 1.7f, 0.3f, 2.8f), Line(0.3f, 2.8f, 0, 0) });
+      Assert.All(mesh.FaceList, f => Assert.True(f.IsPointInFace(1, 1.7f) && f.IsPointInFace(2.5f, 1.7f)));
+      Assert.All(mesh.FaceList, f => Assert.False(f.IsPointInFace(-1, 1.7f)));
+    }
+
+    [Fact]
+    public void ACounterclockwiseRingTakesItsOuterFaceAsTheGridDoes()
+    {
+      HalfEdgeStructure mesh = new HalfEdgeStructure(new IxtadorShape[] { Line(0, 0, 1, 0), Line(1, 0, 1, 1), Line(1, 1, 0, 1), Line(0, 1, 0, 0) });
+      HalfEdgeStructure grid = new HalfEdgeStructure();
+      grid.GridInitialize(new float[] { 0, 1 }, new float[] { 0, 1 });
+
+      HalfEdge bottom = mesh.EdgeList.First(e => e.SourceVertex.X == 0 && e.SourceVertex.Y == 0 && e.Twin.SourceVertex.X == 1);
+      Assert.False(mesh.IsEdgeOnOuterFace(bottom));
+      Assert.True(mesh.IsEdgeOnOuterFace(bottom.Twin));
+      Assert.Equal(Outline(grid), Outline(mesh));
+    }
   }
 }

@@ -91,11 +91,11 @@ namespace Ixtador.Framework.DataStructures
         if ((y - tEdge.TwinHalfEdge.StartVertex.Y) * (y - tEdge.StartVertex.Y) <= 0)
         {
           // The names are swapped: xIntercept holds the edge's Y difference and yIntercept its X
-          // difference. A horizontal edge makes xIntercept zero and the division gives infinity or
-          // NaN.
+          // difference. At an end's Y the crossing is that end's X exactly: the start's is taken as
+          // is, and the other end's adds a zero offset. A horizontal edge takes the start's X.
           float xIntercept = tEdge.StartVertex.Y - tEdge.TwinHalfEdge.StartVertex.Y;
           float yIntercept = tEdge.StartVertex.X - tEdge.TwinHalfEdge.StartVertex.X;
-          float xInter = ((y - tEdge.TwinHalfEdge.StartVertex.Y) * yIntercept / xIntercept + tEdge.TwinHalfEdge.StartVertex.X);
+          float xInter = y == tEdge.StartVertex.Y ? tEdge.StartVertex.X : ((y - tEdge.TwinHalfEdge.StartVertex.Y) * yIntercept / xIntercept + tEdge.TwinHalfEdge.StartVertex.X);
           // A crossing counts only if it lies within the edge's X range and at or to the right of
           // the query point.
           if ((xInter - tEdge.TwinHalfEdge.StartVertex.X) * (xInter - tEdge.StartVertex.X) <= 0 && xInter >= x)

@@ -334,19 +334,23 @@ namespace Ixtador.Framework.DataStructures
             if (!found)
             {
                 // Last resort: the face with the most boundary edges becomes the outer face. On a
-                // tie, the earlier face wins, because the comparison is strict.
+                // tie, a face whose half-edges run clockwise, as those of a grid's outer face do,
+                // wins; past that the earlier face wins, because the comparison is strict.
                 int id = 0;
                 int n = 0;
                 foreach (var f in faces)
                 {
                     int count = 0;
+                    double area = 0;
                     var h = f.OuterComponent;
                     do
                     {
                         ++count;
+                        area += (double)h.SourceVertex.X * h.Twin.SourceVertex.Y - (double)h.Twin.SourceVertex.X * h.SourceVertex.Y;
                         h = h.Next;
                     }
                     while (h != f.OuterComponent);
+                    count = count * 2 + (area < 0 ? 1 : 0);
                     if (count > n)
                     {
                         id = faces.IndexOf(f);
