@@ -45,6 +45,7 @@ namespace Ixtador.Framework.Text
       public float SubscriptScale = 0.5f;
       public float SuperscriptOffsetScale = 0.5f;
       public float SuperscriptScale = 0.5f;
+      public TextHorizontalAlign HorizontalAlignment;
 
       public CharacterState Clone()
       {
@@ -62,7 +63,6 @@ namespace Ixtador.Framework.Text
       public List<CharacterState> States = new List<CharacterState>();
       public float BoxWidth;
       public float BoxHeight;
-      public TextHorizontalAlign HorizontalAlignment;
       public TextVerticalAlign VerticalAlignment;
       public bool WordWrapping;
       public float LineSpace;
@@ -176,7 +176,7 @@ namespace Ixtador.Framework.Text
 
     public static int SetHorizontalAlignment(IntPtr text, TextHorizontalAlign alignment)
     {
-      Change(text).HorizontalAlignment = alignment;
+      ChangeState(text).HorizontalAlignment = alignment;
       return 0;
     }
 
@@ -561,7 +561,8 @@ namespace Ixtador.Framework.Text
       float[] advances = new float[text.Length];
 
       // Lines of character indices. A line feed ends its line; with word wrapping a character that passes the box
-      // width moves the word it belongs to onto a new line, or itself when the line has no space.
+      // width moves the word it belongs to onto a new line, or itself when the line has no space; the space the line
+      // is wrapped at takes no width.
       List<List<int>> lines = new List<List<int>> { new List<int>() };
       float x = 0f;
       for (int i = 0; i < text.Length; i++)
@@ -572,6 +573,10 @@ namespace Ixtador.Framework.Text
         {
           int space = line.FindLastIndex(j => text[j] == ' ');
           int start = space < 0 ? line.Count : space + 1;
+          if (space >= 0)
+          {
+            advances[line[space]] = 0f;
+          }
           List<int> next = line.GetRange(start, line.Count - start);
           line.RemoveRange(start, next.Count);
           lines.Add(next);
@@ -622,7 +627,8 @@ namespace Ixtador.Framework.Text
       layout.Width = widths.Max();
       layout.Height = layout.Tops[0] - layout.Bottoms[lines.Count - 1];
 
-      // The lines are aligned in the box: vertically all together, horizontally each one.
+      // The lines are aligned in the box: vertically all together, horizontally each one by the alignment that holds
+      // at the end of its paragraph.
       float boxHeight = document.BoxHeight * Constant.Zoom;
       float shiftY = document.VerticalAlignment == TextVerticalAlign.Middle ? (layout.Height - boxHeight) / 2f : document.VerticalAlignment == TextVerticalAlign.Bottom ? layout.Height - boxHeight : 0f;
       layout.Origins = new PointF[text.Length + 1];
@@ -631,7 +637,9 @@ namespace Ixtador.Framework.Text
       {
         layout.Tops[l] += shiftY;
         layout.Bottoms[l] += shiftY;
-        float lineX = document.HorizontalAlignment == TextHorizontalAlign.Center ? (boxWidth - widths[l]) / 2f : document.HorizontalAlignment == TextHorizontalAlign.Right ? boxWidth - widths[l] : 0f;
+        int end = text.IndexOf('\n', lines[l].Count > 0 ? lines[l][0] : text.Length);
+        TextHorizontalAlign alignment = (end < 0 ? document.State : document.States[end]).HorizontalAlignment;
+        float lineX = alignment == TextHorizontalAlign.Center ? (boxWidth - widths[l]) / 2f : alignment == TextHorizontalAlign.Right ? boxWidth - widths[l] : 0f;
         foreach (int i in lines[l])
         {
           layout.Origins[i] = new PointF(lineX, baselines[l] + shiftY);

@@ -114,6 +114,41 @@ namespace Ixtador.Framework.Tests
     }
 
     [Fact]
+    public void ScaleToASizeWhoseHexStartsWithALetterReadsItBack()
+    {
+      // 12.34 is written as A4704541 right after its control word.
+      IxtadorText text = NewText("AB");
+      text.Position = new IxtadorPoint(10, 0);
+      IxtadorPoint ll = text.LowerLeft, ur = text.UpperRight;
+      _manipulator.Scale(text, 1.234f);
+      Assert.Equal(12.34f, text.FontSize, 3);
+      Assert.Equal(1.234f, (text.UpperRight.X - text.LowerLeft.X) / (ur.X - ll.X), 2);
+      Assert.Equal(1.234f, (text.UpperRight.Y - text.LowerLeft.Y) / (ur.Y - ll.Y), 2);
+      _manipulator.Scale(text, 1 / 1.234f);
+      Assert.Equal(10f, text.FontSize, 3);
+    }
+
+    [Fact]
+    public void TransformTakesTheAngleFromTheFirstColumn()
+    {
+      // x stretched by 2, then turned by 30 degrees: the frame's axes are the matrix's columns.
+      IxtadorText text = NewText("AB");
+      text.Position = new IxtadorPoint(10, 0);
+      _manipulator.Transform(text, 1.732f, -0.5f, 1f, 0.866f, 0f, 0f);
+      AssertPoint(17.32f, 10, text.Position, 2);
+      Assert.Equal(30f, text.TextAngle, 2);
+
+      Matrix frame = new Matrix();
+      frame.Scale(text.ScaleX / 100f, text.ScaleY / 100f, MatrixOrder.Append);
+      frame.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+      frame.Rotate(text.TextAngle, MatrixOrder.Append);
+      frame.Scale(text.FontSize / 10f, text.FontSize / 10f, MatrixOrder.Append);
+      PointF[] axes = { new PointF(1, 0), new PointF(0, 1) };
+      frame.TransformVectors(axes);
+      Assert.Equal(new[] { 1.732f, 1f, -0.5f, 0.866f }, new[] { axes[0].X, axes[0].Y, axes[1].X, axes[1].Y }, new FloatComparer());
+    }
+
+    [Fact]
     public void NonUniformScaleOfATurnedTextStretchesItsHeight()
     {
       IxtadorText text = NewText("AB");

@@ -24,9 +24,9 @@ namespace Ixtador.Framework.Tests
       return new RtfGenerator().GenerateRtf(text.Select(c => Char(c)));
     }
 
-    private static List<IxtadorShape> Render(string rtf)
+    private static List<IxtadorShape> Render(string rtf, float width = 0, TextHorizontalAlign alignment = TextHorizontalAlign.Left, bool wordWrap = false)
     {
-      return TextUtil.GetAllTextData(rtf, 0, 0, TextHorizontalAlign.Left, TextVerticalAlign.Top, false, 0, TextLineSpaceStyle.Auto, TtfReturnType.Outline).GetRenderedShapeList();
+      return TextUtil.GetAllTextData(rtf, width, 0, alignment, TextVerticalAlign.Top, wordWrap, 0, TextLineSpaceStyle.Auto, TtfReturnType.Outline).GetRenderedShapeList();
     }
 
     private static RectangleF Bounds(IEnumerable<IxtadorShape> shapes)
@@ -265,6 +265,29 @@ namespace Ixtador.Framework.Tests
       List<IxtadorShape> shapes = Render(new RtfGenerator().GenerateRtf(new[] { Char('x') }.Concat(serif)));
 
       Assert.Equal(7.62f, Bounds(shapes.Skip(shapes.Count - 1)).Width, 2);
+    }
+
+    [Fact]
+    public void GetAllTextDataAlignsEachLineByItsParagraph()
+    {
+      CharacterSetting[] characters = "H\nH\nH".Select(c => Char(c)).ToArray();
+      characters[2].HorizontalAlignment = characters[3].HorizontalAlignment = HorizontalAlignmentType.Center;
+      characters[4].HorizontalAlignment = HorizontalAlignmentType.Right;
+
+      List<IxtadorShape> shapes = Render(new RtfGenerator().GenerateRtf(characters), 100);
+
+      Assert.Equal(new[] { 0.98f, 6.54f, 47.22f, 52.78f, 93.46f, 99.02f },
+        shapes.Select(s => Bounds(new[] { s })).SelectMany(b => new[] { b.Left, b.Right }).Select(x => (float)Math.Round(x, 2)));
+    }
+
+    [Fact]
+    public void GetAllTextDataGivesTheSpaceALineWrapsAtNoWidth()
+    {
+      // Both lines end where they do when a line break splits them.
+      List<IxtadorShape> right = Render(Rtf("HH HH"), 25, TextHorizontalAlign.Right, true);
+      Assert.Equal(24.02f, Bounds(right.Take(2)).Right, 2);
+      Assert.Equal(24.02f, Bounds(right.Skip(2)).Right, 2);
+      Assert.Equal(Bounds(Render(Rtf("HH\nHH"), 25, TextHorizontalAlign.Center, true)).Left, Bounds(Render(Rtf("HH HH"), 25, TextHorizontalAlign.Center, true)).Left, 2);
     }
 
     [Fact]

@@ -146,12 +146,13 @@ namespace Ixtador.Framework.Text
     }
 
     /// <summary>
-    /// Reads a control word after its backslash, with its parameter and one delimiter space, and acts on it
+    /// Reads a control word after its backslash, with its parameter and one delimiter space, and acts on it. The
+    /// word is lowercase, as in RTF, so hex digits after it that start with a letter are not read into it.
     /// </summary>
     private void ReadControlWord()
     {
       string previousWord = _lastWord;
-      string word = _lastWord = ReadWhile(char.IsLetter);
+      string word = _lastWord = ReadWhile(char.IsLower);
       string parameter;
       if (_floatWords.Contains(word))
       {
