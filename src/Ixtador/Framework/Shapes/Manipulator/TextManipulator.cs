@@ -265,10 +265,10 @@ public sealed class TextManipulator : IShapeManipulator
 		}
 		float elementX;
 		float elementY;
-		// The rotation angle is that of the first column (a, c). Dividing a and d by its cosine removes the
-		// rotation's share of those entries. For example, at angle 0 the cosine is 1, so elementX
-		// = a and elementY = d. Where the sine is larger (the cosine is 0 at 90 degrees), c and -b
-		// are divided by the sine instead.
+		// The rotation angle is that of the first column, (a, c). Dividing a and d by its cosine
+		// removes the rotation's share of those entries. For example, at angle 0 the cosine is 1,
+		// so elementX = a and elementY = d. Where the sine is larger (the cosine is 0 at 90
+		// degrees), c and -b are divided by the sine instead.
 		double slopeAngle = Points.SlopeAngle(c, a);
 		bool bySine = Math.Abs(Math.Sin(slopeAngle)) > Math.Abs(Math.Cos(slopeAngle));
 		elementX = (float)(bySine ? (double)c / Math.Sin(slopeAngle) : (double)a / Math.Cos(slopeAngle));
