@@ -196,5 +196,29 @@ namespace Ixtador.Framework.Tests
       IxtadorPolyline far = Box(10, 10, 11, 11);
       AssertRing(Single(PolygonClipper.PolygonClip(new[] { inner, far }, new[] { outer }, ClipOperation.ASubtractB)), far);
     }
+
+    [Fact]
+    public void UnionOfThreeSquaresOnTheGridIsOneRing()
+    {
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { A, B, Box(2, 2, 4, 4) }, ClipOperation.Union)),
+        Ring(0, 0, 2, 0, 2, 1, 3, 1, 3, 2, 4, 2, 4, 4, 2, 4, 2, 3, 1, 3, 1, 2, 0, 2));
+    }
+
+    [Fact]
+    public void ListsOfSeveralRingsTakePartByEveryRing()
+    {
+      IxtadorPolyline plate = Box(0, 0, 4, 4);
+      IxtadorPolyline left = Box(-1, 1, 1, 2);
+      IxtadorPolyline right = Box(3, 1, 5, 2);
+      IxtadorPolyline notched = Ring(0, 0, 4, 0, 4, 1, 3, 1, 3, 2, 4, 2, 4, 4, 0, 4, 0, 2, 1, 2, 1, 1, 0, 1);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { plate }, new[] { left, right }, ClipOperation.ASubtractB)), notched);
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { left, right }, new[] { plate }, ClipOperation.BSubtractA)), notched);
+      IList<IxtadorPolyline> parts = PolygonClipper.PolygonClip(new[] { left, right }, new[] { plate }, ClipOperation.ASubtractB);
+      Assert.Equal(2, parts.Count);
+      AssertRing(parts[0], Box(-1, 1, 0, 2));
+      AssertRing(parts[1], Box(4, 1, 5, 2));
+      AssertRing(Single(PolygonClipper.PolygonClip(new[] { left, right, plate }, ClipOperation.Union)),
+        Ring(-1, 1, 0, 1, 0, 0, 4, 0, 4, 1, 5, 1, 5, 2, 4, 2, 4, 4, 0, 4, 0, 2, -1, 2));
+    }
   }
 }

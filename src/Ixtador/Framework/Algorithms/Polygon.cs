@@ -270,8 +270,9 @@ namespace Ixtador.Framework.Algorithms {
 
 		/// <summary>
 		/// Segment crossing test for the ray cast. Parallel segments (denom 0) never count. A
-		/// parameter of exactly 0 or 1 counts as a hit, and if the other parameter is strictly
-		/// inside (0, 1), isColinear is set so the caller retries from another point.
+		/// parameter of exactly 0 or 1 counts as a hit when both parameters lie in [0, 1], and if
+		/// the other parameter is strictly inside (0, 1), isColinear is set so the caller retries
+		/// with another ray.
 		/// </summary>
 		private static bool IsEnclosed(Node AP1, Node AP2, Node BP1, Node BP2, ref Boolean isColinear) {
 			Boolean result = false;
@@ -288,7 +289,7 @@ namespace Ixtador.Framework.Algorithms {
 			} else {
 				Double ua = (((B4.X - B3.X) * (A3.Y - B3.Y)) - ((B4.Y - B3.Y) * (A3.X - B3.X))) / denom;
 				Double ub = (((A4.X - A3.X) * (A3.Y - B3.Y)) - ((A4.Y - A3.Y) * (A3.X - B3.X))) / denom;
-				if (ua == 0 || ub == 0 || ua == 1 || ub == 1) {
+				if ((ua == 0 || ub == 0 || ua == 1 || ub == 1) && ua >= 0 && ua <= 1 && ub >= 0 && ub <= 1) {
 					if ((ua > 0 && ua < 1) || (ub > 0 && ub < 1))
 						isColinear = true;
 
@@ -379,7 +380,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// <summary>
 		/// Casts a ray from the target's point to x = -1e10 at the same y and counts crossings with
 		/// this polygon's original edges. An odd count means inside. If the ray meets a vertex, the
-		/// test moves to the target's next node and counts again.
+		/// ray's far end is moved off the horizontal and the same point is counted again.
 		/// </summary>
 		private Boolean IsInside(Node target) {
 			Int32 numberOfIntersections = 0;
@@ -401,7 +402,7 @@ namespace Ixtador.Framework.Algorithms {
 							numberOfIntersections++;
 						}
 						if (B3IsEqB4) {
-							dummy = dummy.Next.Clone( );
+							dummy2.Y = dummy2.Y + 1.0;
 							numberOfIntersections = 0;
 							break;
 						}

@@ -57,7 +57,8 @@ namespace Ixtador.Framework.Algorithms {
 
 		/// <summary>
 		/// Folds the polylines left to right into one polygon. For Xor, a null result stops the
-		/// fold and is returned as it is.
+		/// fold and is returned as it is. For Union, each polyline is clipped by every ring merged
+		/// so far.
 		/// </summary>
 		private static Polygon UnionAllSubJacent(IList<IxtadorPolyline> polylineList, ClipOperation clippingType) {
 			Polygon aggregatedPolygon = null;
@@ -82,7 +83,9 @@ namespace Ixtador.Framework.Algorithms {
 
 				for (int i = 1; i < polylineList.Count; i++) {
 					Polygon targetPolygon = ShapeToPolygon(polylineList[i]);
-					aggregatedPolygon = aggregatedPolygon.Clip(targetPolygon, clippingType);
+					for (Polygon merged = aggregatedPolygon; merged != null; merged = merged.FirstNode.NextPolygon)
+						targetPolygon = targetPolygon.Clip(merged, clippingType);
+					aggregatedPolygon = targetPolygon;
 				}
 			}
 
@@ -92,7 +95,8 @@ namespace Ixtador.Framework.Algorithms {
 		/// <summary>
 		/// Each list is first merged by union. BSubtractA is done as B.Clip(A, ASubtractB). If only
 		/// the side subtracted from has geometry, its merge is returned unchanged; if only the other
-		/// side has, the result is null.
+		/// side has, the result is null. Every ring of the side subtracted from is clipped by every
+		/// ring of the other merge.
 		/// </summary>
 		private static Polygon UnionAndOr(IList<IxtadorPolyline> polylineListA, IList<IxtadorPolyline> polylineListB, ClipOperation clippingType) {
 			Polygon returnValue = null;
@@ -104,7 +108,7 @@ namespace Ixtador.Framework.Algorithms {
 				returnValue = polylineAggregateA;
 
 				if (polylineAggregateB != null) {
-					returnValue = polylineAggregateA.Clip(polylineAggregateB, clippingType);
+					returnValue = ClipByEveryRing(polylineAggregateA, polylineAggregateB, clippingType);
 				}
 			} else if (clippingType == ClipOperation.BSubtractA) {
 				if (polylineAggregateB != null) {
@@ -112,12 +116,40 @@ namespace Ixtador.Framework.Algorithms {
 					// if B has geometry in it as well as A,
 					// B becomes the clippee in the B-A operation.
 					if (polylineAggregateA != null) {
-						returnValue = polylineAggregateB.Clip(polylineAggregateA, ClipOperation.ASubtractB);
+						returnValue = ClipByEveryRing(polylineAggregateB, polylineAggregateA, ClipOperation.ASubtractB);
 					}
 				}
 			}
 
 			return returnValue;
+		}
+
+		/// <summary>
+		/// Each ring of clipped, with the answers so far chained after it, is clipped by every ring
+		/// of merge in turn, so its answer comes before those of the rings ahead of it.
+		/// </summary>
+		private static Polygon ClipByEveryRing(Polygon clipped, Polygon merge, ClipOperation clippingType) {
+			Polygon answers = null;
+			while (clipped != null) {
+				Polygon part = clipped;
+				clipped = part.FirstNode.NextPolygon;
+				part.FirstNode.NextPolygon = answers;
+				for (Polygon ring = merge; ring != null; ring = ring.FirstNode.NextPolygon)
+					part = ClipEveryRing(part, ring, answers, clippingType);
+				answers = part;
+			}
+			return answers;
+		}
+
+		/// <summary>
+		/// Clips the rings chained after clipped first, up to the answers, so Clip chains their
+		/// answers after its own.
+		/// </summary>
+		private static Polygon ClipEveryRing(Polygon clipped, Polygon ring, Polygon answers, ClipOperation clippingType) {
+			if (clipped == answers)
+				return answers;
+			clipped.FirstNode.NextPolygon = ClipEveryRing(clipped.FirstNode.NextPolygon, ring, answers, clippingType);
+			return clipped.Clip(ring, clippingType);
 		}
 
 		/// <summary>
