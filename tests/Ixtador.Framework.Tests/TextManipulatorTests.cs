@@ -137,15 +137,7 @@ namespace Ixtador.Framework.Tests
       _manipulator.Transform(text, 1.732f, -0.5f, 1f, 0.866f, 0f, 0f);
       AssertPoint(17.32f, 10, text.Position, 2);
       Assert.Equal(30f, text.TextAngle, 2);
-
-      Matrix frame = new Matrix();
-      frame.Scale(text.ScaleX / 100f, text.ScaleY / 100f, MatrixOrder.Append);
-      frame.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
-      frame.Rotate(text.TextAngle, MatrixOrder.Append);
-      frame.Scale(text.FontSize / 10f, text.FontSize / 10f, MatrixOrder.Append);
-      PointF[] axes = { new PointF(1, 0), new PointF(0, 1) };
-      frame.TransformVectors(axes);
-      Assert.Equal(new[] { 1.732f, 1f, -0.5f, 0.866f }, new[] { axes[0].X, axes[0].Y, axes[1].X, axes[1].Y }, new FloatComparer());
+      Assert.Equal(new[] { 1.732f, 1f, -0.5f, 0.866f }, FrameAxes(text), new FloatComparer());
     }
 
     [Fact]
@@ -158,7 +150,13 @@ namespace Ixtador.Framework.Tests
       AssertPoint(20, 0, text.Position);
       Assert.Equal(90f, text.TextAngle, 3);
 
-      // E(p) = FontSize / 10 * Rot(TextAngle) * Shear(tan ShearX) * Scale(ScaleX / 100, ScaleY / 100) * p.
+      Assert.Equal(new[] { 0f, 1f, -2f, 0f }, FrameAxes(text), new FloatComparer());
+    }
+
+    // The frame's local x and y axes, E(p) = FontSize / 10 * Rot(TextAngle) * Shear(tan ShearX) * Scale(ScaleX / 100,
+    // ScaleY / 100) * p, as x1, y1, x2, y2.
+    private static float[] FrameAxes(IxtadorText text)
+    {
       Matrix frame = new Matrix();
       frame.Scale(text.ScaleX / 100f, text.ScaleY / 100f, MatrixOrder.Append);
       frame.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
@@ -166,7 +164,7 @@ namespace Ixtador.Framework.Tests
       frame.Scale(text.FontSize / 10f, text.FontSize / 10f, MatrixOrder.Append);
       PointF[] axes = { new PointF(1, 0), new PointF(0, 1) };
       frame.TransformVectors(axes);
-      Assert.Equal(new[] { 0f, 1f, -2f, 0f }, new[] { axes[0].X, axes[0].Y, axes[1].X, axes[1].Y }, new FloatComparer());
+      return new[] { axes[0].X, axes[0].Y, axes[1].X, axes[1].Y };
     }
 
     [Theory]
