@@ -74,7 +74,7 @@ namespace A
               double candidateArea = candidate.gjk();
               // Candidates are kept only if their absolute area moves the right way against the
               // piece: larger when the flag is set, smaller otherwise.
-              if ((flag && QP.A(candidateArea) > pieceArea) || (!flag && QP.A(candidateArea) < QP.A(pieceArea)))
+              if ((flag && QP.A(candidateArea) > QP.A(pieceArea)) || (!flag && QP.A(candidateArea) < QP.A(pieceArea)))
               {
                 // A negative product means the candidate's area sign differs from the piece's, so
                 // its vertex list is passed to PFD.

@@ -57,9 +57,9 @@ namespace A
       List<RB> sortedByY = MGD.A(rectPolyBulgeEdges);
       int edgeCount = TFD.A(edges);
       int segmentCount = LGD.A(rectPolyBulgeEdges);
-      // Returns early only when both lists are empty; the first element reads below still need
-      // segments to be present.
-      if (edgeCount == 0 && segmentCount == 0)
+      // Returns early when either list is empty: with no segments no edge can come too close,
+      // and the first element reads below need segments to be present.
+      if (edgeCount == 0 || segmentCount == 0)
         return;
       KGD.A(rectPolyBulgeEdges, new Comparison<RB>(RB.A));
       KGD.A(sortedByY, new Comparison<RB>(RB.B));

@@ -707,7 +707,7 @@ namespace A
                         UID.A(points, EHD.A(split) + inserted, BED.A(BHD.A(split), CHD.A(split)));
                         ++inserted;
                         partEnd = EHD.A(split) + inserted;
-                        nextStart = partEnd - 2;
+                        nextStart = partEnd - 1;
                     }
 
                     if (partEnd - partStart >= 2)
