@@ -180,8 +180,10 @@ namespace Ixtador.Framework.Tests
       polar.Manipulator.Move(polar, 1f, 2f);
       Places(polar.ShapeCollection, 11, 2, 1, 12, -9, 2, 1, -8);
       polar = NewPolar();
+      polar.ElementCenter.X = 10f;
       polar.Manipulator.Rotate(polar, 90f);
       Places(polar.ShapeCollection, 0, 10, -10, 0, 0, -10, 10, 0);
+      At(polar.ElementCenter, 0, 10);
       polar = NewPolar();
       polar.Manipulator.Scale(polar, 2f);
       Places(polar.ShapeCollection, 20, 0, 0, 20, -20, 0, 0, -20);
@@ -215,8 +217,8 @@ namespace Ixtador.Framework.Tests
       Assert.False(m.IsPointOnTheShape(polar, new IxtadorPoint(11, 1)));
       Assert.True(m.CrossesRectangle(polar, IxtadorRectangle.CreateNew(3.8f, 5f, 11.7f, 11.9f)));
       Assert.False(m.CrossesRectangle(polar, IxtadorRectangle.CreateNew(3.8f, 5f, 1.7f, 1.9f)));
-      Assert.True(m.InsideRectangle(polar, IxtadorRectangle.CreateNew(-11f, -5f, -1f, 3f)));
-      Assert.False(m.InsideRectangle(polar, IxtadorRectangle.CreateNew(-11f, -7f, -1f, 3f)));
+      Assert.True(m.InsideRectangle(polar, IxtadorRectangle.CreateNew(-11f, 15f, -11f, 13f)));
+      Assert.False(m.InsideRectangle(polar, IxtadorRectangle.CreateNew(-11f, -5f, -1f, 3f)));
       Assert.Equal(0f, m.ShortestDistanceFromPoint(polar, new IxtadorPoint(11, 1)));
       Assert.Equal(2f, m.ShortestDistanceFromPoint(polar, new IxtadorPoint(16, 1)), 4);
       Assert.Null(m.ClosestPointTo(polar, new IxtadorPoint(16, 1)));
@@ -248,6 +250,8 @@ namespace Ixtador.Framework.Tests
       At(box.UpperRightPoint, 26f, 7f);
       Assert.Equal(1f, grid.Manipulator.ShortestDistanceFromPoint(grid, new IxtadorPoint(25, 1)), 4);
       Assert.Null(grid.Manipulator.ClosestPointTo(grid, new IxtadorPoint(25, 1)));
+      Assert.True(grid.Manipulator.InsideRectangle(grid, IxtadorRectangle.CreateNew(-1f, 25f, -1f, 8f)));
+      Assert.False(grid.Manipulator.InsideRectangle(grid, IxtadorRectangle.CreateNew(-1f, 5f, -1f, 3f)));
 
       // An array with no copies gives no bounds and leaves the values alone.
       polar.Count = 0;

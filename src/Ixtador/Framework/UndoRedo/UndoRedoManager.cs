@@ -212,14 +212,17 @@ namespace Ixtador.Framework.UndoRedo
 		}
 		/// <summary>
 		/// Stores the id before refreshing, so Undo, Redo and RefreshViews then act on this
-		/// document. Unlike those methods, this one refreshes without first checking that a stack
-		/// is registered under the id.
+		/// document. Like those methods, this one refreshes only when a stack is registered under
+		/// the id.
 		/// </summary>
 		public void SetCurrentUndoRedoStack(int currentUndoRedoStackId)
 		{
 			this.currentUndoRedoStackId = currentUndoRedoStackId;
-			UpdateButtons(currentUndoRedoStackId);
-			UpdateHistoryViewers(currentUndoRedoStackId);
+			if (undoRedoStacks.Contains(currentUndoRedoStackId))
+			{
+				UpdateButtons(currentUndoRedoStackId);
+				UpdateHistoryViewers(currentUndoRedoStackId);
+			}
 		}
 		/// <summary>
 		/// The list for an id is created on first registration. Adding the same wrapper twice keeps

@@ -68,9 +68,10 @@ namespace Ixtador.Framework.Shapes.Manipulator
         public void Rotate(IxtadorShape shape, float angle)
         {
             IxtadorPolarArray aPolarArray = (IxtadorPolarArray)shape;
-            // This overload rotates only the first element centre and the origin; ElementCenter is
-            // left as it is before Update rebuilds the array.
+            // All three defining points turn by the same angle, as in the overload with a reference
+            // point, before Update rebuilds the array.
             aPolarArray.FirstElementCenter.Rotate(angle);
+            aPolarArray.ElementCenter.Rotate(angle);
             aPolarArray.Origin.Rotate(angle);
             aPolarArray.Update();
         }
@@ -235,11 +236,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
             foreach (var shaneInCollection in collection)
             {
-                // The result is true as soon as any one element lies inside the rectangle, so the
-                // whole array does not have to fit.
-                if (shaneInCollection.Manipulator.InsideRectangle(shaneInCollection, rect))
+                // The result is false as soon as any one element lies outside the rectangle, so the
+                // whole array has to fit; an empty collection gives false.
+                bRes = shaneInCollection.Manipulator.InsideRectangle(shaneInCollection, rect);
+                if (!bRes)
                 {
-                    bRes = true;
                     break;
                 }
             }

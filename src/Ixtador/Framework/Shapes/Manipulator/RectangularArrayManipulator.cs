@@ -230,11 +230,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IEnumerable<IxtadorShape> collection = ((IxtadorRectangularArray)shape).ShapeCollection;
             foreach (var shaneInCollection in collection)
             {
-                // The result is true as soon as any one element lies inside the rectangle, so the
-                // whole grid does not have to fit.
-                if (shaneInCollection.Manipulator.InsideRectangle(shaneInCollection, rect))
+                // The result is false as soon as any one element lies outside the rectangle, so the
+                // whole grid has to fit; an empty collection gives false.
+                bRes = shaneInCollection.Manipulator.InsideRectangle(shaneInCollection, rect);
+                if (!bRes)
                 {
-                    bRes = true;
                     break;
                 }
             }
