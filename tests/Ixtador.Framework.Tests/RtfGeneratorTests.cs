@@ -56,7 +56,7 @@ namespace Ixtador.Framework.Tests
 
       string rtf = generator.GenerateRtf(settings);
 
-      Assert.StartsWith(@"{\rtf1\utf8{\colortbl{\red0\green255\blue Arial}}{\red1\green255\blue Courier New}}}", rtf);
+      Assert.StartsWith(@"{\rtf1\utf8{\colortbl{\red0\green255\blue Arial}{\red1\green255\blue Courier New}}{\*\hatchListTable", rtf);
       Assert.Equal(4, Regex.Matches(rtf, @"\\hatchList\d").Count);
       Assert.Contains(@"{\*\hatchList0{\*\linetyp{\hatchPatternType 0{\byte 3{\point 2{\point 45{\red 200{\char yn 1"
         + @"{\red 1{\red 2{\red 4{\point CDCCCC3D{\widowctrl 1{\red 0000803F{\red 00000000{\red 00000000{\widowctrl 1}}", rtf);

@@ -51,9 +51,9 @@ namespace Ixtador.Framework.Tests
     {
       List<IxtadorShape> shapes = Render(Rtf("Hi"));
 
-      // 'H' is one contour, 'i' two; each is closed by the flag or by its last vertex.
+      // 'H' is one contour, 'i' two; each is closed by the flag, its repeated last vertex dropped.
       Assert.Equal(3, shapes.Count);
-      Assert.All(shapes.Cast<IxtadorPolyline>(), p => Assert.True(p.Closed || p.Points[0] == p.Points[p.Points.Count - 1]));
+      Assert.All(shapes.Cast<IxtadorPolyline>(), p => Assert.True(p.BorderVisible && p.Points[0] != p.Points[p.Points.Count - 1]));
       RectangleF h = Bounds(shapes.Take(1));
       RectangleF i = Bounds(shapes.Skip(1));
       Assert.True(i.Left > h.Right);
@@ -85,6 +85,15 @@ namespace Ixtador.Framework.Tests
     private static int[] GetTextData(IntPtr handle, string rtf, float[] bounding)
     {
       return TextUtil.GetTextData(handle, rtf, 0, 0, TextHorizontalAlign.Left, TextVerticalAlign.Top, false, 0, MarkingOrder.None, TextLineSpaceStyle.Auto, bounding);
+    }
+
+    [Fact]
+    public void GetAllTextDataForgetsTheIndentPositionsOfTheTextBefore()
+    {
+      RectangleF expected = Bounds(Render("\\pard\\tx1440 A\tB"));
+      Render("\\tx720 A\tB");
+
+      Assert.Equal(expected, Bounds(Render("\\tx1440 A\tB")));
     }
 
     [Fact]

@@ -239,7 +239,7 @@ namespace Ixtador.Framework.Text
                 sm_sb.Append(@"\blue");
                 sm_sb.Append(" ");
                 sm_sb.Append(Convert_1Byte(fontName));
-                sm_sb.Append("}}");
+                sm_sb.Append("}");
 
                 i += 1;
             }

@@ -50,8 +50,7 @@ namespace Ixtador.Framework.Util
         /// <param name="shapes">Ana shape listesi</param>
         private static void UpdateSpecialMarkingOrder(List<IxtadorShape> shapes)
         {
-            // The step is 2, so only shapes at even indices 0, 2, 4 and so on are examined.
-            for (int i = 0; i < shapes.Count; i += 2)
+            for (int i = 0; i < shapes.Count; i++)
             {
                 if (shapes[i].ShapeType == IxtadorShapeType.Polyline)
                 {
@@ -228,6 +227,7 @@ namespace Ixtador.Framework.Util
             _characterSetting = new CharacterSetting();
             _characterMarkingOrder = MarkingOrder.None;
             _textMarkingOrderHolderList.Clear();
+            _indentPositionList.Clear();
         }
         #endregion
 
@@ -1394,6 +1394,7 @@ namespace Ixtador.Framework.Util
                 // value is left as it was.
                 updatedFontName = familiy.Name;
             }
+            txtInstalledFontCollection.Dispose();
             return ret;
         }
 
@@ -1451,6 +1452,7 @@ namespace Ixtador.Framework.Util
                     updatedFontName = installedFontName;
                 }
             }
+            txtInstalledFontCollection.Dispose();
             return ret;
         }
         #endregion FONT UTILITY
