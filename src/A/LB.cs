@@ -1,3 +1,4 @@
+using System;
 using Ixtador.Framework.Hatching;
 
 namespace A
@@ -26,32 +27,32 @@ namespace A
     public LB(double startX, double startY, double endX, double endY, FB direction)
       : base()
     {
-      GFD.A(this, direction);
-      FFD.A(this, new HatchPoint(startX, startY));
-      EFD.A(this, new HatchPoint(endX, endY));
+      this.EdgeDirection = direction;
+      this.StartPoint = new HatchPoint(startX, startY);
+      this.EndPoint = new HatchPoint(endX, endY);
       // For one direction value the X bounds are stored from the end point first, so MinX and MaxX
       // depend on the direction passed here rather than on comparing the coordinates.
       if ((int)direction == GD.A(24096))
       {
-        DFD.A(this, endX);
-        CFD.A(this, startX);
+        this.MinX = endX;
+        this.MaxX = startX;
       }
       else
       {
-        DFD.A(this, startX);
-        CFD.A(this, endX);
+        this.MinX = startX;
+        this.MaxX = endX;
       }
       // Y bounds are ordered by comparing the values, so MinY is never above MaxY whatever the
       // direction is.
       if (startY > endY)
       {
-        BFD.A(this, endY);
-        AFD.A(this, startY);
+        this.MinY = endY;
+        this.MaxY = startY;
       }
       else
       {
-        BFD.A(this, startY);
-        AFD.A(this, endY);
+        this.MinY = startY;
+        this.MaxY = endY;
       }
     }
 
@@ -115,25 +116,25 @@ namespace A
     /// </summary>
     public void A()
     {
-      if ((int)KDD.B(this) == GD.A(24092))
+      if ((int)this.EdgeDirection == GD.A(24092))
       {
-        DFD.A(this, JDD.A(HFD.A(this)));
-        CFD.A(this, JDD.A(IFD.A(this)));
+        this.MinX = this.EndPoint.X;
+        this.MaxX = this.StartPoint.X;
       }
       else
       {
-        DFD.A(this, JDD.A(IFD.A(this)));
-        CFD.A(this, JDD.A(HFD.A(this)));
+        this.MinX = this.StartPoint.X;
+        this.MaxX = this.EndPoint.X;
       }
-      if (IDD.A(IFD.A(this)) > IDD.A(HFD.A(this)))
+      if (this.StartPoint.Y > this.EndPoint.Y)
       {
-        BFD.A(this, IDD.A(HFD.A(this)));
-        AFD.A(this, IDD.A(IFD.A(this)));
+        this.MinY = this.EndPoint.Y;
+        this.MaxY = this.StartPoint.Y;
       }
       else
       {
-        BFD.A(this, IDD.A(IFD.A(this)));
-        AFD.A(this, IDD.A(HFD.A(this)));
+        this.MinY = this.StartPoint.Y;
+        this.MaxY = this.EndPoint.Y;
       }
     }
 
@@ -143,32 +144,32 @@ namespace A
     /// </summary>
     public static int A(LB first, LB second)
     {
-      double firstStartX = JDD.A(IFD.B(first));
-      double firstEndX = JDD.A(HFD.B(first));
-      double secondStartX = JDD.A(IFD.B(second));
-      double secondEndX = JDD.A(HFD.B(second));
-      double firstLowX = CED.A(firstStartX, firstEndX);
-      double secondLowX = CED.A(secondStartX, secondEndX);
-      int result = MN.A(ref firstLowX, secondLowX);
+      double firstStartX = first.StartPoint.X;
+      double firstEndX = first.EndPoint.X;
+      double secondStartX = second.StartPoint.X;
+      double secondEndX = second.EndPoint.X;
+      double firstLowX = Math.Min(firstStartX, firstEndX);
+      double secondLowX = Math.Min(secondStartX, secondEndX);
+      int result = firstLowX.CompareTo(secondLowX);
       if (result == 0)
       {
-        double firstHighX = DED.A(firstStartX, firstEndX);
-        double secondHighX = DED.A(secondStartX, secondEndX);
-        result = MN.A(ref firstHighX, secondHighX);
+        double firstHighX = Math.Max(firstStartX, firstEndX);
+        double secondHighX = Math.Max(secondStartX, secondEndX);
+        result = firstHighX.CompareTo(secondHighX);
         if (result == 0)
         {
-          double firstStartY = IDD.A(IFD.B(first));
-          double firstEndY = IDD.A(HFD.B(first));
-          double secondStartY = IDD.A(IFD.B(second));
-          double secondEndY = IDD.A(HFD.B(second));
-          double firstLowY = CED.A(firstStartY, firstEndY);
-          double secondLowY = CED.A(secondStartY, secondEndY);
-          result = MN.A(ref firstLowY, secondLowY);
+          double firstStartY = first.StartPoint.Y;
+          double firstEndY = first.EndPoint.Y;
+          double secondStartY = second.StartPoint.Y;
+          double secondEndY = second.EndPoint.Y;
+          double firstLowY = Math.Min(firstStartY, firstEndY);
+          double secondLowY = Math.Min(secondStartY, secondEndY);
+          result = firstLowY.CompareTo(secondLowY);
           if (result == 0)
           {
-            double firstHighY = DED.A(firstStartY, firstEndY);
-            double secondHighY = DED.A(secondStartY, secondEndY);
-            result = MN.A(ref firstHighY, secondHighY);
+            double firstHighY = Math.Max(firstStartY, firstEndY);
+            double secondHighY = Math.Max(secondStartY, secondEndY);
+            result = firstHighY.CompareTo(secondHighY);
           }
         }
       }
@@ -177,14 +178,14 @@ namespace A
 
     public static int B(LB first, LB second)
     {
-      double a = JFD.A(first);
-      return MN.A(ref a, JFD.A(second));
+      double a = first.MinX;
+      return a.CompareTo(second.MinX);
     }
 
     public static int C(LB first, LB second)
     {
-      double a = KFD.A(first);
-      return MN.A(ref a, KFD.A(second));
+      double a = first.MinY;
+      return a.CompareTo(second.MinY);
     }
 
     /// <summary>
@@ -194,18 +195,18 @@ namespace A
     internal LB gjl()
     {
       LB copy = new LB();
-      FFD.B(copy, IFD.A(this).A());
-      EFD.B(copy, HFD.A(this).A());
-      GFD.B(copy, KDD.B(this));
-      NFD.A(copy, OFD.A(this));
-      LFD.A(copy, MFD.A(this));
+      copy.StartPoint = this.StartPoint.A();
+      copy.EndPoint = this.EndPoint.A();
+      copy.EdgeDirection = this.EdgeDirection;
+      copy.Loop = this.Loop;
+      copy.NextEdge = this.NextEdge;
       return copy;
     }
 
     public override string ToString()
     {
-      double value = JFD.B(this);
-      return BH.A(ref value);
+      double value = this.MinX;
+      return value.ToString();
     }
   }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace A
@@ -17,8 +18,8 @@ namespace A
     {
       JB bulge;
       int startIndex = GD.A(24100);
-      List<JB> resultantOffsetBulges = HED.A();
-      if (!ZED.B(source))
+      List<JB> resultantOffsetBulges = new List<JB>();
+      if (!source.Simple)
       {
         source.B(offset);
         SB.A(source, resultantOffsetBulges, GD.A(24104) != 0, offset);
@@ -26,23 +27,23 @@ namespace A
       else
       {
         startIndex = GD.A(24108);
-        FED.A(resultantOffsetBulges, source.A());
+        resultantOffsetBulges.Add(source.A());
       }
-      for (int count = JED.A(resultantOffsetBulges), i = startIndex; i < count; i += GD.A(24120))
+      for (int count = resultantOffsetBulges.Count, i = startIndex; i < count; i += GD.A(24120))
       {
-        bulge = MED.A(resultantOffsetBulges, i);
-        FED.A(results, bulge);
+        bulge = resultantOffsetBulges[i];
+        results.Add(bulge);
         // Pieces with area above the threshold have their vertex list passed to PFD, unless
         // skipReverse is set.
         if (!skipReverse && bulge.gjk() > GD.gik(24112))
-          PFD.A(YDD.A(bulge));
+          bulge.Points.Reverse();
       }
     }
 
     private static void A(double offset, List<JB> results, JB source, bool skipSplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle)
     {
-      List<JB> resultantOffsetBulges1 = HED.A();
-      List<JB> resultantOffsetBulges2 = HED.A();
+      List<JB> resultantOffsetBulges1 = new List<JB>();
+      List<JB> resultantOffsetBulges2 = new List<JB>();
       JB offsetBulge;
       JB candidate;
       // The flag is set when the signed area and the offset have opposite signs; it is passed to
@@ -52,35 +53,35 @@ namespace A
       if (!skipSplit)
         SB.A(source, resultantOffsetBulges1, flag, offset);
       else
-        FED.A(resultantOffsetBulges1, source);
-      int count = JED.A(resultantOffsetBulges1);
+        resultantOffsetBulges1.Add(source);
+      int count = resultantOffsetBulges1.Count;
       for (int i = GD.A(24132); i < count; i += GD.A(24164))
       {
-        JB piece = MED.A(resultantOffsetBulges1, i);
+        JB piece = resultantOffsetBulges1[i];
         double pieceArea = piece.gjk();
         // Pieces with exactly the threshold area are skipped and never offset.
         if (pieceArea != GD.gik(24136))
         {
-          KED.A(resultantOffsetBulges2);
+          resultantOffsetBulges2.Clear();
           offsetBulge = new JB();
           piece.A(offsetBulge, offset, flag, cornerStyle);
           offsetBulge.B(offset);
           SB.A(offsetBulge, resultantOffsetBulges2, flag, offset);
-          for (int index = GD.A(24144); index < JED.A(resultantOffsetBulges2); index += GD.A(24160))
+          for (int index = GD.A(24144); index < resultantOffsetBulges2.Count; index += GD.A(24160))
           {
-            candidate = MED.A(resultantOffsetBulges2, index);
-            if (XDD.A(YDD.A(candidate)) > GD.A(24148))
+            candidate = resultantOffsetBulges2[index];
+            if (candidate.Points.Count > GD.A(24148))
             {
               double candidateArea = candidate.gjk();
               // Candidates are kept only if their absolute area moves the right way against the
               // piece: larger when the flag is set, smaller otherwise.
-              if ((flag && QP.A(candidateArea) > QP.A(pieceArea)) || (!flag && QP.A(candidateArea) < QP.A(pieceArea)))
+              if ((flag && Math.Abs(candidateArea) > Math.Abs(pieceArea)) || (!flag && Math.Abs(candidateArea) < Math.Abs(pieceArea)))
               {
                 // A negative product means the candidate's area sign differs from the piece's, so
                 // its vertex list is passed to PFD.
                 if (pieceArea * candidateArea < GD.gik(24152))
-                  PFD.A(YDD.A(candidate));
-                FED.A(results, candidate);
+                  candidate.Points.Reverse();
+                results.Add(candidate);
               }
             }
           }
@@ -94,17 +95,17 @@ namespace A
     /// </summary>
     public static void B(double offset, JB source, List<JB> results, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool skipReverse)
     {
-      List<JB> resultantOffsetBulges = HED.A();
+      List<JB> resultantOffsetBulges = new List<JB>();
       JB bulge;
-      bool wasClosed = WDD.A(source);
-      ZDD.A(source, GD.A(24168) != 0);
+      bool wasClosed = source.Closed;
+      source.Closed = GD.A(24168) != 0;
       MB.A(source, resultantOffsetBulges, skipReverse, offset);
-      for (int count = JED.A(resultantOffsetBulges), index = GD.A(24172); index < count; index += GD.A(24180))
+      for (int count = resultantOffsetBulges.Count, index = GD.A(24172); index < count; index += GD.A(24180))
       {
-        bulge = MED.A(resultantOffsetBulges, index);
+        bulge = resultantOffsetBulges[index];
         MB.A(offset, results, bulge, GD.A(24176) != 0, cornerStyle);
       }
-      ZDD.A(source, wasClosed);
+      source.Closed = wasClosed;
     }
   }
 }

@@ -18,27 +18,27 @@ namespace A
     /// </summary>
     private static void A(List<NB> loops, List<JB> results, double distance)
     {
-      int loopCount = AGD.A(loops);
+      int loopCount = loops.Count;
       NB loop;
       JB mjb;
       List<HatchPoint> vertexesStartPoints;
       double minArea = distance * distance;
       for (int index1 = GD.A(24324); index1 < loopCount; index1 += GD.A(24344))
       {
-        loop = ZFD.A(loops, index1);
-        if (YFD.A(loop) == default(KB))
+        loop = loops[index1];
+        if (loop.LoopState == default(KB))
         {
           mjb = new JB();
-          ZDD.A(mjb, GD.A(24328) != 0);
-          vertexesStartPoints = YDD.A(mjb);
-          List<LB> offsetEdges = WFD.B(loop);
-          int count = TFD.A(offsetEdges);
+          mjb.Closed = GD.A(24328) != 0;
+          vertexesStartPoints = mjb.Points;
+          List<LB> offsetEdges = loop.OffsetEdges;
+          int count = offsetEdges.Count;
           for (int index2 = GD.A(24332); index2 < count; index2 += GD.A(24336))
-            AED.A(vertexesStartPoints, IFD.B(SFD.A(offsetEdges, index2)).A());
-          if (QP.A(mjb.gjk()) > minArea)
+            vertexesStartPoints.Add(offsetEdges[index2].StartPoint.A());
+          if (Math.Abs(mjb.gjk()) > minArea)
           {
-            YED.A(mjb, GD.A(24340) != 0);
-            FED.A(results, mjb);
+            mjb.Simple = GD.A(24340) != 0;
+            results.Add(mjb);
           }
         }
       }
@@ -50,54 +50,54 @@ namespace A
     /// </summary>
     private static void A(List<LB> edges, List<JB> bulges, double distance)
     {
-      distance = QP.A(distance) * GD.gik(24348);
+      distance = Math.Abs(distance) * GD.gik(24348);
       double squaredDistance = distance * distance;
-      List<RB> rectPolyBulgeEdges = NGD.A();
+      List<RB> rectPolyBulgeEdges = new List<RB>();
       OB.A(bulges, rectPolyBulgeEdges);
-      List<RB> sortedByY = MGD.A(rectPolyBulgeEdges);
-      int edgeCount = TFD.A(edges);
-      int segmentCount = LGD.A(rectPolyBulgeEdges);
+      List<RB> sortedByY = new List<RB>(rectPolyBulgeEdges);
+      int edgeCount = edges.Count;
+      int segmentCount = rectPolyBulgeEdges.Count;
       // Returns early when either list is empty: with no segments no edge can come too close,
       // and the first element reads below need segments to be present.
       if (edgeCount == 0 || segmentCount == 0)
         return;
-      KGD.A(rectPolyBulgeEdges, new Comparison<RB>(RB.A));
-      KGD.A(sortedByY, new Comparison<RB>(RB.B));
+      rectPolyBulgeEdges.Sort(new Comparison<RB>(RB.A));
+      sortedByY.Sort(new Comparison<RB>(RB.B));
       LB lb;
       RB lrb;
-      double firstX = EGD.A(HGD.A(rectPolyBulgeEdges, GD.A(24356)));
-      double firstY = FGD.A(HGD.A(sortedByY, GD.A(24360)));
+      double firstX = rectPolyBulgeEdges[GD.A(24356)].XMin;
+      double firstY = sortedByY[GD.A(24360)].YMin;
       for (int offIndex = GD.A(24364); offIndex < edgeCount; offIndex += GD.A(24392))
       {
-        lb = SFD.A(edges, offIndex);
-        if (YFD.A(OFD.B(lb)) == default(KB))
+        lb = edges[offIndex];
+        if (lb.Loop.LoopState == default(KB))
         {
-          double low = KFD.A(lb) - distance;
-          double high = JGD.A(lb) + distance;
-          double left = JFD.A(lb) - distance;
-          double right = IGD.A(lb) + distance;
+          double low = lb.MinY - distance;
+          double high = lb.MaxY + distance;
+          double left = lb.MinX - distance;
+          double right = lb.MaxX + distance;
           // Picks whichever sorted list gives the shorter scan, by X or by Y, based on how far the
           // padded box lies from the first segment.
           if (left - firstX < low - firstY)
           {
             for (int index = GD.A(24368); index < segmentCount; index += GD.A(24376))
             {
-              lrb = HGD.A(rectPolyBulgeEdges, index);
-              if (DGD.A(lrb) > left)
+              lrb = rectPolyBulgeEdges[index];
+              if (lrb.XMax > left)
               {
                 // Segments are sorted by lower X, so once one starts beyond the right edge no
                 // later segment can overlap.
-                if (!(right > EGD.A(lrb)))
+                if (!(right > lrb.XMin))
                   break;
-                if (FGD.A(lrb) < high)
+                if (lrb.YMin < high)
                 {
-                  if (GGD.A(lrb) > low)
+                  if (lrb.YMax > low)
                   {
-                    if (OB.A(JDD.A(IFD.B(lb)), IDD.A(IFD.B(lb)), JDD.A(HFD.B(lb)), IDD.A(HFD.B(lb)), JDD.A(CGD.A(lrb)), IDD.A(CGD.A(lrb)), JDD.A(BGD.A(lrb)), IDD.A(BGD.A(lrb)), distance, squaredDistance))
+                    if (OB.A(lb.StartPoint.X, lb.StartPoint.Y, lb.EndPoint.X, lb.EndPoint.Y, lrb.StartPoint.X, lrb.StartPoint.Y, lrb.EndPoint.X, lrb.EndPoint.Y, distance, squaredDistance))
                     {
                       // One close segment is enough to reject the whole loop, so the scan stops
                       // there.
-                      QFD.B(OFD.B(lb), (KB)GD.A(24372));
+                      lb.Loop.LoopState = (KB)GD.A(24372);
                       break;
                     }
                   }
@@ -109,16 +109,16 @@ namespace A
           {
             for (int index = GD.A(24380); index < segmentCount; index += GD.A(24388))
             {
-              lrb = HGD.A(sortedByY, index);
-              if (GGD.A(lrb) > low)
+              lrb = sortedByY[index];
+              if (lrb.YMax > low)
               {
-                if (!(high > FGD.A(lrb)))
+                if (!(high > lrb.YMin))
                   break;
-                if (!(EGD.A(lrb) >= right) && !(DGD.A(lrb) <= left))
+                if (!(lrb.XMin >= right) && !(lrb.XMax <= left))
                 {
-                  if (OB.A(JDD.A(IFD.B(lb)), IDD.A(IFD.B(lb)), JDD.A(HFD.B(lb)), IDD.A(HFD.B(lb)), JDD.A(CGD.A(lrb)), IDD.A(CGD.A(lrb)), JDD.A(BGD.A(lrb)), IDD.A(BGD.A(lrb)), distance, squaredDistance))
+                  if (OB.A(lb.StartPoint.X, lb.StartPoint.Y, lb.EndPoint.X, lb.EndPoint.Y, lrb.StartPoint.X, lrb.StartPoint.Y, lrb.EndPoint.X, lrb.EndPoint.Y, distance, squaredDistance))
                   {
-                    QFD.B(OFD.B(lb), (KB)GD.A(24384));
+                    lb.Loop.LoopState = (KB)GD.A(24384);
                     break;
                   }
                 }
@@ -139,22 +139,22 @@ namespace A
       List<HatchPoint> vertexesStartPoints1;
       HatchPoint hatchPoint1;
       HatchPoint hatchPoint2 = null;
-      for (int count = JED.A(bulges), index1 = GD.A(24396); index1 < count; index1 += GD.A(24420))
+      for (int count = bulges.Count, index1 = GD.A(24396); index1 < count; index1 += GD.A(24420))
       {
-        mjb = MED.A(bulges, index1);
-        vertexesStartPoints1 = YDD.A(mjb);
-        int pointCount = XDD.A(vertexesStartPoints1);
+        mjb = bulges[index1];
+        vertexesStartPoints1 = mjb.Points;
+        int pointCount = vertexesStartPoints1.Count;
         if (pointCount > GD.A(24400))
         {
-          hatchPoint1 = VDD.A(vertexesStartPoints1, GD.A(24404));
+          hatchPoint1 = vertexesStartPoints1[GD.A(24404)];
           for (int index2 = GD.A(24408); index2 < pointCount; index2 += GD.A(24412))
           {
-            hatchPoint2 = VDD.A(vertexesStartPoints1, index2);
-            OGD.A(segments, new RB(hatchPoint1, hatchPoint2));
+            hatchPoint2 = vertexesStartPoints1[index2];
+            segments.Add(new RB(hatchPoint1, hatchPoint2));
             hatchPoint1 = hatchPoint2;
           }
-          if (WDD.A(mjb))
-            OGD.A(segments, new RB(hatchPoint2, VDD.A(vertexesStartPoints1, GD.A(24416))));
+          if (mjb.Closed)
+            segments.Add(new RB(hatchPoint2, vertexesStartPoints1[GD.A(24416)]));
         }
       }
     }
@@ -234,25 +234,25 @@ namespace A
     /// </summary>
     private static void A(List<LB> edges, List<NB> loops)
     {
-      int count = TFD.A(edges);
+      int count = edges.Count;
       for (int index = GD.A(24464); index < count; index += GD.A(24468))
       {
-        LB lb = SFD.A(edges, index);
-        if (OFD.B(lb) == null)
+        LB lb = edges[index];
+        if (lb.Loop == null)
         {
           NB sp = new NB();
-          List<LB> offsetEdges = WFD.B(sp);
+          List<LB> offsetEdges = sp.OffsetEdges;
           LB nextEdge = lb;
           do
           {
             if (nextEdge == null)
               break;
-            VFD.A(offsetEdges, nextEdge);
-            NFD.A(nextEdge, sp);
-            nextEdge = MFD.B(nextEdge);
+            offsetEdges.Add(nextEdge);
+            nextEdge.Loop = sp;
+            nextEdge = nextEdge.NextEdge;
           }
           while (lb != nextEdge);
-          PGD.A(loops, sp);
+          loops.Add(sp);
         }
       }
     }
@@ -263,8 +263,8 @@ namespace A
     /// </summary>
     public static List<JB> A(List<JB> results, List<JB> source, List<JB> existingBulges, double distance)
     {
-      List<LB> edgesList = XFD.A();
-      List<NB> loopsList = QGD.A();
+      List<LB> edgesList = new List<LB>();
+      List<NB> loopsList = new List<NB>();
       SB.A(source, edgesList);
       OB.A(edgesList, loopsList);
       OB.A(edgesList, existingBulges, distance);

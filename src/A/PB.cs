@@ -1,3 +1,4 @@
+using System;
 using Ixtador.Framework.Hatching;
 
 namespace A
@@ -14,12 +15,12 @@ namespace A
 
     public PB(HatchPoint start, HatchPoint end, int index)
     {
-      VGD.A(this, start);
-      UGD.A(this, end);
-      TGD.A(this, index);
+      this.StartPoint = start;
+      this.EndPoint = end;
+      this.StartIndex = index;
       // Changing StartPoint or EndPoint later does not update minX, so the sort order keeps the
       // original lower X.
-      this.minX = CED.A(JDD.A(SGD.A(this)), JDD.A(RGD.A(this)));
+      this.minX = Math.Min(this.StartPoint.X, this.EndPoint.X);
     }
 
     public int StartIndex
@@ -40,6 +41,6 @@ namespace A
       set => this.endPoint = value;
     }
 
-    public static int A(PB first, PB second) => MN.A(ref first.minX, second.minX);
+    public static int A(PB first, PB second) => first.minX.CompareTo(second.minX);
   }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace A
 {
   /// <summary>
@@ -13,20 +15,20 @@ namespace A
 
     public QB(double xValue, double yValue, int edgeIndex, PB edge)
     {
-      AHD.A(this, xValue);
-      ZGD.A(this, yValue);
-      YGD.A(this, edgeIndex);
-      XGD.A(this, edge);
-      WGD.A(this, GD.A(24480) != 0);
+      this.X = xValue;
+      this.Y = yValue;
+      this.Index = edgeIndex;
+      this.PolyEdge = edge;
+      this.IsExists = GD.A(24480) != 0;
     }
 
     public QB(int edgeIndex, PB edge)
     {
-      AHD.A(this, GD.gik(24484));
-      ZGD.A(this, GD.gik(24492));
-      YGD.A(this, edgeIndex);
-      XGD.A(this, edge);
-      WGD.A(this, GD.A(24500) != 0);
+      this.X = GD.gik(24484);
+      this.Y = GD.gik(24492);
+      this.Index = edgeIndex;
+      this.PolyEdge = edge;
+      this.IsExists = GD.A(24500) != 0;
     }
 
     public int Index
@@ -66,36 +68,36 @@ namespace A
     public static int A(QB first, QB second)
     {
       double tolerance = GD.gik(24472);
-      int firstIndex = EHD.A(first);
-      int result = LN.A(ref firstIndex, EHD.A(second));
+      int firstIndex = first.Index;
+      int result = firstIndex.CompareTo(second.Index);
       if (result == 0)
       {
-        PB edge = DHD.A(first);
+        PB edge = first.PolyEdge;
         double value;
         // Edges whose X values match within the tolerance count as vertical, so position along
         // them is taken from the other coordinate.
-        if (HV.A(JDD.A(SGD.B(edge)), JDD.A(RGD.B(edge)), tolerance))
+        if (Math.Abs(edge.StartPoint.X - edge.EndPoint.X) <= tolerance)
         {
-          if (IDD.A(SGD.B(edge)) > IDD.A(RGD.B(edge)))
+          if (edge.StartPoint.Y > edge.EndPoint.Y)
           {
-            value = CHD.A(first);
-            result = -MN.A(ref value, CHD.A(second));
+            value = first.Y;
+            result = -value.CompareTo(second.Y);
           }
           else
           {
-            value = CHD.A(first);
-            result = MN.A(ref value, CHD.A(second));
+            value = first.Y;
+            result = value.CompareTo(second.Y);
           }
         }
-        else if (JDD.A(SGD.B(edge)) > JDD.A(RGD.B(edge)))
+        else if (edge.StartPoint.X > edge.EndPoint.X)
         {
-          value = BHD.A(first);
-          result = -MN.A(ref value, BHD.A(second));
+          value = first.X;
+          result = -value.CompareTo(second.X);
         }
         else
         {
-          value = BHD.A(first);
-          result = MN.A(ref value, BHD.A(second));
+          value = first.X;
+          result = value.CompareTo(second.X);
         }
       }
       return result;

@@ -17,27 +17,27 @@ namespace A
 
     public RB(HatchPoint start, HatchPoint end)
     {
-      KHD.A(this, start);
-      JHD.A(this, end);
-      if (JDD.A(start) > JDD.A(end))
+      this.StartPoint = start;
+      this.EndPoint = end;
+      if (start.X > end.X)
       {
-        IHD.A(this, JDD.A(end));
-        HHD.A(this, JDD.A(start));
+        this.XMin = end.X;
+        this.XMax = start.X;
       }
       else
       {
-        IHD.A(this, JDD.A(start));
-        HHD.A(this, JDD.A(end));
+        this.XMin = start.X;
+        this.XMax = end.X;
       }
-      if (IDD.A(start) > IDD.A(end))
+      if (start.Y > end.Y)
       {
-        GHD.A(this, IDD.A(end));
-        FHD.A(this, IDD.A(start));
+        this.YMin = end.Y;
+        this.YMax = start.Y;
       }
       else
       {
-        GHD.A(this, IDD.A(start));
-        FHD.A(this, IDD.A(end));
+        this.YMin = start.Y;
+        this.YMax = end.Y;
       }
     }
 
@@ -82,8 +82,8 @@ namespace A
     /// </summary>
     public static int A(RB first, RB second)
     {
-      double a = EGD.A(first);
-      return MN.A(ref a, EGD.A(second));
+      double a = first.XMin;
+      return a.CompareTo(second.XMin);
     }
 
     /// <summary>
@@ -91,8 +91,8 @@ namespace A
     /// </summary>
     public static int B(RB first, RB second)
     {
-      double a = FGD.A(first);
-      return MN.A(ref a, FGD.A(second));
+      double a = first.YMin;
+      return a.CompareTo(second.YMin);
     }
   }
 }

@@ -1,3 +1,4 @@
+using System;
 using Ixtador.Framework.Hatching;
 using System.Collections.Generic;
 namespace A
@@ -13,20 +14,20 @@ namespace A
         /// </summary>
         private static bool A(TB outer, TB inner, bool reverseIfClockwise)
         {
-            if (RHD.A(outer) > RHD.A(inner))
+            if (outer.OuterPolyArea > inner.OuterPolyArea)
             {
-                if (SB.A(LHD.A(outer), LHD.A(inner)))
+                if (SB.A(outer.OuterPolyline, inner.OuterPolyline))
                 {
-                    var children = QHD.A(outer);
-                    for (var i = 0; i < OHD.A(children); i += 1)
+                    var children = outer.InnerPolyNodeList;
+                    for (var i = 0; i < children.Count; i += 1)
                     {
-                        if (SB.A(PHD.A(children, i), inner, reverseIfClockwise == false))
+                        if (SB.A(children[i], inner, reverseIfClockwise == false))
                             return true;
                     }
-                    NHD.A(children, inner);
+                    children.Add(inner);
                     // Reverses inner's points when its clockwise flag matches the level's flag,
                     // which gives nested shapes the opposite winding to their parent.
-                    if (!(MHD.A(inner) ^ reverseIfClockwise)) PFD.A(YDD.A(LHD.A(inner)));
+                    if (!(inner.ClockwisePolygon ^ reverseIfClockwise)) inner.OuterPolyline.Points.Reverse();
                     return true;
                 }
                 return false;
@@ -42,37 +43,37 @@ namespace A
         {
             //ie is inner inside outer?
             var result = true;
-            var outerPoints = YDD.A(outer);
-            for (int count = XDD.A(YDD.A(inner)), index = 0; index < count; ++index)
+            var outerPoints = outer.Points;
+            for (int count = inner.Points.Count, index = 0; index < count; ++index)
             {
-                HatchPoint point = VDD.A(YDD.A(inner), index);
-                double x = JDD.A(point);
-                double y = IDD.A(point);
-                int outerCount = XDD.A(outerPoints);
-                HatchPoint previous = VDD.A(outerPoints, outerCount - 1);
+                HatchPoint point = inner.Points[index];
+                double x = point.X;
+                double y = point.Y;
+                int outerCount = outerPoints.Count;
+                HatchPoint previous = outerPoints[outerCount - 1];
                 int previousQuadrant = SB.A(previous, x, y);
                 int winding = 0;
                 bool onEdge = false;
                 for (int j = 0; j < outerCount; ++j)
                 {
-                    HatchPoint current = VDD.A(outerPoints, j);
+                    HatchPoint current = outerPoints[j];
                     // A vertical edge has no slope, so the on-edge test compares x directly and
                     // checks that y lies between the endpoints' y values.
-                    if (JDD.A(current) == JDD.A(previous))
+                    if (current.X == previous.X)
                     {
-                        if (x == JDD.A(current) && (IDD.A(current) - y) * (IDD.A(previous) - y) <= 0)
+                        if (x == current.X && (current.Y - y) * (previous.Y - y) <= 0)
                         {
                             onEdge = true;
                             break;
                         }
                     }
-                    else if ((IDD.A(current) - y) * (IDD.A(previous) - y) <= 0)
+                    else if ((current.Y - y) * (previous.Y - y) <= 0)
                     {
-                        if ((JDD.A(current) - x) * (JDD.A(previous) - x) <= 0)
+                        if ((current.X - x) * (previous.X - x) <= 0)
                         {
                             // For a sloped edge, this is the edge's y at the test vertex's x.
                             // Exact equality with y means the vertex is on the edge.
-                            double edgeY = (IDD.A(previous) - IDD.A(current)) / (JDD.A(previous) - JDD.A(current)) * (x - JDD.A(previous)) + IDD.A(previous);
+                            double edgeY = (previous.Y - current.Y) / (previous.X - current.X) * (x - previous.X) + previous.Y;
                             if (y == edgeY)
                             {
                                 onEdge = true;
@@ -114,14 +115,14 @@ namespace A
         /// </summary>
         private static int A(Ixtador.Framework.Hatching.HatchPoint point, double x, double y)
         {
-            if (JDD.A(point) > x)
+            if (point.X > x)
             {
-                if (IDD.A(point) > y) return 0;
+                if (point.Y > y) return 0;
                 else return 3;
             }
             else
             {
-                if (IDD.A(point) > y) return 1;
+                if (point.Y > y) return 1;
                 else return 2;
             }
         }
@@ -133,7 +134,7 @@ namespace A
         /// </summary>
         private static double B(Ixtador.Framework.Hatching.HatchPoint first, Ixtador.Framework.Hatching.HatchPoint second, double y)
         {
-            return JDD.A(second) - (IDD.A(second) - y) * (JDD.A(first) - JDD.A(second)) / (IDD.A(first) - IDD.A(second));
+            return second.X - (second.Y - y) * (first.X - second.X) / (first.Y - second.Y);
         }
 
         /// <summary>
@@ -168,29 +169,29 @@ namespace A
         /// </summary>
         private static void A(System.Collections.Generic.List<LB> edges, System.Collections.Generic.List<JB> polygons)
         {
-            int count = TFD.A(edges);
+            int count = edges.Count;
             LB first, edge;
             JB polygon;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points;
             NB marker = new NB();
             for (int i = 0; i < count; ++i)
             {
-                first = SFD.A(edges, i);
-                if (OFD.B(first) == null)
+                first = edges[i];
+                if (first.Loop == null)
                 {
                     polygon = new JB();
-                    points = YDD.A(polygon);
+                    points = polygon.Points;
                     edge = first;
                     do
                     {
-                        if (edge == null || OFD.B(edge) != null)
+                        if (edge == null || edge.Loop != null)
                             break;
-                        AED.A(points, HFD.B(edge).A());
-                        NFD.A(edge, marker);
-                        edge = MFD.B(edge);
+                        points.Add(edge.EndPoint.A());
+                        edge.Loop = marker;
+                        edge = edge.NextEdge;
                     }
                     while (first != edge);
-                    FED.A(polygons, polygon);
+                    polygons.Add(polygon);
                 }
             }
         }
@@ -205,98 +206,98 @@ namespace A
         {
             LB edge = default(LB);
             LB firstEdge = null;
-            for (int count = OED.A(polygons), index = 0; index < count; ++index)
+            for (int count = polygons.Count, index = 0; index < count; ++index)
             {
-                var points = YDD.A(THD.A(polygons, index));
+                var points = polygons[index].Points;
                 LB previousEdge = null;
-                int last = XDD.A(points) - 1;
+                int last = points.Count - 1;
                 for (int i = 0; i < last; ++i)
                 {
-                    Ixtador.Framework.Hatching.HatchPoint start = VDD.A(points, i), end = VDD.A(points, (i + 1));
-                    if (JDD.A(end) > JDD.A(start))
+                    Ixtador.Framework.Hatching.HatchPoint start = points[i], end = points[(i + 1)];
+                    if (end.X > start.X)
                     {
-                        while (JDD.A(end) > JDD.A(start))
+                        while (end.X > start.X)
                         {
-                            edge = new LB(JDD.A(start), IDD.A(start), JDD.A(end), IDD.A(end), FB.A);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.A);
                             if (previousEdge != null)
-                                LFD.A(previousEdge, edge);
+                                previousEdge.NextEdge = edge;
                             else
                                 firstEdge = edge;
                             previousEdge = edge;
-                            SHD.A(edges, edge);
+                            edges.Add(edge);
                             if (++i >= last)
                                 break;
                             start = end;
-                            end = VDD.A(points, (i + 1));
+                            end = points[(i + 1)];
                         }
                         // The inner run advanced i past the last edge it consumed. Stepping back
                         // one lets the outer loop's ++i land on the next unhandled segment.
                         --i;
                     }
-                    else if (JDD.A(end) < JDD.A(start))
+                    else if (end.X < start.X)
                     {
-                        while (JDD.A(end) < JDD.A(start))
+                        while (end.X < start.X)
                         {
-                            edge = new LB(JDD.A(start), IDD.A(start), JDD.A(end), IDD.A(end), FB.B);
-                            SHD.A(edges, edge);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.B);
+                            edges.Add(edge);
                             if (previousEdge != null)
-                                LFD.A(previousEdge, edge);
+                                previousEdge.NextEdge = edge;
                             else
                                 firstEdge = edge;
                             previousEdge = edge;
                             if (++i >= last)
                                 break;
                             start = end;
-                            end = VDD.A(points, (i + 1));
+                            end = points[(i + 1)];
                         }
                         --i;
                     }
                     else
                     {
-                        if (IDD.A(end) > IDD.A(start))
-                            edge = new LB(JDD.A(start), IDD.A(start), JDD.A(end), IDD.A(end), FB.C);
+                        if (end.Y > start.Y)
+                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.C);
                         else
-                            edge = new LB(JDD.A(start), IDD.A(start), JDD.A(end), IDD.A(end), FB.B);
-                        SHD.A(edges, edge);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.B);
+                        edges.Add(edge);
                         if (previousEdge != null)
-                            LFD.A(previousEdge, edge);
+                            previousEdge.NextEdge = edge;
                         else
                             firstEdge = edge;
                         previousEdge = edge;
                     }
                 }
-                Ixtador.Framework.Hatching.HatchPoint closingStart = VDD.A(points, last);
-                Ixtador.Framework.Hatching.HatchPoint closingEnd = VDD.A(points, 0);
-                if (JDD.A(closingStart) < JDD.A(closingEnd))
+                Ixtador.Framework.Hatching.HatchPoint closingStart = points[last];
+                Ixtador.Framework.Hatching.HatchPoint closingEnd = points[0];
+                if (closingStart.X < closingEnd.X)
                 {
-                    edge = new LB(JDD.A(closingStart), IDD.A(closingStart), JDD.A(closingEnd), IDD.A(closingEnd), FB.A);
-                    SHD.A(edges, edge);
+                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.A);
+                    edges.Add(edge);
                     if (previousEdge != null)
-                        LFD.A(previousEdge, edge);
+                        previousEdge.NextEdge = edge;
                     previousEdge = edge;
                 }
-                else if (JDD.A(closingStart) > JDD.A(closingEnd))
+                else if (closingStart.X > closingEnd.X)
                 {
-                    edge = new LB(JDD.A(closingStart), IDD.A(closingStart), JDD.A(closingEnd), IDD.A(closingEnd), FB.B);
-                    SHD.A(edges, edge);
+                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.B);
+                    edges.Add(edge);
                     if (previousEdge != null)
-                        LFD.A(previousEdge, edge);
+                        previousEdge.NextEdge = edge;
                     previousEdge = edge;
                 }
                 else
                 {
-                    if (IDD.A(closingEnd) > IDD.A(closingStart))
-                        edge = new LB(JDD.A(closingStart), IDD.A(closingStart), JDD.A(closingEnd), IDD.A(closingEnd), FB.C);
+                    if (closingEnd.Y > closingStart.Y)
+                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.C);
                     else
-                        edge = new LB(JDD.A(closingStart), IDD.A(closingStart), JDD.A(closingEnd), IDD.A(closingEnd), FB.B);
-                    SHD.A(edges, edge);
+                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.B);
+                    edges.Add(edge);
                     if (previousEdge != null)
-                        LFD.A(previousEdge, edge);
+                        previousEdge.NextEdge = edge;
                     previousEdge = edge;
                 }
                 // Closes the ring. firstEdge is not reset per polygon, so it relies on every
                 // polygon having at least two points.
-                LFD.A(edge, firstEdge);
+                edge.NextEdge = firstEdge;
             }
         }
 
@@ -307,96 +308,96 @@ namespace A
         /// </summary>
         private static bool A(System.Collections.Generic.List<LB> edges)
         {
-            UFD.A(edges, LB.B);
-            int count = TFD.A(edges);
+            edges.Sort(LB.B);
+            int count = edges.Count;
             double x, y;
-            System.Collections.Generic.List<EB> intersections = ZHD.A();
+            System.Collections.Generic.List<EB> intersections = new List<EB>();
             bool found = false;
             for (int i = 0; i < count; ++i)
             {
-                LB first = SFD.A(edges, i);
-                double startX = JDD.A(IFD.B(first)), startY = IDD.A(IFD.B(first));
-                double endX = JDD.A(HFD.B(first)), endY = IDD.A(HFD.B(first));
-                double minY = KFD.A(first), maxY = JGD.A(first), maxX = IGD.A(first);
+                LB first = edges[i];
+                double startX = first.StartPoint.X, startY = first.StartPoint.Y;
+                double endX = first.EndPoint.X, endY = first.EndPoint.Y;
+                double minY = first.MinY, maxY = first.MaxY, maxX = first.MaxX;
                 for (int j = (i + 1); j < count; ++j)
                 {
-                    LB second = SFD.A(edges, j);
-                    double otherMinX = JFD.A(second);
+                    LB second = edges[j];
+                    double otherMinX = second.MinX;
                     // Edges are sorted by minimum x, so once a later edge starts at or beyond this
                     // edge's maximum x, no later edge can overlap it.
                     if (!(maxX > otherMinX)) break;
-                    double otherMinY = KFD.A(second);
-                    double otherMaxY = JGD.A(second);
+                    double otherMinY = second.MinY;
+                    double otherMaxY = second.MaxY;
                     if (otherMinY >= maxY || otherMaxY <= minY)
                         continue;
-                    if (GB.A(startX, startY, endX, endY, JDD.A(IFD.B(second)), IDD.A(IFD.B(second)), JDD.A(HFD.B(second)), IDD.A(HFD.B(second)), out x, out y) == CB.A)
+                    if (GB.A(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == CB.A)
                     {
                         //AddIntersection
                         EB intersection = new EB(x, y, first, second);
-                        YHD.A(intersections, intersection);
+                        intersections.Add(intersection);
                         found = true;
                     }
                 }
             }
 
-            int intersectionCount = XHD.A(intersections);
-            if (intersectionCount > 0) WHD.A(intersections, EB.B);
+            int intersectionCount = intersections.Count;
+            if (intersectionCount > 0) intersections.Sort(EB.B);
             if (intersectionCount != 0)
             {
                 for (int i = 0; i < intersectionCount; ++i)
                 {
-                    EB intersection = VHD.A(intersections, i);
-                    LB first = LDD.A(intersection);
-                    LB second = UHD.A(intersection);
-                    x = JDD.A(intersection); y = IDD.A(intersection);
+                    EB intersection = intersections[i];
+                    LB first = intersection.First;
+                    LB second = intersection.Second;
+                    x = intersection.X; y = intersection.Y;
                     // The tail takes the remainder of the edge beyond the crossing. The original
                     // edge's end point is moved onto the crossing.
-                    LB firstTail = new LB(x, y, JDD.A(HFD.B(first)), IDD.A(HFD.B(first)), KDD.A(first));
-                    NDD.A(HFD.B(first), x);
-                    MDD.A(HFD.B(first), y);
-                    LB secondTail = new LB(x, y, JDD.A(HFD.B(second)), IDD.A(HFD.B(second)), KDD.A(second));
-                    NDD.A(HFD.B(second), x);
-                    MDD.A(HFD.B(second), y);
+                    LB firstTail = new LB(x, y, first.EndPoint.X, first.EndPoint.Y, first.EdgeDirection);
+                    first.EndPoint.X = x;
+                    first.EndPoint.Y = y;
+                    LB secondTail = new LB(x, y, second.EndPoint.X, second.EndPoint.Y, second.EdgeDirection);
+                    second.EndPoint.X = x;
+                    second.EndPoint.Y = y;
                     // The tails are linked to the original successors before the originals are
                     // relinked to each other's tail, so the old successors are read before they
                     // are overwritten.
-                    LFD.A(secondTail, MFD.B(second));
-                    LFD.A(firstTail, MFD.B(first));
-                    LFD.A(first, secondTail);
-                    LFD.A(second, firstTail);
+                    secondTail.NextEdge = second.NextEdge;
+                    firstTail.NextEdge = first.NextEdge;
+                    first.NextEdge = secondTail;
+                    second.NextEdge = firstTail;
                     first.A();
                     second.A();
-                    VFD.A(edges, firstTail);
-                    VFD.A(edges, secondTail);
+                    edges.Add(firstTail);
+                    edges.Add(secondTail);
                     // Later crossings that still reference an edge just cut are moved to its tail,
                     // so each cut applies to the piece that actually contains the point.
                     for (int j = i + 1; j < intersectionCount; ++j)
                     {
-                        intersection = VHD.A(intersections, j);
-                        if (LDD.A(intersection) == first && KDD.A(first) == 0)
+                        intersection = intersections[j];
+                        if (intersection.First == first && first.EdgeDirection == 0)
                         {
-                            HDD.B(intersection, firstTail);
+                            intersection.First = firstTail;
                             continue;
                         }
-                        if (LDD.A(intersection) == second && KDD.A(second) == 0)
+                        if (intersection.First == second && second.EdgeDirection == 0)
                         {
-                            HDD.B(intersection, secondTail);
+                            intersection.First = secondTail;
                             continue;
                         }
-                        if (UHD.A(intersection) == first && KDD.A(first) == 0)
+                        if (intersection.Second == first && first.EdgeDirection == 0)
                         {
-                            GDD.B(intersection, firstTail);
+                            intersection.Second = firstTail;
                             continue;
                         }
-                        if (UHD.A(intersection) == second && (KDD.A(second) == 0 || KDD.A(second) == FB.C))
+                        if (intersection.Second == second && (second.EdgeDirection == 0 || second.EdgeDirection == FB.C))
                         {
-                            if (KDD.A(second) == FB.C)
-                                GDD.B(intersection, secondTail);
-                            else if (JDD.A(IFD.B(second)) < JDD.A(HFD.B(second)))
+                            if (second.EdgeDirection == FB.C)
+                                intersection.Second = secondTail;
+                            else if (second.StartPoint.X < second.EndPoint.X)
                             {
-                                if (JDD.A(IFD.B(second)) >= JDD.A(intersection)
-                                  || JDD.A(intersection) >= JDD.A(HFD.B(second)))
-                                    GDD.B(intersection, secondTail);
+                                if (second.StartPoint.X >= intersection.X
+                                  || intersection.X >= second.EndPoint.X)
+                                    intersection.Second = secondTail;
                             }
                         }
                     }
@@ -411,19 +412,19 @@ namespace A
         private static bool A(UB candidate, System.Collections.Generic.List<UB> existing)
         {
             UB other;
-            int count = DID.A(existing);
-            int pointCount = XDD.A(BID.A(candidate));
+            int count = existing.Count;
+            int pointCount = candidate.Points.Count;
             bool duplicate = false;
 
             for (int i = 0; i < count; i++)
             {
-                other = CID.A(existing, i);
-                if (XDD.A(BID.A(other)) == pointCount)
+                other = existing[i];
+                if (other.Points.Count == pointCount)
                 {
                     duplicate = true;
                     for (int j = 0; j < pointCount; j++)
                     {
-                        if (!AID.A(VDD.A(BID.A(candidate), j), VDD.A(BID.A(other), j)))
+                        if (!(candidate.Points[j].X == other.Points[j].X && candidate.Points[j].Y == other.Points[j].Y))
                         {
                             duplicate = false;
                             break;
@@ -446,30 +447,30 @@ namespace A
         private static void A(System.Collections.Generic.List<UB> parts, System.Collections.Generic.List<JB> polygons, bool largestOnly)
         {
             UB start, next, current, candidate;
-            System.Collections.Generic.List<UB> matches = MID.A();
-            System.Collections.Generic.List<JB> results = HED.A();
+            System.Collections.Generic.List<UB> matches = new List<UB>();
+            System.Collections.Generic.List<JB> results = new List<JB>();
             int count, index;
-            for (count = DID.A(parts), index = 0; index < count; ++index)
+            for (count = parts.Count, index = 0; index < count; ++index)
             {
-                current = CID.A(parts, index);
+                current = parts[index];
                 start = current;
-                if (!LID.A(current))
+                if (!current.Visited)
                 {
                     do
                     {
                         for (int j = 0; j < count; ++j)
                         {
-                            candidate = CID.A(parts, j);
-                            if (AID.A(VDD.A(BID.A(current), (XDD.A(BID.A(current)) - 1)), VDD.A(BID.A(IID.A(candidate)), (XDD.A(BID.A(IID.A(candidate))) - 1))))
-                                KID.A(matches, candidate);
+                            candidate = parts[j];
+                            if (current.Points[(current.Points.Count - 1)].X == candidate.Twin.Points[(candidate.Twin.Points.Count - 1)].X && current.Points[(current.Points.Count - 1)].Y == candidate.Twin.Points[(candidate.Twin.Points.Count - 1)].Y)
+                                matches.Add(candidate);
                         }
-                        JID.A(matches, UB.A);
-                        int position = HID.A(matches, IID.A(current)) - 1;
-                        position = (position + DID.A(matches)) % DID.A(matches);
-                        next = CID.A(matches, position);
-                        GID.A(current, next);
-                        FID.A(current, true);
-                        EID.A(matches);
+                        matches.Sort(UB.A);
+                        int position = matches.IndexOf(current.Twin) - 1;
+                        position = (position + matches.Count) % matches.Count;
+                        next = matches[position];
+                        current.Next = next;
+                        current.Visited = true;
+                        matches.Clear();
                         current = next;
                     } while (start != current);
                     SB.A(results, start);
@@ -481,12 +482,12 @@ namespace A
             SB.A(results);
             if (largestOnly)
             {
-                FED.A(polygons, MED.A(results, 0));
+                polygons.Add(results[0]);
                 return;
             }
-            for (int i = 0; i < JED.A(results); ++i)
+            for (int i = 0; i < results.Count; ++i)
             {
-                FED.A(polygons, MED.A(results, i));
+                polygons.Add(results[i]);
             }
         }
 
@@ -496,24 +497,24 @@ namespace A
         /// </summary>
         private static void A(JB polygon, System.Collections.Generic.List<PB> segments)
         {
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = YDD.A(polygon);
-            int last = XDD.A(points) - 1;
-            if (XDD.A(points) <= 1)
+            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
+            int last = points.Count - 1;
+            if (points.Count <= 1)
                 return;
-            Ixtador.Framework.Hatching.HatchPoint start = VDD.A(points, 0), end;
+            Ixtador.Framework.Hatching.HatchPoint start = points[0], end;
             for (int i = 0; i < last; ++i)
             {
-                end = VDD.A(points, (i + 1));
-                OID.A(segments, new PB(start, end, i));
+                end = points[(i + 1)];
+                segments.Add(new PB(start, end, i));
                 start = end;
             }
-            if (WDD.A(polygon) && last != 0)
+            if (polygon.Closed && last != 0)
             {
-                start = VDD.A(points, last);
-                end = VDD.A(points, 0);
-                OID.A(segments, new PB(start, end, last));
+                start = points[last];
+                end = points[0];
+                segments.Add(new PB(start, end, last));
             }
-            NID.A(segments, PB.A);
+            segments.Sort(PB.A);
         }
 
         /// <summary>
@@ -524,20 +525,20 @@ namespace A
         {
             double largestArea = 0;
             double area;
-            int count = JED.A(polygons), largestIndex = 0;
+            int count = polygons.Count, largestIndex = 0;
             JB polygon;
             for (int i = 0; i < count; ++i)
             {
-                polygon = MED.A(polygons, i);
-                area = QP.A(polygon.gjk());
+                polygon = polygons[i];
+                area = Math.Abs(polygon.gjk());
                 if (area < largestArea)
                     continue;
                 largestArea = area;
                 largestIndex = i;
             }
-            polygon = MED.A(polygons, largestIndex);
-            PID.A(polygons, largestIndex, MED.A(polygons, 0));
-            PID.A(polygons, 0, polygon);
+            polygon = polygons[largestIndex];
+            polygons[largestIndex] = polygons[0];
+            polygons[0] = polygon;
         }
 
         /// <summary>
@@ -547,21 +548,21 @@ namespace A
         private static void A(System.Collections.Generic.List<JB> polygons, UB start)
         {
             JB polygon = new JB();
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = YDD.A(polygon);
+            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> partPoints;
             UB part = start;
             do
             {
-                partPoints = BID.A(part);
-                for (int i = 0, j = (XDD.A(partPoints) - 1); i < j; ++i)
+                partPoints = part.Points;
+                for (int i = 0, j = (partPoints.Count - 1); i < j; ++i)
                 {
-                    var point = VDD.A(partPoints, i).A();
-                    AED.A(points, point);
+                    var point = partPoints[i].A();
+                    points.Add(point);
                 }
-                part = QID.A(part);
+                part = part.Next;
             }
             while (start != part);
-            FED.A(polygons, polygon);
+            polygons.Add(polygon);
         }
 
         /// <summary>
@@ -571,18 +572,18 @@ namespace A
         private static void A(JB polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
-            for (int i = 0; i < XDD.A(YDD.A(polygon)); ++i)
+            for (int i = 0; i < polygon.Points.Count; ++i)
             {
-                Ixtador.Framework.Hatching.HatchPoint point = VDD.A(YDD.A(polygon), i);
-                if (JDD.A(point) > maxX) maxX = JDD.A(point);
-                if (IDD.A(point) > maxY) maxY = IDD.A(point);
-                if (JDD.A(point) < minX) minX = JDD.A(point);
-                if (IDD.A(point) < minY) minY = IDD.A(point);
+                Ixtador.Framework.Hatching.HatchPoint point = polygon.Points[i];
+                if (point.X > maxX) maxX = point.X;
+                if (point.Y > maxY) maxY = point.Y;
+                if (point.X < minX) minX = point.X;
+                if (point.Y < minY) minY = point.Y;
             }
-            NDD.A(min, minX);
-            MDD.A(min, minY);
-            NDD.A(max, maxX);
-            MDD.A(max, maxY);
+            min.X = minX;
+            min.Y = minY;
+            max.X = maxX;
+            max.Y = maxY;
         }
 
         /// <summary>
@@ -593,36 +594,36 @@ namespace A
         public static bool A(JB polygon, System.Collections.Generic.List<JB> results, bool largestOnly, double precision)
         {
             bool intersected = false;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = YDD.A(polygon);
+            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             PB first, second;
             CB relation;
-            System.Collections.Generic.List<PB> segments = EJD.A();
-            System.Collections.Generic.List<QB> splits = DJD.A();
+            System.Collections.Generic.List<PB> segments = new List<PB>();
+            System.Collections.Generic.List<QB> splits = new List<QB>();
             SB.A(polygon, segments);
-            for (int i = 0; i < CJD.A(segments); ++i)
+            for (int i = 0; i < segments.Count; ++i)
             {
-                first = BJD.A(segments, i);
-                Ixtador.Framework.Hatching.HatchPoint firstStart = SGD.B(first), firstEnd = RGD.B(first);
-                double firstStartX = JDD.A(firstStart), firstEndX = JDD.A(firstEnd);
-                double firstStartY = IDD.A(firstStart), firstEndY = IDD.A(firstEnd);
-                double firstMinX = CED.A(firstStartX, firstEndX);
-                double firstMaxX = DED.A(firstStartX, firstEndX);
-                for (int j = (i + 1); j < CJD.A(segments); ++j)
+                first = segments[i];
+                Ixtador.Framework.Hatching.HatchPoint firstStart = first.StartPoint, firstEnd = first.EndPoint;
+                double firstStartX = firstStart.X, firstEndX = firstEnd.X;
+                double firstStartY = firstStart.Y, firstEndY = firstEnd.Y;
+                double firstMinX = Math.Min(firstStartX, firstEndX);
+                double firstMaxX = Math.Max(firstStartX, firstEndX);
+                for (int j = (i + 1); j < segments.Count; ++j)
                 {
-                    second = BJD.A(segments, j);
-                    Ixtador.Framework.Hatching.HatchPoint secondStart = SGD.B(second), secondEnd = RGD.B(second);
-                    double secondStartX = JDD.A(secondStart), secondEndX = JDD.A(secondEnd);
-                    double secondMinX = CED.A(secondStartX, secondEndX);
+                    second = segments[j];
+                    Ixtador.Framework.Hatching.HatchPoint secondStart = second.StartPoint, secondEnd = second.EndPoint;
+                    double secondStartX = secondStart.X, secondEndX = secondEnd.X;
+                    double secondMinX = Math.Min(secondStartX, secondEndX);
                     // This relies on the sort to stop the scan early once second starts outside
                     // first's x span.
                     if (secondMinX < firstMinX || secondMinX > firstMaxX) break;
-                    double secondStartY = IDD.A(secondStart);
-                    var secondEndY = IDD.A(secondEnd);
+                    double secondStartY = secondStart.Y;
+                    var secondEndY = secondEnd.Y;
                     relation = GB.A(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
                     if (relation == CB.A)
                     {
-                        ZID.A(splits, new QB(x, y, (AJD.A(first) + 1), first));
-                        ZID.A(splits, new QB(x, y, (AJD.A(second) + 1), second));
+                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
+                        splits.Add(new QB(x, y, (second.StartIndex + 1), second));
                         if (!intersected) intersected = true;
                     }
                     else if (relation == CB.B)
@@ -630,50 +631,50 @@ namespace A
                         // For collinear segments, each endpoint is projected onto the shared
                         // direction. An endpoint strictly inside the other segment, shown by a
                         // negative product, splits both segments there.
-                        double angle = DP.A(firstEndY - firstStartY, firstEndX - firstStartX);
-                        double cos = BK.A(angle);
-                        double sin = ZJ.A(angle);
+                        double angle = Math.Atan2(firstEndY - firstStartY, firstEndX - firstStartX);
+                        double cos = Math.Cos(angle);
+                        double sin = Math.Sin(angle);
                         double firstStartPosition = firstStartX * cos + firstStartY * sin;
                         double firstEndPosition = firstEndX * cos + firstEndY * sin;
                         double secondStartPosition = secondStartX * cos + secondStartY * sin;
                         double secondEndPosition = secondEndX * cos + secondEndY * sin;
                         if ((firstStartPosition - secondStartPosition) * (firstStartPosition - secondEndPosition) < 0)
                         {
-                            ZID.A(splits, new QB(firstStartX, firstStartY, (AJD.A(second) + 1), second));
-                            ZID.A(splits, new QB(firstStartX, firstStartY, (AJD.A(first) + 1), first));
+                            splits.Add(new QB(firstStartX, firstStartY, (second.StartIndex + 1), second));
+                            splits.Add(new QB(firstStartX, firstStartY, (first.StartIndex + 1), first));
                         }
                         if ((firstEndPosition - secondStartPosition) * (firstEndPosition - secondEndPosition) < 0)
                         {
-                            ZID.A(splits, new QB(firstEndX, firstEndY, (AJD.A(second) + 1), second));
-                            ZID.A(splits, new QB(firstEndX, firstEndY, (AJD.A(first) + 1), first));
+                            splits.Add(new QB(firstEndX, firstEndY, (second.StartIndex + 1), second));
+                            splits.Add(new QB(firstEndX, firstEndY, (first.StartIndex + 1), first));
                         }
                         if ((secondStartPosition - firstStartPosition) * (secondStartPosition - firstEndPosition) < 0)
                         {
-                            ZID.A(splits, new QB(secondStartX, secondStartY, (AJD.A(first) + 1), first));
-                            ZID.A(splits, new QB(secondStartX, secondStartY, (AJD.A(second) + 1), second));
+                            splits.Add(new QB(secondStartX, secondStartY, (first.StartIndex + 1), first));
+                            splits.Add(new QB(secondStartX, secondStartY, (second.StartIndex + 1), second));
                         }
                         if ((secondEndPosition - firstStartPosition) * (secondEndPosition - firstEndPosition) < 0)
                         {
-                            ZID.A(splits, new QB(secondEndX, secondEndY, (AJD.A(first) + 1), first));
-                            ZID.A(splits, new QB(secondEndX, secondEndY, (AJD.A(second) + 1), second));
+                            splits.Add(new QB(secondEndX, secondEndY, (first.StartIndex + 1), first));
+                            splits.Add(new QB(secondEndX, secondEndY, (second.StartIndex + 1), second));
                         }
                     }
                     else if (relation == CB.C)
-                        ZID.A(splits, new QB(x, y, (AJD.A(first) + 1), first));
+                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
                     else if (relation == CB.E)
-                        ZID.A(splits, new QB(x, y, (AJD.A(first) + 1), first));
+                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
                     else if (relation == CB.D)
                     {
                         // A touch between segments that are not two apart is recorded by index
                         // only, and never for segment 0.
-                        if (LTB.A((AJD.A(second) - AJD.A(first))) != 2)
+                        if (Math.Abs((second.StartIndex - first.StartIndex)) != 2)
                         {
-                            if (AJD.A(second) != 0)
+                            if (second.StartIndex != 0)
                             {
-                                if (AJD.A(first) != 0)
+                                if (first.StartIndex != 0)
                                 {
-                                    ZID.A(splits, new QB((AJD.A(first) + 1), first));
-                                    ZID.A(splits, new QB((AJD.A(second) + 1), second));
+                                    splits.Add(new QB((first.StartIndex + 1), first));
+                                    splits.Add(new QB((second.StartIndex + 1), second));
                                 }
                             }
                         }
@@ -681,32 +682,32 @@ namespace A
                 }
             }
 
-            int splitCount = YID.A(splits);
+            int splitCount = splits.Count;
             if (splitCount > 1)
             {
-                XID.A(splits, QB.A);
-                System.Collections.Generic.List<UB> parts = MID.A();
+                splits.Sort(QB.A);
+                System.Collections.Generic.List<UB> parts = new List<UB>();
                 int inserted = 0;
                 int partStart = 0;
                 int nextStart;
                 for (int i = 0; i < splitCount; ++i)
                 {
-                    QB split = WID.A(splits, i);
+                    QB split = splits[i];
                     int partEnd;
                     // When the split already lies on a vertex, no point is inserted and the next
                     // part starts at that vertex.
-                    if (VID.A(split))
+                    if (split.IsExists)
                     {
-                        partEnd = EHD.A(split) + inserted;
+                        partEnd = split.Index + inserted;
                         nextStart = partEnd - 1;
                     }
                     else
                     {
                         // Inserts the crossing point. Every later split index is shifted by
                         // inserted, which keeps the indices valid after the list grows.
-                        UID.A(points, EHD.A(split) + inserted, BED.A(BHD.A(split), CHD.A(split)));
+                        points.Insert(split.Index + inserted, new HatchPoint(split.X, split.Y));
                         ++inserted;
-                        partEnd = EHD.A(split) + inserted;
+                        partEnd = split.Index + inserted;
                         nextStart = partEnd - 1;
                     }
 
@@ -720,14 +721,14 @@ namespace A
                         if (!SB.A(part, parts))
                         {
                             UB reversed = new UB();
-                            TID.A(BID.A(reversed), BID.A(part));
-                            PFD.A(BID.A(reversed));
-                            SID.A(part, reversed);
-                            SID.A(reversed, part);
-                            RID.A(part, forwardValue);
-                            RID.A(reversed, backwardValue);
-                            KID.A(parts, part);
-                            KID.A(parts, reversed);
+                            reversed.Points.AddRange(part.Points);
+                            reversed.Points.Reverse();
+                            part.Twin = reversed;
+                            reversed.Twin = part;
+                            part.Angle = forwardValue;
+                            reversed.Angle = backwardValue;
+                            parts.Add(part);
+                            parts.Add(reversed);
                         }
                         partStart = nextStart;
                     }
@@ -735,48 +736,48 @@ namespace A
 
                 // The last part runs from the last split back to point 0, which closes the ring.
                 UB closing = new UB();
-                var pointCount = XDD.A(points);
+                var pointCount = points.Count;
                 for (int i = partStart; i < pointCount; ++i)
                 {
-                    AED.A(BID.A(closing), VDD.A(points, i));
+                    closing.Points.Add(points[i]);
                 }
-                AED.A(BID.A(closing), VDD.A(points, 0));
+                closing.Points.Add(points[0]);
                 var closingForwardValue = closing.gjm();
                 var closingBackwardValue = closing.B();
 
                 if (!SB.A(closing, parts))
                 {
                     UB reversed = new UB();
-                    TID.A(BID.A(reversed), BID.A(closing));
-                    PFD.A(BID.A(reversed));
-                    SID.A(closing, reversed);
-                    SID.A(reversed, closing);
-                    RID.A(closing, closingForwardValue);
-                    RID.A(reversed, closingBackwardValue);
-                    KID.A(parts, closing);
-                    KID.A(parts, reversed);
+                    reversed.Points.AddRange(closing.Points);
+                    reversed.Points.Reverse();
+                    closing.Twin = reversed;
+                    reversed.Twin = closing;
+                    closing.Angle = closingForwardValue;
+                    reversed.Angle = closingBackwardValue;
+                    parts.Add(closing);
+                    parts.Add(reversed);
                 }
 
                 SB.A(parts, results, largestOnly);
             }
             else
-                FED.A(results, polygon.A());
+                results.Add(polygon.A());
             // Results whose signed area has the opposite sign to the input are reversed, so they
             // keep the input's orientation.
             var area = polygon.gjk();
-            var resultCount = JED.A(results);
+            var resultCount = results.Count;
             for (int i = 0; i < resultCount; ++i)
             {
-                polygon = MED.A(results, i);
+                polygon = results[i];
                 if (area * polygon.gjk() < 0)
-                    PFD.A(YDD.A(polygon));
+                    polygon.Points.Reverse();
             }
             return intersected;
         }
 
         public static void A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.List<JB> results)
         {
-            System.Collections.Generic.List<LB> edges = XFD.A();
+            System.Collections.Generic.List<LB> edges = new List<LB>();
             bool intersected = SB.A(polygons, edges);
             SB.A(edges, results);
         }
@@ -794,32 +795,32 @@ namespace A
         /// </summary>
         public static void B(System.Collections.Generic.List<JB> polygons)
         {
-            int count = JED.A(polygons);
+            int count = polygons.Count;
             if (count == 0)
                 return;
             JB polygon;
             double area;
             int i;
-            System.Collections.Generic.List<TB> nodes = HJD.A();
+            System.Collections.Generic.List<TB> nodes = new List<TB>();
             TB root = new TB(null, 3E-08, false);
 
             for (i = 0; i < count; ++i)
             {
-                polygon = MED.A(polygons, i);
+                polygon = polygons[i];
                 area = polygon.gjk();
-                NHD.A(nodes, new TB(polygon, QP.A(area), area > 0));
+                nodes.Add(new TB(polygon, Math.Abs(area), area > 0));
             }
-            var nodeCount = OHD.A(nodes);
-            GJD.A(nodes, TB.A);
-            FJD.A(root, null);
+            var nodeCount = nodes.Count;
+            nodes.Sort(TB.A);
+            root.OuterPolyline = null;
             for (int j = 0; j < nodeCount; ++j)
             {
-                TB node = PHD.A(nodes, j);
+                TB node = nodes[j];
                 bool nested = false;
-                var topLevel = QHD.A(root);
-                for (int k = 0; k < OHD.A(topLevel); ++k)
+                var topLevel = root.InnerPolyNodeList;
+                for (int k = 0; k < topLevel.Count; ++k)
                 {
-                    if (SB.A(PHD.A(topLevel, k), node, false))
+                    if (SB.A(topLevel[k], node, false))
                     {
                         nested = true;
                         break;
@@ -828,10 +829,10 @@ namespace A
 
                 if (!nested)
                 {
-                    NHD.A(QHD.A(root), node);
-                    if (MHD.A(node))
+                    root.InnerPolyNodeList.Add(node);
+                    if (node.ClockwisePolygon)
                     {
-                        PFD.A(YDD.A(LHD.A(node)));
+                        node.OuterPolyline.Points.Reverse();
                     }
                 }
             }
@@ -844,26 +845,26 @@ namespace A
         public static double A(System.Collections.Generic.IList<JB> polygons)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
-            Ixtador.Framework.Hatching.HatchPoint min = QED.A(), max = QED.A();
-            for (int i = 0; i < OED.A(polygons); ++i)
+            Ixtador.Framework.Hatching.HatchPoint min = new HatchPoint(), max = new HatchPoint();
+            for (int i = 0; i < polygons.Count; ++i)
             {
-                SB.A(THD.A(polygons, i), min, max);
-                if (JDD.A(max) > maxX) maxX = JDD.A(max);
-                if (IDD.A(max) > maxY) maxY = IDD.A(max);
-                if (JDD.A(min) < minX) minX = JDD.A(min);
-                if (IDD.A(min) < minY) minY = IDD.A(min);
+                SB.A(polygons[i], min, max);
+                if (max.X > maxX) maxX = max.X;
+                if (max.Y > maxY) maxY = max.Y;
+                if (min.X < minX) minX = min.X;
+                if (min.Y < minY) minY = min.Y;
             }
-            return RP.A((maxX - minX) * (maxX - minX) + (maxY - minY) * (maxY - minY));
+            return Math.Sqrt((maxX - minX) * (maxX - minX) + (maxY - minY) * (maxY - minY));
         }
 
         public static void A(System.Collections.Generic.List<JB> polygons, System.Collections.Generic.List<JB> results)
         {
-            int count = JED.A(polygons);
+            int count = polygons.Count;
             for (int i = 0; i < count; ++i)
             {
-                var polygon = MED.A(polygons, i);
-                if (XED.B(polygon))
-                    FED.A(results, polygon);
+                var polygon = polygons[i];
+                if (polygon.Simple)
+                    results.Add(polygon);
             }
         }
     }

@@ -15,10 +15,10 @@ namespace A
 
         public TB(JB polyline, double area, bool isClockwise)
         {
-            FJD.B(this, polyline);
-            KJD.A(this, area);
-            JJD.A(this, isClockwise);
-            IJD.A(this, new System.Collections.Generic.List<TB>());
+            this.OuterPolyline = polyline;
+            this.OuterPolyArea = area;
+            this.ClockwisePolygon = isClockwise;
+            this.InnerPolyNodeList = new System.Collections.Generic.List<TB>();
         }
 
         public System.Collections.Generic.List<TB> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
@@ -35,8 +35,8 @@ namespace A
         /// </summary>
         public static int A(TB first, TB second)
         {
-            var value = RHD.A(second);
-            return MN.A(ref value, RHD.A(first));
+            var value = second.OuterPolyArea;
+            return value.CompareTo(first.OuterPolyArea);
         }
     }
 }
