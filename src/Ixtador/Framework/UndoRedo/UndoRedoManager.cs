@@ -58,20 +58,20 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			if (undoButtons.Contains(undoRedoStackId))
 			{
-				bool flag = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).CanUndo;
+				bool canUndo = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).CanUndo;
 				List<IUndoRedoButtonWrapper>.Enumerator enumerator = ((List<IUndoRedoButtonWrapper>)undoButtons[undoRedoStackId]).GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())
 					{
-						IUndoRedoButtonWrapper current = enumerator.Current;
-						if (flag)
+						IUndoRedoButtonWrapper button = enumerator.Current;
+						if (canUndo)
 						{
-							current.Enable();
+							button.Enable();
 						}
 						else
 						{
-							current.Disable();
+							button.Disable();
 						}
 					}
 				}
@@ -82,20 +82,20 @@ namespace Ixtador.Framework.UndoRedo
 			}
 			if (redoButtons.Contains(undoRedoStackId))
 			{
-				bool flag2 = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).CanRedo;
+				bool canRedo = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).CanRedo;
 				List<IUndoRedoButtonWrapper>.Enumerator enumerator = ((List<IUndoRedoButtonWrapper>)redoButtons[undoRedoStackId]).GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())
 					{
-						IUndoRedoButtonWrapper current2 = enumerator.Current;
-						if (flag2)
+						IUndoRedoButtonWrapper button = enumerator.Current;
+						if (canRedo)
 						{
-							current2.Enable();
+							button.Enable();
 						}
 						else
 						{
-							current2.Disable();
+							button.Disable();
 						}
 					}
 				}
@@ -113,13 +113,13 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			if (undoHistoryViewers.Contains(undoRedoStackId))
 			{
-				string[] array = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).GetUndoHistory();
+				string[] undoHistory = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).GetUndoHistory();
 				List<IUndoRedoHistoryViewer>.Enumerator enumerator = ((List<IUndoRedoHistoryViewer>)undoHistoryViewers[undoRedoStackId]).GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())
 					{
-						enumerator.Current.UpdateUndoHistory(array);
+						enumerator.Current.UpdateUndoHistory(undoHistory);
 					}
 				}
 				finally
@@ -129,13 +129,13 @@ namespace Ixtador.Framework.UndoRedo
 			}
 			if (redoHistoryViewers.Contains(undoRedoStackId))
 			{
-				string[] array2 = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).GetRedoHistory();
+				string[] redoHistory = ((UndoRedoStack)undoRedoStacks[undoRedoStackId]).GetRedoHistory();
 				List<IUndoRedoHistoryViewer>.Enumerator enumerator = ((List<IUndoRedoHistoryViewer>)redoHistoryViewers[undoRedoStackId]).GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())
 					{
-						enumerator.Current.UpdateRedoHistory(array2);
+						enumerator.Current.UpdateRedoHistory(redoHistory);
 					}
 				}
 				finally
@@ -192,15 +192,15 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			// The id comes from UndoRedoStack rather than a counter here. Callers keep this
 			// returned id to register buttons and viewers for the same document.
-			int num = UndoRedoStack.GetNextId();
-			undoRedoStacks.Add(num, undoRedoStack);
+			int undoRedoStackId = UndoRedoStack.GetNextId();
+			undoRedoStacks.Add(undoRedoStackId, undoRedoStack);
 			// The handler is attached before the id and manager are set on the stack. Once
 			// attached, every token the stack issues refreshes that document's buttons and history
 			// views.
 			undoRedoStack.ActionTokenIssued += new EventHandler<ActionTokenIssueEventArgs>(OnActionTokenIssued);
-			undoRedoStack.SetId(num);
+			undoRedoStack.SetId(undoRedoStackId);
 			undoRedoStack.SetManager(this);
-			return num;
+			return undoRedoStackId;
 		}
 		/// <summary>
 		/// Removes only the stack. Buttons and viewers registered under this id stay in their
@@ -244,10 +244,10 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			if (undoButtons.ContainsKey(undoRedoStackId))
 			{
-				List<IUndoRedoButtonWrapper> list = (List<IUndoRedoButtonWrapper>)undoButtons[undoRedoStackId];
-				if (list.Contains(buttonWrapper))
+				List<IUndoRedoButtonWrapper> buttons = (List<IUndoRedoButtonWrapper>)undoButtons[undoRedoStackId];
+				if (buttons.Contains(buttonWrapper))
 				{
-					list.Remove(buttonWrapper);
+					buttons.Remove(buttonWrapper);
 				}
 			}
 		}
@@ -263,10 +263,10 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			if (redoButtons.ContainsKey(undoRedoStackId))
 			{
-				List<IUndoRedoButtonWrapper> list = (List<IUndoRedoButtonWrapper>)redoButtons[undoRedoStackId];
-				if (list.Contains(buttonWrapper))
+				List<IUndoRedoButtonWrapper> buttons = (List<IUndoRedoButtonWrapper>)redoButtons[undoRedoStackId];
+				if (buttons.Contains(buttonWrapper))
 				{
-					bool flag = list.Remove(buttonWrapper);
+					bool flag = buttons.Remove(buttonWrapper);
 				}
 			}
 		}
@@ -286,10 +286,10 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			if (undoHistoryViewers.ContainsKey(undoRedoStackId))
 			{
-				List<IUndoRedoHistoryViewer> list = (List<IUndoRedoHistoryViewer>)undoHistoryViewers[undoRedoStackId];
-				if (list.Contains(historyViewer))
+				List<IUndoRedoHistoryViewer> viewers = (List<IUndoRedoHistoryViewer>)undoHistoryViewers[undoRedoStackId];
+				if (viewers.Contains(historyViewer))
 				{
-					list.Remove(historyViewer);
+					viewers.Remove(historyViewer);
 				}
 			}
 		}
@@ -305,10 +305,10 @@ namespace Ixtador.Framework.UndoRedo
 		{
 			if (redoHistoryViewers.ContainsKey(undoRedoStackId))
 			{
-				List<IUndoRedoHistoryViewer> list = (List<IUndoRedoHistoryViewer>)redoHistoryViewers[undoRedoStackId];
-				if (list.Contains(historyViewer))
+				List<IUndoRedoHistoryViewer> viewers = (List<IUndoRedoHistoryViewer>)redoHistoryViewers[undoRedoStackId];
+				if (viewers.Contains(historyViewer))
 				{
-					bool flag = list.Remove(historyViewer);
+					bool flag = viewers.Remove(historyViewer);
 				}
 			}
 		}
