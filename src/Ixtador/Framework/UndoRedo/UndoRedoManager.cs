@@ -266,7 +266,7 @@ namespace Ixtador.Framework.UndoRedo
 				List<IUndoRedoButtonWrapper> buttons = (List<IUndoRedoButtonWrapper>)redoButtons[undoRedoStackId];
 				if (buttons.Contains(buttonWrapper))
 				{
-					bool flag = buttons.Remove(buttonWrapper);
+					buttons.Remove(buttonWrapper);
 				}
 			}
 		}
@@ -308,7 +308,7 @@ namespace Ixtador.Framework.UndoRedo
 				List<IUndoRedoHistoryViewer> viewers = (List<IUndoRedoHistoryViewer>)redoHistoryViewers[undoRedoStackId];
 				if (viewers.Contains(historyViewer))
 				{
-					bool flag = viewers.Remove(historyViewer);
+					viewers.Remove(historyViewer);
 				}
 			}
 		}
