@@ -83,7 +83,7 @@ namespace Ixtador.Framework.Util
         /// <returns>Text'in temel shape'i</returns>
         private static TextRenderResult GetTextDataAsShapes(IntPtr textHandle, int textDataCount, TtfReturnType returnType, Matrix matrix, IxtadorShape mainShape)
         {
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr dataPointer = IntPtr.Zero;
             TextRenderResult textRenderResult = new TextRenderResult();
 
             // The GDI+ element order is m11, m12, m21, m22, dx, dy. The names map these to x' =
@@ -105,23 +105,23 @@ namespace Ixtador.Framework.Util
                 // This per-character offset matrix holds only the accumulated advance. The shared
                 // matrix is applied afterwards, through EasyUse, so that scale and shear also act
                 // on the offset.
-                var tempMatrix = new Matrix();
-                tempMatrix.Translate(cellIncX, cellIncY, MatrixOrder.Prepend);
+                var offsetMatrix = new Matrix();
+                offsetMatrix.Translate(cellIncX, cellIncY, MatrixOrder.Prepend);
 
                 // Text nesnesinden gelen karakter dizisini, karakter boyutu kadarlık byte dizisi olarak alır
-                int values = TtfNative.GetCharacterData(textHandle, i, returnType, ref intPtr, cellIncs);
+                int valueCount = TtfNative.GetCharacterData(textHandle, i, returnType, ref dataPointer, cellIncs);
 
                 // Gelen byte dizisini, boyutu kadarlık integer dizisine çevirir
-                int[] array = new int[values];
+                int[] characterData = new int[valueCount];
                 // The engine's buffer must be copied out before FreeTextData; after the free the
                 // pointer must not be read.
-                Marshal.Copy(intPtr, array, 0, values);
+                Marshal.Copy(dataPointer, characterData, 0, valueCount);
 
                 // Memory free eder
-                TtfNative.FreeTextData(textHandle, intPtr);
+                TtfNative.FreeTextData(textHandle, dataPointer);
 
                 // Veriyi shape list'e çevirir
-                var shapeList = TextUtil.ConvertTextDataToShapes(array, tempMatrix);
+                var shapeList = TextUtil.ConvertTextDataToShapes(characterData, offsetMatrix);
 
                 // The advance is added only after this character is converted, so the first
                 // character sits at offset 0,0.
@@ -129,21 +129,21 @@ namespace Ixtador.Framework.Util
                 cellIncY += cellIncs[1];
 
                 // Matrix dispose edilir.
-                tempMatrix.Dispose();
+                offsetMatrix.Dispose();
 
                 // Shape'lere ana matrix uygulanır
-                var editedTempList = new List<IxtadorShape>();
+                var transformedShapes = new List<IxtadorShape>();
                 foreach (var shape in shapeList)
                 {
-                    var ixtadorShape = EasyUse.GetMatrixModifiedCurveFromEllipseEx(shape, scaleX, shearX, shearY, scaleY, translateX, translateY);
+                    var transformedShape = EasyUse.GetMatrixModifiedCurveFromEllipseEx(shape, scaleX, shearX, shearY, scaleY, translateX, translateY);
                     // Shapes for which EasyUse returns null are dropped rather than added.
-                    if (ixtadorShape != null)
+                    if (transformedShape != null)
                     {
-                        editedTempList.Add(ixtadorShape);
+                        transformedShapes.Add(transformedShape);
                     }
                 }
 
-                textRenderResult.GetRenderedShapeList().AddRange(editedTempList);
+                textRenderResult.GetRenderedShapeList().AddRange(transformedShapes);
             }
 
             return textRenderResult;
@@ -243,21 +243,21 @@ namespace Ixtador.Framework.Util
         public static int[] GetTextData(IntPtr textHandle, float[] bounding, TtfReturnType returnType)
         {
             // Unmanaged memory pointer tanımlanır
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr dataPointer = IntPtr.Zero;
 
             // Text nesnesinden gelen karakter dizisini, karakter boyutu kadarlık byte dizisi olarak alır
-            int values = TtfNative.GetCharacterData(textHandle, -1, returnType, ref intPtr, bounding);
+            int valueCount = TtfNative.GetCharacterData(textHandle, -1, returnType, ref dataPointer, bounding);
 
             // Gelen byte dizisini, boyutu kadarlık integer dizisine çevirir
-            int[] array = new int[values];
-            // values is a count of ints, not bytes. A count of zero gives an empty array.
-            Marshal.Copy(intPtr, array, 0, values);
+            int[] textData = new int[valueCount];
+            // valueCount is a count of ints, not bytes. A count of zero gives an empty array.
+            Marshal.Copy(dataPointer, textData, 0, valueCount);
 
             // Memory free eder
-            TtfNative.FreeTextData(textHandle, intPtr);
+            TtfNative.FreeTextData(textHandle, dataPointer);
 
             // Integer dizisini return eder
-            return array;
+            return textData;
         }
 
         /// <summary>
@@ -271,20 +271,20 @@ namespace Ixtador.Framework.Util
         public static int[] GetTextData(IntPtr textHandle, int characterIndex, float[] bounding, TtfReturnType returnType)
         {
             // Unmanaged memory pointer tanımlanır
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr dataPointer = IntPtr.Zero;
 
             // Text nesnesinden gelen karakter dizisini, karakter boyutu kadarlık byte dizisi olarak alır
-            int values = TtfNative.GetCharacterData(textHandle, characterIndex, returnType, ref intPtr, bounding);
+            int valueCount = TtfNative.GetCharacterData(textHandle, characterIndex, returnType, ref dataPointer, bounding);
 
             // Gelen byte dizisini, boyutu kadarlık integer dizisine çevirir
-            int[] array = new int[values];
-            Marshal.Copy(intPtr, array, 0, values);
+            int[] textData = new int[valueCount];
+            Marshal.Copy(dataPointer, textData, 0, valueCount);
 
             // Memory free eder
-            TtfNative.FreeTextData(textHandle, intPtr);
+            TtfNative.FreeTextData(textHandle, dataPointer);
 
             // Integer dizisini return eder
-            return array;
+            return textData;
         }
 
         /// <summary>
@@ -293,33 +293,33 @@ namespace Ixtador.Framework.Util
         public static CursorPosition[] GetCaretPositionData(IntPtr textHandle, out float topY)
         {
             // Unmanaged memory pointer tanımlanır
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr positionBuffer = IntPtr.Zero;
 
             // Karaketr dizisi uzunlığunu 0 alır
             int arrayLength = 0;
             topY = 0f;
 
             // Text nesnesinden gelen karakter dizisini, karakter boyutu kadarlık byte dizisi olarak alır
-            int result = TtfNative.GetCaretPositions(textHandle, ref intPtr, ref arrayLength, ref topY);
+            int result = TtfNative.GetCaretPositions(textHandle, ref positionBuffer, ref arrayLength, ref topY);
 
-            CursorPosition[] array = new CursorPosition[arrayLength];
+            CursorPosition[] positions = new CursorPosition[arrayLength];
 
             // The pointer is stepped by the marshalled size of the struct, which must match the
             // native element layout. ToInt64 keeps the arithmetic correct for 64-bit pointers.
             Type structureType = default(CursorPosition).GetType();
             int structureSize = Marshal.SizeOf(structureType);
-            IntPtr pointer = intPtr;
-            for (int i = 0; i < array.Length; i++)
+            IntPtr pointer = positionBuffer;
+            for (int i = 0; i < positions.Length; i++)
             {
-                array[i] = (CursorPosition)Marshal.PtrToStructure(pointer, structureType);
+                positions[i] = (CursorPosition)Marshal.PtrToStructure(pointer, structureType);
                 pointer = new IntPtr(pointer.ToInt64() + structureSize);
             }
 
             // Memory free eder
-            TtfNative.FreeCaretPositions(textHandle, intPtr);
+            TtfNative.FreeCaretPositions(textHandle, positionBuffer);
 
             // Cursor pozisyon dizisini return eder
-            return array;
+            return positions;
         }
 
         /// <summary>
@@ -460,7 +460,7 @@ namespace Ixtador.Framework.Util
                 TextUtil.HandleTextAppend(textHandle, e);
             };
             // Counts only TextAppend characters, which matches the characters recorded in
-            // _textMarkingOrderHolderList. That is why array2 is sized by this count.
+            // _textMarkingOrderHolderList. That is why characterMarkingOrders is sized by this count.
             int totalChar = 0;
             // This handler is attached after the one that appends to the engine, so it runs second
             // for each event.
@@ -473,14 +473,14 @@ namespace Ixtador.Framework.Util
                 TextUtil.HandleVariableAppend(textHandle, e);
             };
             rtfParser.Parse(rtfText);
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr dataPointer = IntPtr.Zero;
             Matrix matrix = new Matrix();
             TextRenderResult textRenderResult = new TextRenderResult();
-            float[] array = new float[2];
+            float[] cellIncs = new float[2];
             // Engine units are divided by Zoom. For example, with Zoom 100, a raw coordinate of
             // 250 becomes 2.5.
             matrix.Scale(1f / Ixtador.Framework.Constant.Zoom, 1f / Ixtador.Framework.Constant.Zoom, MatrixOrder.Prepend);
-            MarkingOrder[] array2 = new MarkingOrder[totalChar];
+            MarkingOrder[] characterMarkingOrders = new MarkingOrder[totalChar];
             int characterIndex = 0;
             // Expands each holder's marking order to one entry per character. For example, holders
             // ("ab", X) and ("c", Y) give [X, X, Y].
@@ -491,7 +491,7 @@ namespace Ixtador.Framework.Util
                 {
                     for (int j = 0; j < holder.Text.Length; j++)
                     {
-                        array2[characterIndex] = markingOrder;
+                        characterMarkingOrders[characterIndex] = markingOrder;
                         characterIndex++;
                     }
                 }
@@ -500,16 +500,16 @@ namespace Ixtador.Framework.Util
             {
                 // Each character is queried with its own return type, so one text can mix outline,
                 // inside, outside and on-element data.
-                TtfReturnType returnType2 = TextUtil.GetTtfReturnType(array2[k]);
-                int values = TtfNative.GetCharacterData(textHandle, k, returnType2, ref intPtr, array);
-                int[] array3 = new int[values];
-                Marshal.Copy(intPtr, array3, 0, values);
-                TtfNative.FreeTextData(textHandle, intPtr);
-                List<IxtadorShape> list = TextUtil.ConvertTextDataToShapes(array3, matrix);
-                textRenderResult.GetRenderedShapeList().AddRange(list);
+                TtfReturnType characterReturnType = TextUtil.GetTtfReturnType(characterMarkingOrders[k]);
+                int valueCount = TtfNative.GetCharacterData(textHandle, k, characterReturnType, ref dataPointer, cellIncs);
+                int[] characterData = new int[valueCount];
+                Marshal.Copy(dataPointer, characterData, 0, valueCount);
+                TtfNative.FreeTextData(textHandle, dataPointer);
+                List<IxtadorShape> characterShapes = TextUtil.ConvertTextDataToShapes(characterData, matrix);
+                textRenderResult.GetRenderedShapeList().AddRange(characterShapes);
                 // Translate is prepended, so each advance, in engine units, is added before the Zoom
                 // scale. Every later character is moved by the accumulated advances.
-                matrix.Translate(array[0], array[1], MatrixOrder.Prepend);
+                matrix.Translate(cellIncs[0], cellIncs[1], MatrixOrder.Prepend);
             }
             matrix.Dispose();
             TtfNative.DeleteText(textHandle);
@@ -523,22 +523,22 @@ namespace Ixtador.Framework.Util
         /// </summary>
         /// <param name="textHandle">text handle</param>
         /// <param name="stateArgs">variable ile ilgili bilgiler</param>
-        private static void HandleVariableAppend(IntPtr textHandle, VariableAppendEventArgs stateArgs)
+        private static void HandleVariableAppend(IntPtr textHandle, VariableAppendEventArgs appendArgs)
         {
-            int result = TtfNative.AppendText(textHandle, stateArgs.Text);
+            int result = TtfNative.AppendText(textHandle, appendArgs.Text);
         }
 
         /// <summary>
         /// outline verisi
         /// </summary>
         /// <param name="textHandle">text handle</param>
-        /// <param name="stateArgs">text ile ilgili bilgiler</param>
-        private static void HandleTextAppend(IntPtr textHandle, TextAppendEventArgs stateArgs)
+        /// <param name="appendArgs">text ile ilgili bilgiler</param>
+        private static void HandleTextAppend(IntPtr textHandle, TextAppendEventArgs appendArgs)
         {
             // The holder is recorded before the engine append, using whatever marking order is
             // current. Both must happen once per event so that indices stay aligned.
-            _textMarkingOrderHolderList.Add(new CharacterMarkingOrderHolder(stateArgs.Text, _characterMarkingOrder));
-            int result = TtfNative.AppendText(textHandle, stateArgs.Text);
+            _textMarkingOrderHolderList.Add(new CharacterMarkingOrderHolder(appendArgs.Text, _characterMarkingOrder));
+            int result = TtfNative.AppendText(textHandle, appendArgs.Text);
         }
 
         /// <summary>
@@ -860,10 +860,10 @@ namespace Ixtador.Framework.Util
             transformationMatrix.Translate(text.ShiftX, text.ShiftY, MatrixOrder.Prepend);
             // totalChar limits the per-character walk to appended text, so characters that come
             // only from variables are not fetched.
-            TextRenderResult textRenderShapeList = TextUtil.GetTextDataAsShapes(textHandle, totalChar, returnType, transformationMatrix, (IxtadorShape)text);
+            TextRenderResult textRenderResult = TextUtil.GetTextDataAsShapes(textHandle, totalChar, returnType, transformationMatrix, (IxtadorShape)text);
             transformationMatrix.Dispose();
             TtfNative.DeleteText(textHandle);
-            return textRenderShapeList;
+            return textRenderResult;
         }
 
         /// <summary>
@@ -882,9 +882,9 @@ namespace Ixtador.Framework.Util
             matrix.Translate(text.ShiftX, text.ShiftY, MatrixOrder.Prepend);
             // A clone is used so that the shape's matrix is not changed. The caller owns the
             // returned matrix and must dispose it.
-            Matrix matrix2 = text.TransformationMatrix.Clone();
-            matrix2.Multiply(matrix, MatrixOrder.Prepend);
-            return matrix2;
+            Matrix transformMatrix = text.TransformationMatrix.Clone();
+            transformMatrix.Multiply(matrix, MatrixOrder.Prepend);
+            return transformMatrix;
         }
 
         /// <summary>
@@ -898,19 +898,19 @@ namespace Ixtador.Framework.Util
         /// <param name="y1">Final mirror point y</param>
         public static void UpdateMirrorMatrix(Matrix transformationMatrix, Matrix inverseTransformationMatrix, double x0, double y0, double x1, double y1)
         {
-            double translateX = x1 - x0;
-            double translateY = y1 - y0;
-            double scaleShear = 2.0 * translateX * translateY / (translateX * translateX + translateY * translateY);
-            double scaleTranslate = (translateX * translateX - translateY * translateY) / (translateX * translateX + translateY * translateY);
+            double directionX = x1 - x0;
+            double directionY = y1 - y0;
+            double sinTwiceAngle = 2.0 * directionX * directionY / (directionX * directionX + directionY * directionY);
+            double cosTwiceAngle = (directionX * directionX - directionY * directionY) / (directionX * directionX + directionY * directionY);
 
             float[] mirrorElements = new float[]
             {
-                (float) scaleTranslate,
-                (float) scaleShear,
-                (float) scaleShear,
-                (float) -scaleTranslate,
-                (float)(-x0 * scaleTranslate - y0 * scaleShear + x0),
-                (float)(-x0 * scaleShear + y0 * scaleTranslate + y0)
+                (float) cosTwiceAngle,
+                (float) sinTwiceAngle,
+                (float) sinTwiceAngle,
+                (float) -cosTwiceAngle,
+                (float)(-x0 * cosTwiceAngle - y0 * sinTwiceAngle + x0),
+                (float)(-x0 * sinTwiceAngle + y0 * cosTwiceAngle + y0)
             };
 
             // The same mirror is appended to both matrices, so the inverse matrix also receives
@@ -931,19 +931,19 @@ namespace Ixtador.Framework.Util
         /// <param name="y1">Final mirror point y</param>
         public static void UpdateMirrorMatrix(Matrix transformationMatrix, double x0, double y0, double x1, double y1)
         {
-            double translateX = x1 - x0;
-            double translateY = y1 - y0;
-            double scaleShear = 2.0 * translateX * translateY / (translateX * translateX + translateY * translateY);
-            double scaleTranslate = (translateX * translateX - translateY * translateY) / (translateX * translateX + translateY * translateY);
+            double directionX = x1 - x0;
+            double directionY = y1 - y0;
+            double sinTwiceAngle = 2.0 * directionX * directionY / (directionX * directionX + directionY * directionY);
+            double cosTwiceAngle = (directionX * directionX - directionY * directionY) / (directionX * directionX + directionY * directionY);
 
             float[] mirrorElements = new float[]
             {
-                (float) scaleTranslate,
-                (float) scaleShear,
-                (float) scaleShear,
-                (float) -scaleTranslate,
-                (float)(-x0 * scaleTranslate - y0 * scaleShear + x0),
-                (float)(-x0 * scaleShear + y0 * scaleTranslate + y0)
+                (float) cosTwiceAngle,
+                (float) sinTwiceAngle,
+                (float) sinTwiceAngle,
+                (float) -cosTwiceAngle,
+                (float)(-x0 * cosTwiceAngle - y0 * sinTwiceAngle + x0),
+                (float)(-x0 * sinTwiceAngle + y0 * cosTwiceAngle + y0)
             };
 
             Matrix mirrorMatrix = new Matrix(mirrorElements[0], mirrorElements[1], mirrorElements[2], mirrorElements[3], mirrorElements[4], mirrorElements[5]);
@@ -962,17 +962,17 @@ namespace Ixtador.Framework.Util
         {
             // Only the direction of the line matters to the reflection, so the -1 just sets a
             // unit-length line through the center.
-            float scaleCoefficient = -1f;
+            float mirrorLineLength = -1f;
             // Horizontal reflects about the vertical line through the center, which flips x. When
             // both flags are set, the two reflections together turn the shape 180 degrees about
             // the center.
             if ((flipStyle & FlipStyleFlags.Horizontal) > FlipStyleFlags.None)
             {
-                UpdateMirrorMatrix(transformationMatrix, centerPointX, centerPointY, centerPointX, centerPointY + scaleCoefficient);
+                UpdateMirrorMatrix(transformationMatrix, centerPointX, centerPointY, centerPointX, centerPointY + mirrorLineLength);
             }
             if ((flipStyle & FlipStyleFlags.Vertical) > FlipStyleFlags.None)
             {
-                UpdateMirrorMatrix(transformationMatrix, centerPointX, centerPointY, centerPointX + scaleCoefficient, centerPointY);
+                UpdateMirrorMatrix(transformationMatrix, centerPointX, centerPointY, centerPointX + mirrorLineLength, centerPointY);
             }
         }
 
@@ -985,42 +985,42 @@ namespace Ixtador.Framework.Util
         /// <returns></returns>
         public static int[] GetCharacterwiseMultilineOutlines(IntPtr textHandle, float[] bounding, List<CharacterMarkingOrderHolder> textMarkingOrderHolderList)
         {
-            List<int> list = new List<int>();
+            List<int> joinedData = new List<int>();
             int totalCharacters = 0;
-            IntPtr intPtr = IntPtr.Zero;
-            int values = 0;
-            int[] array;
+            IntPtr dataPointer = IntPtr.Zero;
+            int valueCount = 0;
+            int[] textData;
             for (int i = 0; i < textMarkingOrderHolderList.Count; i++)
             {
                 MarkingOrder markingOrder = textMarkingOrderHolderList[i].MarkingOrder;
                 string text = textMarkingOrderHolderList[i].Text;
                 for (int j = 0; j < text.Length; j++)
                 {
-                    intPtr = IntPtr.Zero;
+                    dataPointer = IntPtr.Zero;
                     TtfReturnType returnType = TextUtil.GetTtfReturnType(markingOrder);
-                    values = TtfNative.GetCharacterData(textHandle, totalCharacters, returnType, ref intPtr, bounding);
+                    valueCount = TtfNative.GetCharacterData(textHandle, totalCharacters, returnType, ref dataPointer, bounding);
 
                     totalCharacters += 1;
 
                     // The last int of every per-character block is left out before the blocks are
                     // joined. The engine must return at least one int per character, or the array
                     // size goes negative.
-                    array = new int[values - 1];
-                    Marshal.Copy(intPtr, array, 0, values - 1);
+                    textData = new int[valueCount - 1];
+                    Marshal.Copy(dataPointer, textData, 0, valueCount - 1);
 
-                    TtfNative.FreeTextData(textHandle, intPtr);
+                    TtfNative.FreeTextData(textHandle, dataPointer);
 
-                    list.AddRange(array);
+                    joinedData.AddRange(textData);
                 }
             }
             // The whole text is fetched once more as an outline after the loop. That fetch also
             // fills bounding; the returned list is only the joined per-character data.
-            TtfReturnType returnType2 = TtfReturnType.Outline;
-            values = TtfNative.GetCharacterData(textHandle, -1, returnType2, ref intPtr, bounding);
-            array = new int[values];
-            Marshal.Copy(intPtr, array, 0, values);
-            TtfNative.FreeTextData(textHandle, intPtr);
-            return list.ToArray();
+            TtfReturnType outlineReturnType = TtfReturnType.Outline;
+            valueCount = TtfNative.GetCharacterData(textHandle, -1, outlineReturnType, ref dataPointer, bounding);
+            textData = new int[valueCount];
+            Marshal.Copy(dataPointer, textData, 0, valueCount);
+            TtfNative.FreeTextData(textHandle, dataPointer);
+            return joinedData.ToArray();
         }
         #endregion
 
@@ -1382,20 +1382,20 @@ namespace Ixtador.Framework.Util
         /// <returns>BOOL değerle döner.Eğer yüklenmiş fontlar içinde verilen fonta sahipse true döner.</returns>
         public static bool IsFontExistsInInstalledFonts(string fontName, ref string updatedFontName)
         {
-            bool ret = false;
-            InstalledFontCollection txtInstalledFontCollection = new InstalledFontCollection();
+            bool exists = false;
+            InstalledFontCollection installedFontCollection = new InstalledFontCollection();
             // Yüklenmiş fontaki ismi, dışarıdan gelen isimle düzenler.
-            var txtFiltered = Path.GetFileNameWithoutExtension(fontName);
-            FontFamily familiy = (from c in txtInstalledFontCollection.Families where c.Name == txtFiltered select c).FirstOrDefault();
-            if (familiy != null)
+            var familyName = Path.GetFileNameWithoutExtension(fontName);
+            FontFamily family = (from c in installedFontCollection.Families where c.Name == familyName select c).FirstOrDefault();
+            if (family != null)
             {
-                ret = true;
+                exists = true;
                 // updatedFontName is written only when a match is found; otherwise the caller's
                 // value is left as it was.
-                updatedFontName = familiy.Name;
+                updatedFontName = family.Name;
             }
-            txtInstalledFontCollection.Dispose();
-            return ret;
+            installedFontCollection.Dispose();
+            return exists;
         }
 
         /// <summary>
@@ -1406,15 +1406,15 @@ namespace Ixtador.Framework.Util
         /// <returns>BOOL değerle döner.Eğer ovf fontlar içinde verilen fonta sahipse true döner.</returns>
         public static bool IsOvfFontExist(string fontName, ref string updatedFontName)
         {
-            bool ret = false;
+            bool exists = false;
             // fontName is joined to the font directory as a relative file name and looked up on
             // disk.
             if (File.Exists(Path.Combine(Constant.OvfFontDirectory, fontName)))
             {
-                ret = true;
+                exists = true;
                 updatedFontName = Path.Combine(Constant.OvfFontDirectory, fontName);
             }
-            return ret;
+            return exists;
         }
 
         /// <summary>
@@ -1427,9 +1427,9 @@ namespace Ixtador.Framework.Util
         /// <returns>BOOL değerle döner.Eğer font bulunursa true döner.</returns>
         public static bool IsFontExist(string fontName, ref string updatedFontName)
         {
-            bool ret = false;
+            bool exists = false;
 
-            InstalledFontCollection txtInstalledFontCollection = new InstalledFontCollection();
+            InstalledFontCollection installedFontCollection = new InstalledFontCollection();
             // The extension check ignores case. Only these two extensions are looked up as font
             // files; every other name is looked up among the installed families.
             if (string.Compare(Path.GetExtension(fontName), "UNREADABLE_EXTENSION_1", StringComparison.OrdinalIgnoreCase) == 0
@@ -1439,7 +1439,7 @@ namespace Ixtador.Framework.Util
                 // A temporary variable is used, so updatedFontName changes only on success.
                 if (IsOvfFontExist(fontName, ref ovfFontName))
                 {
-                    ret = true;
+                    exists = true;
                     updatedFontName = ovfFontName;
                 }
             }
@@ -1448,12 +1448,12 @@ namespace Ixtador.Framework.Util
                 string installedFontName = string.Empty;
                 if (IsFontExistsInInstalledFonts(fontName, ref installedFontName))
                 {
-                    ret = true;
+                    exists = true;
                     updatedFontName = installedFontName;
                 }
             }
-            txtInstalledFontCollection.Dispose();
-            return ret;
+            installedFontCollection.Dispose();
+            return exists;
         }
         #endregion FONT UTILITY
     }
