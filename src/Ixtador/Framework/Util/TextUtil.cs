@@ -384,19 +384,19 @@ namespace Ixtador.Framework.Util
             // holders from an earlier conversion would shift every character index.
             ResetTextState();
 
-            int hatchPatternClear = TtfNative.ClearHatchPattern(textHandle);
-            int documentHorizontalCharGap = TtfNative.SetDefaultHorizontalCharGap(textHandle);
-            int verticalCharGap = TtfNative.SetDefaultVerticalCharGap(textHandle);
-            int textBoxHeight = TtfNative.SetTextBoxHeight(textHandle, height);
-            int textBoxWidth = TtfNative.SetTextBoxWidth(textHandle, width);
-            int horizontalAlignment = TtfNative.SetHorizontalAlignment(textHandle, horizontalAlign);
+            TtfNative.ClearHatchPattern(textHandle);
+            TtfNative.SetDefaultHorizontalCharGap(textHandle);
+            TtfNative.SetDefaultVerticalCharGap(textHandle);
+            TtfNative.SetTextBoxHeight(textHandle, height);
+            TtfNative.SetTextBoxWidth(textHandle, width);
+            TtfNative.SetHorizontalAlignment(textHandle, horizontalAlign);
             TtfNative.SetVerticalAlignment(textHandle, verticalAlign);
-            int wrapWord = TtfNative.SetWordWrapping(textHandle, wordWrap);
+            TtfNative.SetWordWrapping(textHandle, wordWrap);
             TtfNative.SetLineSpace(textHandle, lineSpace);
-            int lineSpaceStyle = TtfNative.SetLineSpaceStyle(textHandle, lineSpacingStyle);
+            TtfNative.SetLineSpaceStyle(textHandle, lineSpacingStyle);
             // Marking order is enabled for any value whose underlying number is nonzero.
             // MarkingOrder state changes inside the RTF can switch it again for each run.
-            int markingOrderState = TtfNative.SetMarkingOrderEnabled(textHandle, (uint)markingOrder > 0U);
+            TtfNative.SetMarkingOrderEnabled(textHandle, (uint)markingOrder > 0U);
             RtfParser rtfParser = new RtfParser();
 
             // Handlers are attached before Parse, because Parse raises these events synchronously
@@ -440,16 +440,16 @@ namespace Ixtador.Framework.Util
 
             ResetTextState();
 
-            int hatchPatternClear = TtfNative.ClearHatchPattern(textHandle);
+            TtfNative.ClearHatchPattern(textHandle);
             TtfNative.SetDefaultHorizontalCharGap(textHandle);
-            int verticalCharGap = TtfNative.SetDefaultVerticalCharGap(textHandle);
-            int textBoxHeight = TtfNative.SetTextBoxHeight(textHandle, height);
-            int textBoxwidth = TtfNative.SetTextBoxWidth(textHandle, width);
+            TtfNative.SetDefaultVerticalCharGap(textHandle);
+            TtfNative.SetTextBoxHeight(textHandle, height);
+            TtfNative.SetTextBoxWidth(textHandle, width);
             TtfNative.SetHorizontalAlignment(textHandle, horizontalAlign);
-            int verticalaAlignment = TtfNative.SetVerticalAlignment(textHandle, verticalAlign);
-            int wrapWord = TtfNative.SetWordWrapping(textHandle, wordWrap);
+            TtfNative.SetVerticalAlignment(textHandle, verticalAlign);
+            TtfNative.SetWordWrapping(textHandle, wordWrap);
             TtfNative.SetLineSpace(textHandle, lineSpace);
-            int lineSpaceStyle = TtfNative.SetLineSpaceStyle(textHandle, lineSpacingStyle);
+            TtfNative.SetLineSpaceStyle(textHandle, lineSpacingStyle);
             RtfParser rtfParser = new RtfParser();
             rtfParser.TextStateChange += delegate (object sender, TextStateChangeEventArgs e)
             {
@@ -801,8 +801,8 @@ namespace Ixtador.Framework.Util
 
             ResetTextState();
 
-            int hatchPatternClear = TtfNative.ClearHatchPattern(textHandle);
-            int documentHorizontalCharGap = TtfNative.SetDefaultHorizontalCharGap(textHandle);
+            TtfNative.ClearHatchPattern(textHandle);
+            TtfNative.SetDefaultHorizontalCharGap(textHandle);
 
             TtfReturnType returnType = TtfReturnType.Contour;
             if (text.MarkingOrder == MarkingOrder.ButtlockInside)
@@ -822,13 +822,13 @@ namespace Ixtador.Framework.Util
                 returnType = TtfReturnType.OnElement;
             }
 
-            int verticalCharGap = TtfNative.SetDefaultVerticalCharGap(textHandle);
-            int textBoxHeight = TtfNative.SetTextBoxHeight(textHandle, text.TextBoxHeight);
+            TtfNative.SetDefaultVerticalCharGap(textHandle);
+            TtfNative.SetTextBoxHeight(textHandle, text.TextBoxHeight);
             TtfNative.SetTextBoxWidth(textHandle, text.TextBoxWidth);
             TtfNative.SetHorizontalAlignment(textHandle, text.HorizontalAlignment);
             TtfNative.SetVerticalAlignment(textHandle, text.VerticalAlignment);
             TtfNative.SetWordWrapping(textHandle, text.WordWrapping);
-            int lineSpace = TtfNative.SetLineSpace(textHandle, text.LineSpace);
+            TtfNative.SetLineSpace(textHandle, text.LineSpace);
             TtfNative.SetLineSpaceStyle(textHandle, text.LineSpaceStyle);
             RtfParser rtfParser = new RtfParser();
             rtfParser.TextStateChange += delegate (object sender, TextStateChangeEventArgs e)
