@@ -479,7 +479,7 @@ namespace Ixtador.Framework.Util
             float[] cellIncs = new float[2];
             // Engine units are divided by Zoom. For example, with Zoom 100, a raw coordinate of
             // 250 becomes 2.5.
-            matrix.Scale(1f / Ixtador.Framework.Constant.Zoom, 1f / Ixtador.Framework.Constant.Zoom, MatrixOrder.Prepend);
+            matrix.Scale(1f / Constant.Zoom, 1f / Constant.Zoom, MatrixOrder.Prepend);
             MarkingOrder[] characterMarkingOrders = new MarkingOrder[totalChar];
             int characterIndex = 0;
             // Expands each holder's marking order to one entry per character. For example, holders
@@ -852,15 +852,15 @@ namespace Ixtador.Framework.Util
             Matrix transformationMatrix = new Matrix();
             // Prepend makes the last call apply first to points: translate by the shift, then
             // rotate, then shear, then scale by factor/Zoom.
-            transformationMatrix.Scale(text.ScaleXFactor / Ixtador.Framework.Constant.Zoom, text.ScaleYFactor / Ixtador.Framework.Constant.Zoom, MatrixOrder.Prepend);
-            transformationMatrix.Shear((float)text.ObliqueAngle, 0f, MatrixOrder.Prepend);
+            transformationMatrix.Scale(text.ScaleXFactor / Constant.Zoom, text.ScaleYFactor / Constant.Zoom, MatrixOrder.Prepend);
+            transformationMatrix.Shear(text.ObliqueAngle, 0f, MatrixOrder.Prepend);
             // Rotation is in radians and is converted to degrees for GDI+. For example, 1.5708
             // becomes 90.
             transformationMatrix.Rotate(text.Rotation * 360f / 6.28318548f, MatrixOrder.Prepend);
             transformationMatrix.Translate(text.ShiftX, text.ShiftY, MatrixOrder.Prepend);
             // totalChar limits the per-character walk to appended text, so characters that come
             // only from variables are not fetched.
-            TextRenderResult textRenderResult = TextUtil.GetTextDataAsShapes(textHandle, totalChar, returnType, transformationMatrix, (IxtadorShape)text);
+            TextRenderResult textRenderResult = TextUtil.GetTextDataAsShapes(textHandle, totalChar, returnType, transformationMatrix, text);
             transformationMatrix.Dispose();
             TtfNative.DeleteText(textHandle);
             return textRenderResult;
@@ -876,8 +876,8 @@ namespace Ixtador.Framework.Util
             // This builds the same chain as GetAllTextData(IxtadorText), and the two must match.
             // The shape's own TransformationMatrix is then applied after it.
             Matrix matrix = new Matrix();
-            matrix.Scale(text.ScaleXFactor / Ixtador.Framework.Constant.Zoom, text.ScaleYFactor / Ixtador.Framework.Constant.Zoom, MatrixOrder.Prepend);
-            matrix.Shear((float)text.ObliqueAngle, 0f, MatrixOrder.Prepend);
+            matrix.Scale(text.ScaleXFactor / Constant.Zoom, text.ScaleYFactor / Constant.Zoom, MatrixOrder.Prepend);
+            matrix.Shear(text.ObliqueAngle, 0f, MatrixOrder.Prepend);
             matrix.Rotate(text.Rotation * 360f / 6.28318548f, MatrixOrder.Prepend);
             matrix.Translate(text.ShiftX, text.ShiftY, MatrixOrder.Prepend);
             // A clone is used so that the shape's matrix is not changed. The caller owns the
