@@ -208,11 +208,11 @@ namespace Ixtador.Framework.Text
         /// <summary>
         /// Adds a keyword followed by an integer value
         /// </summary>
-        /// <param name="headStr">The keyword to add</param>
+        /// <param name="keyword">The keyword to add</param>
         /// <param name="value">The value to add</param>
-        private void Add(string headStr, int value)
+        private void Add(string keyword, int value)
         {
-            sm_sb.Append(headStr);
+            sm_sb.Append(keyword);
             // The invariant culture keeps the digits free of any locale-specific formatting.
             sm_sb.Append(value.ToString(CultureInfo.InvariantCulture));
         }
@@ -238,7 +238,7 @@ namespace Ixtador.Framework.Text
                 sm_sb.Append(@"\green255");
                 sm_sb.Append(@"\blue");
                 sm_sb.Append(" ");
-                sm_sb.Append(Convert_1Byte(fontName));
+                sm_sb.Append(MarkLoneCarriageReturns(fontName));
                 sm_sb.Append("}");
 
                 i += 1;
@@ -250,17 +250,17 @@ namespace Ixtador.Framework.Text
         /// <summary>
         /// Inserts a vertical tab after each carriage return that is not followed by a line feed.
         /// </summary>
-        /// <param name="argStr">The string to convert.</param>
+        /// <param name="text">The string to convert.</param>
         /// <returns>The converted string</returns>
-        private static string Convert_1Byte(string argStr)
+        private static string MarkLoneCarriageReturns(string text)
         {
             StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < argStr.Length; i++)
+            for (int i = 0; i < text.Length; i++)
             {
-                sb.Append(argStr[i]);
-                if (i < argStr.Length - 1 && argStr[i] == '\r')
+                sb.Append(text[i]);
+                if (i < text.Length - 1 && text[i] == '\r')
                 {
-                    if (argStr[i + 1] != '\n')
+                    if (text[i + 1] != '\n')
                         sb.Append((Char)0x0b);  //0x0b = 11
                 }
 
@@ -303,42 +303,40 @@ namespace Ixtador.Framework.Text
                     }
                     else
                     {
-                        int chpData = sm_characterSettingList[i].Character;
+                        int codePoint = sm_characterSettingList[i].Character;
 
                         // These specific code points are written in dedicated forms instead of as
                         // plain characters.
-                        if (chpData == 0xF021)
+                        if (codePoint == 0xF021)
                         {
                             sm_sb.Append(@"{\chhres1 ");
                             sm_sb.Append((char)59759);
                         }
-                        else if (chpData == 0xF022)
+                        else if (codePoint == 0xF022)
                         {
                             sm_sb.Append(@"{\chhres1 ");
                             sm_sb.Append((char)59760);
                         }
-                        else if (chpData == 0xF023 ||
-                                 chpData == 0xF024 ||
-                                 chpData == 0xF028 ||
-                                 chpData == 0XF029 ||
-                                 chpData == 0XF02A ||
-                                 chpData == 0XF02B ||
-                                 chpData == 0XF02C)
+                        else if (codePoint == 0xF023 ||
+                                 codePoint == 0xF024 ||
+                                 codePoint == 0xF028 ||
+                                 codePoint == 0XF029 ||
+                                 codePoint == 0XF02A ||
+                                 codePoint == 0XF02B ||
+                                 codePoint == 0XF02C)
                         {
                             sm_sb.Append((char)0xf08e);
                             sm_sb.Append(sm_characterSettingList[i].Character);
                         }
                         else
                         {
-                            int intChpData = sm_characterSettingList[i].Character;
-
-                            if (intChpData >= 0x10000)
+                            if (codePoint >= 0x10000)
                             {
                                 string charData = "{" + "\\loch\\af0\\hich\\af0\\dbch\\af31505\\f0 \\u" + Convert.ToInt32(sm_characterSettingList[i].Character) + "?}";
                                 sm_sb.Append(charData);
                             }
-                            else if (intChpData == '{' || intChpData == '}' || intChpData == '\\')
-                                sm_sb.Append('\\').Append((char)intChpData);
+                            else if (codePoint == '{' || codePoint == '}' || codePoint == '\\')
+                                sm_sb.Append('\\').Append((char)codePoint);
                             else
                                 sm_sb.Append(Convert.ToChar(sm_characterSettingList[i].Character));
                         }
@@ -356,12 +354,12 @@ namespace Ixtador.Framework.Text
 
             // Each name is kept once, in order of first appearance. Its position in the list
             // becomes its font index.
-            foreach (CharacterSetting characterList in sm_characterSettingList)
+            foreach (CharacterSetting characterSetting in sm_characterSettingList)
             {
-                int fnIndex = sm_fontList.IndexOf(characterList.FontName);
+                int fontIndex = sm_fontList.IndexOf(characterSetting.FontName);
 
-                if (fnIndex < 0)
-                    sm_fontList.Add(characterList.FontName);
+                if (fontIndex < 0)
+                    sm_fontList.Add(characterSetting.FontName);
             }
         }
         /// <summary>
@@ -376,9 +374,9 @@ namespace Ixtador.Framework.Text
             {
                 for (int i = 0; i < charSetting.HatchingOrder.Count; ++i)
                 {
-                    // A pattern is added only when AddHatch reports that it is not already
+                    // A pattern is added only when ContainsHatch reports that it is not already
                     // present. This keeps the list free of duplicates and in order of first use.
-                    if (AddHatch(charSetting.HatchingOrder[i]) == false)
+                    if (ContainsHatch(charSetting.HatchingOrder[i]) == false)
                         sm_hatchList.Add(charSetting.HatchingOrder[i]);
                 }
             }
@@ -389,7 +387,7 @@ namespace Ixtador.Framework.Text
         /// </summary>
         /// <param name="hatch">A hatch item to check.</param>
         /// <returns>bool</returns>
-        private bool AddHatch(HatchPattern hatch)
+        private bool ContainsHatch(HatchPattern hatch)
         {
             for (int i = 0; i < sm_hatchList.Count; ++i)
             {
@@ -496,9 +494,9 @@ namespace Ixtador.Framework.Text
         {
             // The factor 720 * 1.4 equals 1008, so a size of 2.5 gives \fs2520. Math.Round uses
             // banker's rounding, so halves go to the even neighbour.
-            int result1 = (int)Math.Round(value * 720 * 1.4);
+            int roundedSize = (int)Math.Round(value * 720 * 1.4);
             sm_sb.Append(@"\fs");
-            sm_sb.Append((int)(result1));
+            sm_sb.Append((int)(roundedSize));
             sm_sb.Append(@"\fscx");
             // The exact float is written as hex bytes as well, so the size can be read back
             // without the rounding loss in \fs.
@@ -741,11 +739,11 @@ namespace Ixtador.Framework.Text
         /// <summary>
         /// Adds a keyword followed by a float value
         /// </summary>
-        /// <param name="headStr">The keyword to add</param>
+        /// <param name="keyword">The keyword to add</param>
         /// <param name="value">The value to add</param>
-        private void Add(string headStr, float value)
+        private void Add(string keyword, float value)
         {
-            sm_sb.Append(headStr);
+            sm_sb.Append(keyword);
             AddFloat(value);
         }
 
