@@ -140,14 +140,14 @@ namespace Ixtador.Framework.Text
                             HatchPatternLine linePattern = (HatchPatternLine)sm_hatchList[i];
                             sm_sb.Append(@"{\*\linetyp");
                             Add("{\\hatchPatternType ", (int)HatchingStyle.Lines);
-                            Add("{\\byte ", (int)linePattern.NumberOfLine);
+                            Add("{\\byte ", linePattern.NumberOfLine);
                             Add("{\\point ", (int)linePattern.LineSpace);
                             Add("{\\point ", (int)linePattern.Angle);
                             Add("{\\red ", linePattern.PatternColor.R);
                             Add("{\\char yn ", linePattern.IsVertical ? 1 : 0);
                             Add("{\\red ", (int)linePattern.OffsetInX);
                             Add("{\\red ", (int)linePattern.OffsetInY);
-                            Add("{\\red ", (int)linePattern.PatternThickness.PartsCount);
+                            Add("{\\red ", linePattern.PatternThickness.PartsCount);
                             Add("{\\point ", linePattern.LineThickness);
 
                             if (linePattern.IsBlankPartFill)
@@ -184,7 +184,7 @@ namespace Ixtador.Framework.Text
                         Add("{\\point ", offsetInOutPattern.Linelength);
                         Add("{\\point ", (int)offsetInOutPattern.Offsetx);
                         Add("{\\point ", (int)offsetInOutPattern.Offsety);
-                        Add("{\\red ", (int)offsetInOutPattern.PartCount);
+                        Add("{\\red ", offsetInOutPattern.PartCount);
                         Add("{\\red ", offsetInOutPattern.LineThickness);
                         break;
                     case HatchingStyle.Helix:
@@ -332,7 +332,7 @@ namespace Ixtador.Framework.Text
                         {
                             if (codePoint >= 0x10000)
                             {
-                                string charData = "{" + "\\loch\\af0\\hich\\af0\\dbch\\af31505\\f0 \\u" + Convert.ToInt32(sm_characterSettingList[i].Character) + "?}";
+                                string charData = "{" + "\\loch\\af0\\hich\\af0\\dbch\\af31505\\f0 \\u" + codePoint + "?}";
                                 sm_sb.Append(charData);
                             }
                             else if (codePoint == '{' || codePoint == '}' || codePoint == '\\')
@@ -496,7 +496,7 @@ namespace Ixtador.Framework.Text
             // banker's rounding, so halves go to the even neighbour.
             int roundedSize = (int)Math.Round(value * 720 * 1.4);
             sm_sb.Append(@"\fs");
-            sm_sb.Append((int)(roundedSize));
+            sm_sb.Append(roundedSize);
             sm_sb.Append(@"\fscx");
             // The exact float is written as hex bytes as well, so the size can be read back
             // without the rounding loss in \fs.
@@ -720,8 +720,8 @@ namespace Ixtador.Framework.Text
             sm_sb.Append(@"\ms");
             sm_sb.Append(" ");
 
-            MemoryStream mem = new System.IO.MemoryStream();
-            BinaryWriter bw = new System.IO.BinaryWriter(mem);
+            MemoryStream mem = new MemoryStream();
+            BinaryWriter bw = new BinaryWriter(mem);
             charSetting.Filling.Write(bw, Encoding.UTF8);
             bw.Close();
             mem.Close();
@@ -753,16 +753,15 @@ namespace Ixtador.Framework.Text
         /// <param name="data">A float value to add</param>
         private void AddFloat(float data)
         {
-            MemoryStream mem = new System.IO.MemoryStream();
-            BinaryWriter bw = new System.IO.BinaryWriter(mem);
+            MemoryStream mem = new MemoryStream();
+            BinaryWriter bw = new BinaryWriter(mem);
             bw.Write(data);
             bw.Close();
             mem.Close();
             byte[] buf = mem.ToArray();
             for (int i = 0; i < buf.Length; ++i)
             {
-                byte b = buf[i];
-                sm_sb.Append(b.ToString("X2", CultureInfo.InvariantCulture));
+                sm_sb.Append(buf[i].ToString("X2", CultureInfo.InvariantCulture));
             }
         }
     }
