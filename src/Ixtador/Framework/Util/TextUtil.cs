@@ -352,11 +352,11 @@ namespace Ixtador.Framework.Util
         /// </summary>
         private static void AddHatchPattern(IntPtr textHandle, HatchPattern pattern)
         {
-            IntPtr hatchPattern = HatchUtil.CreateHatchPattern(pattern);
+            IntPtr patternHandle = HatchUtil.CreateHatchPattern(pattern);
             // A pattern that HatchUtil cannot create (a zero handle) is skipped without error.
-            if (hatchPattern != IntPtr.Zero)
+            if (patternHandle != IntPtr.Zero)
             {
-                TtfNative.AddHatchPattern(textHandle, hatchPattern);
+                TtfNative.AddHatchPattern(textHandle, patternHandle);
             }
         }
         #endregion
@@ -1015,8 +1015,7 @@ namespace Ixtador.Framework.Util
             }
             // The whole text is fetched once more as an outline after the loop. That fetch also
             // fills bounding; the returned list is only the joined per-character data.
-            TtfReturnType outlineReturnType = TtfReturnType.Outline;
-            valueCount = TtfNative.GetCharacterData(textHandle, -1, outlineReturnType, ref dataPointer, bounding);
+            valueCount = TtfNative.GetCharacterData(textHandle, -1, TtfReturnType.Outline, ref dataPointer, bounding);
             textData = new int[valueCount];
             Marshal.Copy(dataPointer, textData, 0, valueCount);
             TtfNative.FreeTextData(textHandle, dataPointer);
