@@ -332,8 +332,7 @@ namespace Ixtador.Framework.Text
                         {
                             if (codePoint >= 0x10000)
                             {
-                                string charData = "{" + "\\loch\\af0\\hich\\af0\\dbch\\af31505\\f0 \\u" + codePoint + "?}";
-                                sm_sb.Append(charData);
+                                sm_sb.Append("{" + "\\loch\\af0\\hich\\af0\\dbch\\af31505\\f0 \\u" + codePoint + "?}");
                             }
                             else if (codePoint == '{' || codePoint == '}' || codePoint == '\\')
                                 sm_sb.Append('\\').Append((char)codePoint);
