@@ -16,21 +16,21 @@ namespace Ixtador.Framework.Algorithm
     {
     }
 
-    private static void Add(IxtadorPoint previousLastPoint, IxtadorPoint currentFirstPoint,
+    private static void AddGroup(IxtadorPoint firstPoint, IxtadorPoint lastPoint,
       float maximumDistance, List<IxtadorShape> shapes, ref int shapesCount, IxtadorLayer noneClosedShapeLayer,
       List<IxtadorLayer> layers)
     {
       // A group counts as closed when its last end point comes back within maximumDistance of its
       // first point. The comparison is strict, so a gap of exactly maximumDistance stays open.
-      if (IxtadorPoint.DistanceBetweenPoints(currentFirstPoint, previousLastPoint) < maximumDistance)
+      if (IxtadorPoint.DistanceBetweenPoints(lastPoint, firstPoint) < maximumDistance)
       {
-        Add(shapes, shapesCount, layers);
+        AddClosedLayer(shapes, shapesCount, layers);
         shapesCount++;
       }
       else
       {
         // Open groups are all merged into the single shared none-closed layer.
-        Add(shapes, noneClosedShapeLayer);
+        AddShapes(shapes, noneClosedShapeLayer);
         shapes.Clear();
       }
     }
@@ -38,12 +38,12 @@ namespace Ixtador.Framework.Algorithm
     /// <summary>
     /// Adds shapes to a new closed shape layer and adds the layer to the specified layers
     /// </summary>
-    private static void Add(List<IxtadorShape> shapes, int shapesCount, List<IxtadorLayer> layers)
+    private static void AddClosedLayer(List<IxtadorShape> shapes, int shapesCount, List<IxtadorLayer> layers)
     {
       IxtadorLayer layer = new IxtadorLayer();
       // Closed layers are numbered across all input layers, starting from 1.
       layer.Name = "Closed Shape" + " " + shapesCount.ToString();
-      Add(shapes, layer);
+      AddShapes(shapes, layer);
       layers.Add(layer);
       // The list is cleared so the caller can reuse it for the next group.
       shapes.Clear();
@@ -52,7 +52,7 @@ namespace Ixtador.Framework.Algorithm
     /// <summary>
     /// Adds shapes to the specified layer
     /// </summary>
-    private static void Add(List<IxtadorShape> shapes, IxtadorLayer layer)
+    private static void AddShapes(List<IxtadorShape> shapes, IxtadorLayer layer)
     {
       foreach (IxtadorShape shape in shapes)
       {
@@ -92,7 +92,7 @@ namespace Ixtador.Framework.Algorithm
               shapes.Add(shape);
               if (originalLayer.Shapes.Count == 1)
               {
-                Add(firstPoint, lastPoint, maximumDistance, shapes,
+                AddGroup(firstPoint, lastPoint, maximumDistance, shapes,
                   ref shapesCount, noneClosedShapeLayer, extractedList);
               }
               else
@@ -116,7 +116,7 @@ namespace Ixtador.Framework.Algorithm
                     }
                     else
                     {
-                      Add(firstPoint, lastPoint, maximumDistance, shapes,
+                      AddGroup(firstPoint, lastPoint, maximumDistance, shapes,
                         ref shapesCount, noneClosedShapeLayer, extractedList);
                       shapes.Add(currentShape);
                       firstPoint = currentFirstPoint;
@@ -125,7 +125,7 @@ namespace Ixtador.Framework.Algorithm
                   }
                 }
                 // Flushes the last group, which is still open when the loop ends.
-                Add(firstPoint, lastPoint, maximumDistance, shapes,
+                AddGroup(firstPoint, lastPoint, maximumDistance, shapes,
                   ref shapesCount, noneClosedShapeLayer, extractedList);
               }
             }
