@@ -44,26 +44,26 @@ namespace Ixtador.Framework.Algorithms {
 
 			int firstIndex = 0;
 			int lastIndex = vertices.Count - 1;
-			List<Int32> pointIndexHolder = new List<Int32>();
+			List<Int32> keptIndices = new List<Int32>();
 
-			pointIndexHolder.Add(firstIndex);
-			pointIndexHolder.Add(lastIndex);
+			keptIndices.Add(firstIndex);
+			keptIndices.Add(lastIndex);
 
 			while (lastIndex >= 1 && vertices[firstIndex].Equals(vertices[lastIndex])) {
 				lastIndex = lastIndex - 1;
 			}
 
-			if (!pointIndexHolder.Contains(lastIndex)) {
-				pointIndexHolder.Add(lastIndex);
+			if (!keptIndices.Contains(lastIndex)) {
+				keptIndices.Add(lastIndex);
 			}
 
-			ReduceLine(vertices, firstIndex, lastIndex, simplifyTolerance, pointIndexHolder);
+			ReduceLine(vertices, firstIndex, lastIndex, simplifyTolerance, keptIndices);
 
-			pointIndexHolder.Sort();
+			keptIndices.Sort();
 
 			// Removing from the back keeps the lower indices valid while the list shrinks.
 			for (int i = vertices.Count - 1; i >= 0; i -= 1) {
-				if (pointIndexHolder.BinarySearch(i) < 0) {
+				if (keptIndices.BinarySearch(i) < 0) {
 					vertices.RemoveAt(i);
 				}
 			}
@@ -74,21 +74,21 @@ namespace Ixtador.Framework.Algorithms {
 		/// repeats on both halves. With no interior points, maxDistanceIndex stays 0 and the
 		/// recursion stops.
 		/// </summary>
-		private static void ReduceLine(IList<IxtadorPoint> vertices, int firstIndex, int lastIndex, Single simplifyTolerance, List<Int32> pointIndexHolder) {
+		private static void ReduceLine(IList<IxtadorPoint> vertices, int firstIndex, int lastIndex, Single simplifyTolerance, List<Int32> keptIndices) {
 			Single maxDistance = float.MinValue / (float)2;
 			int maxDistanceIndex = 0;
 
-			for (int z = firstIndex + 1; z < lastIndex; z += 1) {
-				Single distance = SqrDistanceFromSegment(vertices[firstIndex], vertices[lastIndex], vertices[z]);
+			for (int i = firstIndex + 1; i < lastIndex; i += 1) {
+				Single distance = DistanceFromLine(vertices[firstIndex], vertices[lastIndex], vertices[i]);
 				if (distance > maxDistance) {
 					maxDistance = distance;
-					maxDistanceIndex = z;
+					maxDistanceIndex = i;
 				}
 			}
 			if (maxDistance > simplifyTolerance && maxDistanceIndex != 0) {
-				pointIndexHolder.Add(maxDistanceIndex);
-				ReduceLine(vertices, firstIndex, maxDistanceIndex, simplifyTolerance, pointIndexHolder);
-				ReduceLine(vertices, maxDistanceIndex, lastIndex, simplifyTolerance, pointIndexHolder);
+				keptIndices.Add(maxDistanceIndex);
+				ReduceLine(vertices, firstIndex, maxDistanceIndex, simplifyTolerance, keptIndices);
+				ReduceLine(vertices, maxDistanceIndex, lastIndex, simplifyTolerance, keptIndices);
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// Returns |cross| / length, which is the distance from C to the line through A and B.
 		/// Example: A(0,0), B(4,0), C(1,3) gives area 24, length 4, and 24 / 4 × 0.5 = 3.
 		/// </summary>
-		private static Single SqrDistanceFromSegment(IxtadorPoint A, IxtadorPoint B, IxtadorPoint C) {
+		private static Single DistanceFromLine(IxtadorPoint A, IxtadorPoint B, IxtadorPoint C) {
 			Single area = (Single)Math.Abs(2 * ((double)A.X * B.Y + (double)B.X * C.Y + (double)C.X * A.Y - (double)B.X * A.Y - (double)C.X * B.Y - (double)A.X * C.Y));
 			Single segmentLength = (Single)Math.Sqrt((A.X - B.X) * (A.X - B.X) + (A.Y - B.Y) * (A.Y - B.Y));
 			return ((area / segmentLength) * (float)0.5);
