@@ -23,7 +23,7 @@ namespace Ixtador.Framework.Algorithms {
 			Polygon polygon = null;
 			if (clippingType.Equals(ClipOperation.Xor) ||
 				clippingType.Equals(ClipOperation.Union)) {
-				polygon = UnionAllSubJacent(polylineList, clippingType);
+				polygon = CombineAll(polylineList, clippingType);
 			}
 			if (polygon != null) {
 				clippedPolylineList = ExpandPolygon(polygon);
@@ -45,7 +45,7 @@ namespace Ixtador.Framework.Algorithms {
 			Polygon polygon = null;
 			if (clippingType.Equals(ClipOperation.ASubtractB) ||
 				clippingType.Equals(ClipOperation.BSubtractA)) {
-				polygon = UnionAndOr(polylineListA, polylineListB, clippingType);
+				polygon = Subtract(polylineListA, polylineListB, clippingType);
 			}
 
 			if (polygon != null) {
@@ -60,7 +60,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// fold and is returned as it is. For Union, each polyline is clipped by every ring merged
 		/// so far.
 		/// </summary>
-		private static Polygon UnionAllSubJacent(IList<IxtadorPolyline> polylineList, ClipOperation clippingType) {
+		private static Polygon CombineAll(IList<IxtadorPolyline> polylineList, ClipOperation clippingType) {
 			Polygon aggregatedPolygon = null;
 
 			if (polylineList.Count == 0) {
@@ -98,11 +98,11 @@ namespace Ixtador.Framework.Algorithms {
 		/// side has, the result is null. Every ring of the side subtracted from is clipped by every
 		/// ring of the other merge.
 		/// </summary>
-		private static Polygon UnionAndOr(IList<IxtadorPolyline> polylineListA, IList<IxtadorPolyline> polylineListB, ClipOperation clippingType) {
+		private static Polygon Subtract(IList<IxtadorPolyline> polylineListA, IList<IxtadorPolyline> polylineListB, ClipOperation clippingType) {
 			Polygon returnValue = null;
 
-			Polygon polylineAggregateA = UnionAllSubJacent(polylineListA, ClipOperation.Union);
-			Polygon polylineAggregateB = UnionAllSubJacent(polylineListB, ClipOperation.Union);
+			Polygon polylineAggregateA = CombineAll(polylineListA, ClipOperation.Union);
+			Polygon polylineAggregateB = CombineAll(polylineListB, ClipOperation.Union);
 
 			if (polylineAggregateA != null && clippingType != ClipOperation.BSubtractA) {
 				returnValue = polylineAggregateA;
@@ -157,15 +157,15 @@ namespace Ixtador.Framework.Algorithms {
 		/// instance at (0,0) as their centre.
 		/// </summary>
 		private static Polygon ShapeToPolygon(IxtadorPolyline polyline) {
-			NodePoint mouspSnap = NodePoint.Empty;
-			NodePoint node = new NodePoint(0, 0);
-			Polygon gisPolygon = new Polygon(null);
+			NodePoint vertex = NodePoint.Empty;
+			NodePoint center = new NodePoint(0, 0);
+			Polygon polygon = new Polygon(null);
 			for (int j = 0; j < polyline.Points.Count; j++) {
 				NodePoint point = new NodePoint(polyline.Points[j].X, polyline.Points[j].Y);
-				mouspSnap = new NodePoint(point.X, point.Y);
-				gisPolygon.AddNode(mouspSnap, node, 0);
+				vertex = new NodePoint(point.X, point.Y);
+				polygon.AddNode(vertex, center, 0);
 			}
-			return gisPolygon;
+			return polygon;
 		}
 
 		/// <summary>
@@ -181,14 +181,14 @@ namespace Ixtador.Framework.Algorithms {
 
 			while (firstNode != null) {
 				IxtadorPolyline ixtadorPolyline = (IxtadorPolyline)IxtadorShape.Make(IxtadorShapeType.Polyline);
-				NodePoint np = current.P1;
-				ixtadorPolyline.Points.Add(IxtadorPoint.Make((float)np.X, (float)np.Y));
+				NodePoint point = current.P1;
+				ixtadorPolyline.Points.Add(IxtadorPoint.Make((float)point.X, (float)point.Y));
 
 				current = current.Next;
 
 				while (current != firstNode) {
-					np = current.P1;
-					ixtadorPolyline.Points.Add(IxtadorPoint.Make((float)np.X, (float)np.Y));
+					point = current.P1;
+					ixtadorPolyline.Points.Add(IxtadorPoint.Make((float)point.X, (float)point.Y));
 					current = current.Next;
 				}
 
