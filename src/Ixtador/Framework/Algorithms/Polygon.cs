@@ -33,7 +33,7 @@ namespace Ixtador.Framework.Algorithms {
 			// flags must be set before the traversal. Both this polygon and cleppee get nodes
 			// inserted, and those nodes are removed again at the end.
 			SubdivideEdges(cleppee);
-			InitializeEdgeFlags_AND_TranslateToInputOutputStates(cleppee, clippingOperator);
+			InitializeOutFlags(cleppee, clippingOperator);
 			return ApplyPolygonOperators(cleppee, clippingOperator);
 		}
 
@@ -45,7 +45,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// <param name="centerPoint">The centre point of the node being added.</param>
 		/// <param name="direction">The direction, with respect to the node's center point, of the node.</param>
 		public void AddNode(NodePoint firstPoint, NodePoint centerPoint, int direction) {
-			Node node = new Node(firstPoint, centerPoint, direction, null, null, null, false, null, -1.0, false, false, GetHash( ));
+			Node node = new Node(firstPoint, centerPoint, direction, null, null, null, false, null, -1.0, false, false, GetPositionId( ));
 			AddNode(node);
 		}
 
@@ -57,7 +57,7 @@ namespace Ixtador.Framework.Algorithms {
 			first_node = firstNode;
 			if (firstNode != null)
 				size = 1;
-			// This count is shared by every Polygon and feeds GetHash. PolygonClipper resets it to
+			// This count is shared by every Polygon and feeds GetPositionId. PolygonClipper resets it to
 			// 0 after each clip.
 			PolygonCount = 1 + PolygonCount;
 		}
@@ -88,7 +88,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// For example, count 3 and size 5 give (3 &lt;&lt; 16) | 5 = 196613. The values stay apart
 		/// only while size is below 65536.
 		/// </summary>
-		private int GetHash() {
+		private int GetPositionId() {
 			return (PolygonCount << 16) | size;
 		}
 
@@ -127,9 +127,9 @@ namespace Ixtador.Framework.Algorithms {
 				while (current.IsIntersection)
 					current = RemoveNode(current);
 
-				int currentHash = current.PositionId;
-				int firstHash = first_node.PositionId;
-				if (currentHash == firstHash)
+				int currentId = current.PositionId;
+				int firstId = first_node.PositionId;
+				if (currentId == firstId)
 					break;
 
 			} while (true);
@@ -139,7 +139,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// Copies the ring into a new Polygon, one node per existing node, starting at first_node.
 		/// The first node reads its P2 and direction with true, and every later node with false.
 		/// </summary>
-		private Polygon InvertSense( ) {
+		private Polygon CopyRing( ) {
 			Polygon newPolygon = new Polygon(null);
 			Node current = first_node;
 			NodePoint p1 = current.P1;
@@ -152,9 +152,9 @@ namespace Ixtador.Framework.Algorithms {
 				p1 = current.P1;
 				p2 = current.GetP2(false);
 				direction = current.GetNodeDirection(false);
-				int currentHash = current.PositionId;
-				int firstHash = first_node.PositionId;
-				if (currentHash == firstHash)
+				int currentId = current.PositionId;
+				int firstId = first_node.PositionId;
+				if (currentId == firstId)
 					break;
 
 			} while (true);
@@ -166,29 +166,29 @@ namespace Ixtador.Framework.Algorithms {
 		/// Skips inserted crossing nodes, so the edge end found is always an original vertex. This
 		/// keeps edge tests on the original edges.
 		/// </summary>
-		private static Node LocateLowestVertex(Node A) {
-			Node result = A;
+		private static Node NextOriginalVertex(Node node) {
+			Node result = node;
 			while (result != null && result.IsIntersection)
 				result = result.Next;
 			return result;
 		}
 
 		/// <summary>
-		/// Walks forward from insertionNode, stopping at the edge's end vertex or at the first node
+		/// Walks forward from edgeStart, stopping at the edge's end vertex or at the first node
 		/// with a larger Alpha. This keeps several crossings on one edge ordered by parameter: a
 		/// new 0.5 lands between existing 0.2 and 0.7.
 		/// </summary>
-		private void InsertIsolatedNodesAfter(Node oldPolygonNode, Node insertionNode, Node firstIsolatedNode) {
-			Node newLocation = insertionNode;
-			while (newLocation.PositionId != firstIsolatedNode.PositionId && newLocation.Alpha < oldPolygonNode.Alpha)
-				newLocation = newLocation.Next;
+		private void InsertCrossing(Node crossing, Node edgeStart, Node edgeEnd) {
+			Node successor = edgeStart;
+			while (successor.PositionId != edgeEnd.PositionId && successor.Alpha < crossing.Alpha)
+				successor = successor.Next;
 
-			oldPolygonNode.Next = newLocation;
-			oldPolygonNode.Prev = newLocation.Prev;
-			newLocation.Prev.Next = oldPolygonNode;
-			newLocation.Prev = oldPolygonNode;
-			oldPolygonNode.PreviousEndPoint = oldPolygonNode.Prev.EndPoint;
-			newLocation.PreviousEndPoint = oldPolygonNode.EndPoint;
+			crossing.Next = successor;
+			crossing.Prev = successor.Prev;
+			successor.Prev.Next = crossing;
+			successor.Prev = crossing;
+			crossing.PreviousEndPoint = crossing.Prev.EndPoint;
+			successor.PreviousEndPoint = crossing.EndPoint;
 			size++;
 		}
 
@@ -235,10 +235,10 @@ namespace Ixtador.Framework.Algorithms {
 					result = true;
 
 				current = current.Next;
-				int currentHash = current.PositionId;
-				int firstHash = first_node.PositionId;
+				int currentId = current.PositionId;
+				int firstId = first_node.PositionId;
 
-				if (currentHash == firstHash)
+				if (currentId == firstId)
 					break;
 
 			} while (true);
@@ -250,7 +250,7 @@ namespace Ixtador.Framework.Algorithms {
 		/// Moves an end vertex that touches the other edge a little way along its own edge, off the
 		/// other edge's line, so the touch goes away.
 		/// </summary>
-		private void InsertIntersection(Node AP1, Node AP2, Node BP1, Node BP2, Double t, Double s) {
+		private void MoveEndpointsOffTouch(Node AP1, Node AP2, Node BP1, Node BP2, Double t, Double s) {
 			if ((t * t) < EPSILON) {
 				AP1.P1.X = AP1.P1.X + 0.0001 * (AP2.P1.X - AP1.P1.X);
 				AP1.P1.Y = AP1.P1.Y + 0.0001 * (AP2.P1.Y - AP1.P1.Y);
@@ -274,21 +274,21 @@ namespace Ixtador.Framework.Algorithms {
 		/// the other parameter is strictly inside (0, 1), isColinear is set so the caller retries
 		/// with another ray.
 		/// </summary>
-		private static bool IsEnclosed(Node AP1, Node AP2, Node BP1, Node BP2, ref Boolean isColinear) {
+		private static bool SegmentsCross(Node AP1, Node AP2, Node BP1, Node BP2, ref Boolean isColinear) {
 			Boolean result = false;
 
-			NodePoint A3 = AP1.P1;
-			NodePoint A4 = AP2.P1;
-			NodePoint B3 = BP1.P1;
-			NodePoint B4 = BP2.P1;
+			NodePoint aStart = AP1.P1;
+			NodePoint aEnd = AP2.P1;
+			NodePoint bStart = BP1.P1;
+			NodePoint bEnd = BP2.P1;
 
-			Double denom = ((B4.Y - B3.Y) * (A4.X - A3.X)) - ((B4.X - B3.X) * (A4.Y - A3.Y));
+			Double denom = ((bEnd.Y - bStart.Y) * (aEnd.X - aStart.X)) - ((bEnd.X - bStart.X) * (aEnd.Y - aStart.Y));
 
 			if (denom == 0) {
 				result = false;
 			} else {
-				Double ua = (((B4.X - B3.X) * (A3.Y - B3.Y)) - ((B4.Y - B3.Y) * (A3.X - B3.X))) / denom;
-				Double ub = (((A4.X - A3.X) * (A3.Y - B3.Y)) - ((A4.Y - A3.Y) * (A3.X - B3.X))) / denom;
+				Double ua = (((bEnd.X - bStart.X) * (aStart.Y - bStart.Y)) - ((bEnd.Y - bStart.Y) * (aStart.X - bStart.X))) / denom;
+				Double ub = (((aEnd.X - aStart.X) * (aStart.Y - bStart.Y)) - ((aEnd.Y - aStart.Y) * (aStart.X - bStart.X))) / denom;
 				if ((ua == 0 || ub == 0 || ua == 1 || ub == 1) && ua >= 0 && ua <= 1 && ub >= 0 && ub <= 1) {
 					if ((ua > 0 && ua < 1) || (ub > 0 && ub < 1))
 						isColinear = true;
@@ -305,28 +305,28 @@ namespace Ixtador.Framework.Algorithms {
 
 		/// <summary>
 		/// Reports only touches within 1e-5 of an endpoint and on both segments, not proper
-		/// crossings. A true result makes IntersectPolygonSubsets run another full pass.
+		/// crossings. A true result makes ResolveTouches run another full pass.
 		/// </summary>
-		private Boolean FindIntersections(Node AP1, Node AP2, Node BP1, Node BP2) {
+		private Boolean ResolveTouch(Node AP1, Node AP2, Node BP1, Node BP2) {
 			Boolean result = false;
 
-			NodePoint A3 = AP1.P1;
-			NodePoint A4 = AP2.P1;
-			NodePoint B3 = BP1.P1;
-			NodePoint B4 = BP2.P1;
+			NodePoint aStart = AP1.P1;
+			NodePoint aEnd = AP2.P1;
+			NodePoint bStart = BP1.P1;
+			NodePoint bEnd = BP2.P1;
 
-			Double denom = ((B4.Y - B3.Y) * (A4.X - A3.X)) - ((B4.X - B3.X) * (A4.Y - A3.Y));
+			Double denom = ((bEnd.Y - bStart.Y) * (aEnd.X - aStart.X)) - ((bEnd.X - bStart.X) * (aEnd.Y - aStart.Y));
 
 			if (denom != 0) {
-				Double ua = (((B4.X - B3.X) * (A3.Y - B3.Y)) - ((B4.Y - B3.Y) * (A3.X - B3.X))) / denom;
-				Double ub = (((A4.X - A3.X) * (A3.Y - B3.Y)) - ((A4.Y - A3.Y) * (A3.X - B3.X))) / denom;
+				Double ua = (((bEnd.X - bStart.X) * (aStart.Y - bStart.Y)) - ((bEnd.Y - bStart.Y) * (aStart.X - bStart.X))) / denom;
+				Double ub = (((aEnd.X - aStart.X) * (aStart.Y - bStart.Y)) - ((aEnd.Y - aStart.Y) * (aStart.X - bStart.X))) / denom;
 
 				if ((ua * ua < EPSILON ||
 					(1 - ua) * (1 - ua) < EPSILON ||
 					ub * ub < EPSILON ||
 					(1 - ub) * (1 - ub) < EPSILON) &&
 					ua * (ua - 1) < Math.Sqrt(EPSILON) && ub * (ub - 1) < Math.Sqrt(EPSILON)) {
-					InsertIntersection(AP1, AP2, BP1, BP2, ua, ub);
+					MoveEndpointsOffTouch(AP1, AP2, BP1, BP2, ua, ub);
 					result = true;
 				}
 			}
@@ -335,41 +335,41 @@ namespace Ixtador.Framework.Algorithms {
 		}
 
 		/// <summary>
-		/// A proper crossing writes the point, ta[0], sa[0] and AIs1BTest = 1, and the caller
-		/// inserts one node pair. An endpoint touch returns true but leaves AIs1BTest at 0, so
+		/// A proper crossing writes the point, alongA[0], alongB[0] and crossingCount = 1, and the caller
+		/// inserts one node pair. An endpoint touch returns true but leaves crossingCount at 0, so
 		/// nothing is inserted. Example: A (0,0)-(2,0) and B (1,-1)-(1,1) give denom 4, ua = ub =
 		/// 0.5, and the point (1,0).
 		/// </summary>
-		private Boolean FindIntersection(Node AP1, Node AP2, Node BP1, Node BP2, ref Int32 AIs1BTest, ref NodePoint a, Double[] ta, Double[] sa) {
+		private Boolean FindIntersection(Node AP1, Node AP2, Node BP1, Node BP2, ref Int32 crossingCount, ref NodePoint crossingPoint, Double[] alongA, Double[] alongB) {
 			Boolean result = false;
 
-			NodePoint A3 = AP1.P1;
-			NodePoint A4 = AP2.P1;
-			NodePoint B3 = BP1.P1;
-			NodePoint B4 = BP2.P1;
-			a = NodePoint.Empty;
-			AIs1BTest = 0;
+			NodePoint aStart = AP1.P1;
+			NodePoint aEnd = AP2.P1;
+			NodePoint bStart = BP1.P1;
+			NodePoint bEnd = BP2.P1;
+			crossingPoint = NodePoint.Empty;
+			crossingCount = 0;
 
-			Double denom = ((B4.Y - B3.Y) * (A4.X - A3.X)) - ((B4.X - B3.X) * (A4.Y - A3.Y));
+			Double denom = ((bEnd.Y - bStart.Y) * (aEnd.X - aStart.X)) - ((bEnd.X - bStart.X) * (aEnd.Y - aStart.Y));
 
 			if (denom != 0) {
-				Double ua = (((B4.X - B3.X) * (A3.Y - B3.Y)) - ((B4.Y - B3.Y) * (A3.X - B3.X))) / denom;
-				Double ub = (((A4.X - A3.X) * (A3.Y - B3.Y)) - ((A4.Y - A3.Y) * (A3.X - B3.X))) / denom;
+				Double ua = (((bEnd.X - bStart.X) * (aStart.Y - bStart.Y)) - ((bEnd.Y - bStart.Y) * (aStart.X - bStart.X))) / denom;
+				Double ub = (((aEnd.X - aStart.X) * (aStart.Y - bStart.Y)) - ((aEnd.Y - aStart.Y) * (aStart.X - bStart.X))) / denom;
 				if ((ua * ua < EPSILON ||
 					(1 - ua) * (1 - ua) < EPSILON ||
 					ub * ub < EPSILON ||
 					(1 - ub) * (1 - ub) < EPSILON) &&
 					ua * (ua - 1) < Math.Sqrt(EPSILON) && ub * (ub - 1) < Math.Sqrt(EPSILON)) {
-					InsertIntersection(AP1, AP2, BP1, BP2, ua, ub);
+					MoveEndpointsOffTouch(AP1, AP2, BP1, BP2, ua, ub);
 					result = true;
 				} else if (ua > 0 && ua < 1 && ub > 0 && ub < 1) {
-					Double x = A3.X + ua * (A4.X - A3.X);
-					Double y = A3.Y + ua * (A4.Y - A3.Y);
-					a.X = x;
-					a.Y = y;
-					ta[0] = ua;
-					sa[0] = ub;
-					AIs1BTest = 1;
+					Double x = aStart.X + ua * (aEnd.X - aStart.X);
+					Double y = aStart.Y + ua * (aEnd.Y - aStart.Y);
+					crossingPoint.X = x;
+					crossingPoint.Y = y;
+					alongA[0] = ua;
+					alongB[0] = ub;
+					crossingCount = 1;
 					result = true;
 				}
 			}
@@ -385,24 +385,24 @@ namespace Ixtador.Framework.Algorithms {
 		private Boolean IsInside(Node target) {
 			Int32 numberOfIntersections = 0;
 			Boolean result = false;
-			Node dummy = target.Clone( );
-			NodePoint dummy2 = new NodePoint(-1.0E+10, dummy.P1.Y);
-			NodePoint dummy1 = NodePoint.Empty;
+			Node rayStart = target.Clone( );
+			NodePoint rayEndPoint = new NodePoint(-1.0E+10, rayStart.P1.Y);
+			NodePoint center = NodePoint.Empty;
 
-			Boolean B3IsEqB4 = true;
+			Boolean hitsVertex = true;
 
-			Node intersectionNode = new Node(dummy2, dummy1, 0, null, null, null, false, null, -1.0, false, false, GetHash( ));
+			Node rayEnd = new Node(rayEndPoint, center, 0, null, null, null, false, null, -1.0, false, false, GetPositionId( ));
 
-			while (B3IsEqB4) {
+			while (hitsVertex) {
 				Node current = first_node;
-				B3IsEqB4 = false;
+				hitsVertex = false;
 				do {
 					if (!current.IsIntersection) {
-						if (IsEnclosed(intersectionNode, dummy, current, LocateLowestVertex(current.Next), ref B3IsEqB4)) {
+						if (SegmentsCross(rayEnd, rayStart, current, NextOriginalVertex(current.Next), ref hitsVertex)) {
 							numberOfIntersections++;
 						}
-						if (B3IsEqB4) {
-							dummy2.Y = dummy2.Y + 1.0;
+						if (hitsVertex) {
+							rayEndPoint.Y = rayEndPoint.Y + 1.0;
 							numberOfIntersections = 0;
 							break;
 						}
@@ -424,74 +424,74 @@ namespace Ixtador.Framework.Algorithms {
 		/// Runs over every original edge pair, repeating the whole pass while any pair touches near
 		/// an endpoint.
 		/// </summary>
-		private void IntersectPolygonSubsets(Polygon operant) {
-			Node A = first_node;
-			Node B = operant.first_node;
-			Node A1;
-			Node B1;
+		private void ResolveTouches(Polygon operand) {
+			Node nodeA = first_node;
+			Node nodeB = operand.first_node;
+			Node endA;
+			Node endB;
 			Boolean restart = true;
 			while (restart) {
 				restart = false;
 				do {
-					if (!A.IsIntersection) {
-						A1 = LocateLowestVertex(A.Next);
+					if (!nodeA.IsIntersection) {
+						endA = NextOriginalVertex(nodeA.Next);
 						do {
-							if (!B.IsIntersection) {
-								B1 = LocateLowestVertex(B.Next);
-								if (FindIntersections(A, A1, B, B1))
+							if (!nodeB.IsIntersection) {
+								endB = NextOriginalVertex(nodeB.Next);
+								if (ResolveTouch(nodeA, endA, nodeB, endB))
 									restart = true;
 							}
-							B = B.Next;
-						} while (B.PositionId != operant.first_node.PositionId);
+							nodeB = nodeB.Next;
+						} while (nodeB.PositionId != operand.first_node.PositionId);
 					}
-					A = A.Next;
-				} while (A.PositionId != first_node.PositionId);
+					nodeA = nodeA.Next;
+				} while (nodeA.PositionId != first_node.PositionId);
 			}
 		}
 
 		/// <summary>
 		/// Each proper crossing becomes two nodes, one per ring, that Redirect to each other. Each
-		/// is placed by its own parameter. B ends every inner pass back at operant's first node, so
+		/// is placed by its own parameter. nodeB ends every inner pass back at operand's first node, so
 		/// it needs no reset.
 		/// </summary>
-		private void SubdivideEdges(Polygon operant) {
-			NodePoint interPoint = new NodePoint(0, 0);
-			Double[] ta = new Double[1];
-			Double[] sa = new Double[1];
-			Int32 AIs1BTest = 0;
-			IntersectPolygonSubsets(operant);
-			Node A = first_node;
-			Node B = operant.first_node;
+		private void SubdivideEdges(Polygon operand) {
+			NodePoint crossingPoint = new NodePoint(0, 0);
+			Double[] alongA = new Double[1];
+			Double[] alongB = new Double[1];
+			Int32 crossingCount = 0;
+			ResolveTouches(operand);
+			Node nodeA = first_node;
+			Node nodeB = operand.first_node;
 			do {
-				if (!A.IsIntersection) {
-					Node A1 = LocateLowestVertex(A.Next);
+				if (!nodeA.IsIntersection) {
+					Node endA = NextOriginalVertex(nodeA.Next);
 					do {
-						if (!B.IsIntersection) {
-							Node B1 = LocateLowestVertex(B.Next);
-							if (FindIntersection(A, A1, B, B1, ref AIs1BTest, ref interPoint, ta, sa)) {
-								for (Int32 i = 0; i < AIs1BTest; i += 1) {
-									Node interSectionA = new Node(interPoint, A.GetP2(true), A.GetNodeDirection(false), null, null, null, false, null, ta[i], false, false, GetHash( ));
-									Node interSectionB = new Node(interPoint, B.GetP2(true), B.GetNodeDirection(false), null, null, null, false, null, sa[i], false, false, operant.GetHash( ));
-									interSectionA.Redirect = interSectionB;
-									interSectionB.Redirect = interSectionA;
-									InsertIsolatedNodesAfter(interSectionA, A, A1);
-									operant.InsertIsolatedNodesAfter(interSectionB, B, B1);
+						if (!nodeB.IsIntersection) {
+							Node endB = NextOriginalVertex(nodeB.Next);
+							if (FindIntersection(nodeA, endA, nodeB, endB, ref crossingCount, ref crossingPoint, alongA, alongB)) {
+								for (Int32 i = 0; i < crossingCount; i += 1) {
+									Node crossingA = new Node(crossingPoint, nodeA.GetP2(true), nodeA.GetNodeDirection(false), null, null, null, false, null, alongA[i], false, false, GetPositionId( ));
+									Node crossingB = new Node(crossingPoint, nodeB.GetP2(true), nodeB.GetNodeDirection(false), null, null, null, false, null, alongB[i], false, false, operand.GetPositionId( ));
+									crossingA.Redirect = crossingB;
+									crossingB.Redirect = crossingA;
+									InsertCrossing(crossingA, nodeA, endA);
+									operand.InsertCrossing(crossingB, nodeB, endB);
 								}
 							}
 						}
-						B = B.Next;
-					} while (B.PositionId != operant.first_node.PositionId);
+						nodeB = nodeB.Next;
+					} while (nodeB.PositionId != operand.first_node.PositionId);
 				}
 
-				A = A.Next;
-			} while (A.PositionId != first_node.PositionId);
+				nodeA = nodeA.Next;
+			} while (nodeA.PositionId != first_node.PositionId);
 		}
 
 		/// <summary>
 		/// Picks the starting in/out flag for each polygon from the operator. Xor falls to the
 		/// default and gets the same flags as Intersection.
 		/// </summary>
-		private void InitializeEdgeFlags_AND_TranslateToInputOutputStates(Polygon operand, ClipOperation clippingOperator) {
+		private void InitializeOutFlags(Polygon operand, ClipOperation clippingOperator) {
 			bool ownState;
 			bool operandState;
 			switch (clippingOperator) {
@@ -516,8 +516,8 @@ namespace Ixtador.Framework.Algorithms {
 				operandState = false;
 				break;
 			}
-			operand.InvertOutOrInFlagOfNodesInSide(this, ownState);
-			InvertOutOrInFlagOfNodesInSide(operand, operandState);
+			operand.SetOutFlags(this, ownState);
+			SetOutFlags(operand, operandState);
 		}
 
 		/// <summary>
@@ -525,25 +525,25 @@ namespace Ixtador.Framework.Algorithms {
 		/// ring. The start is inverted when the first node lies inside. For example, if the first
 		/// node is outside for a union, the crossings are marked true, false, true, and so on.
 		/// </summary>
-		private void InvertOutOrInFlagOfNodesInSide(Polygon operand, Boolean initialState) {
+		private void SetOutFlags(Polygon operand, Boolean initialState) {
 			Boolean state;
-			Node nextNode = operand.first_node;
+			Node current = operand.first_node;
 
-			if (IsInside(nextNode))
+			if (IsInside(current))
 				state = initialState != true;
 			else
 				state = initialState;
 
-			int insertionIterations;
+			int positionId;
 
 			do {
-				if (nextNode.IsIntersection) {
-					nextNode.PutIsOut(state);
+				if (current.IsIntersection) {
+					current.PutIsOut(state);
 					state = state == false;
 				}
-				nextNode = nextNode.Next;
-				insertionIterations = nextNode.PositionId;
-			} while (insertionIterations != operand.first_node.PositionId);
+				current = current.Next;
+				positionId = current.PositionId;
+			} while (positionId != operand.first_node.PositionId);
 		}
 
 		/// <summary>
@@ -552,37 +552,37 @@ namespace Ixtador.Framework.Algorithms {
 		/// ring. Reaching a visited node closes one output ring. Rings are chained through
 		/// first_node.NextPolygon, newest first.
 		/// </summary>
-		private Polygon ApplyPolygonOperators(Polygon intersectionHolder, ClipOperation operant) {
+		private Polygon ApplyPolygonOperators(Polygon operand, ClipOperation clippingOperator) {
 			Polygon clippedPolygon = null;
 
 			while (HasUnprocessedInputNodes( )) {
 				Node current = GetUnprocessedInputNode( );
 				Polygon newPolygon = new Polygon(null);
-				bool tp;
+				bool visited;
 				do {
 					current.PutIsVisited(true);
 
 					if (!current.IsOut( )) {
-						bool pp;
+						bool atCrossing;
 						do {
 							current = current.Next;
-							Node newNode = new Node(current.P1, current.GetP2(false), current.GetNodeDirection(false), null, null, null, false, null, -1.0, false, false, newPolygon.GetHash( ));
+							Node newNode = new Node(current.P1, current.GetP2(false), current.GetNodeDirection(false), null, null, null, false, null, -1.0, false, false, newPolygon.GetPositionId( ));
 							newPolygon.AddNode(newNode);
-							pp = current.IsIntersection;
-						} while (pp != true);
+							atCrossing = current.IsIntersection;
+						} while (atCrossing != true);
 					} else {
-						bool oo;
+						bool atCrossing;
 						do {
 							current = current.Prev;
-							Node newNode = new Node(current.P1, current.GetP2(true), current.GetNodeDirection(true), null, null, null, false, null, -1.0, false, false, newPolygon.GetHash( ));
+							Node newNode = new Node(current.P1, current.GetP2(true), current.GetNodeDirection(true), null, null, null, false, null, -1.0, false, false, newPolygon.GetPositionId( ));
 							newPolygon.AddNode(newNode);
-							oo = current.IsIntersection;
-						} while (oo != true);
+							atCrossing = current.IsIntersection;
+						} while (atCrossing != true);
 					}
 
 					current = current.Redirect;
-					tp = current.IsVisited( );
-				} while (tp != true);
+					visited = current.IsVisited( );
+				} while (visited != true);
 
 				if (clippedPolygon != null)
 					newPolygon.first_node.NextPolygon = clippedPolygon;
@@ -590,15 +590,15 @@ namespace Ixtador.Framework.Algorithms {
 			}
 			// Removing the crossing nodes brings both inputs back to their original vertices.
 			RemoveIntersectionNodes( );
-			intersectionHolder.RemoveIntersectionNodes( );
+			operand.RemoveIntersectionNodes( );
 			// With no crossings, the answer depends on which ring holds the other; a hole comes
 			// after the ring that holds it. Rings chained after this polygon stay at the end.
 			if (clippedPolygon == null) {
-				Boolean held = intersectionHolder.IsInside(first_node);
-				Boolean holds = IsInside(intersectionHolder.first_node);
-				Polygon own = InvertSense( );
-				Polygon other = intersectionHolder.InvertSense( );
-				switch (operant) {
+				Boolean held = operand.IsInside(first_node);
+				Boolean holds = IsInside(operand.first_node);
+				Polygon own = CopyRing( );
+				Polygon other = operand.CopyRing( );
+				switch (clippingOperator) {
 				case ClipOperation.Xor:
 				case ClipOperation.Intersection:
 					clippedPolygon = held ? own : holds ? other : null;
