@@ -46,15 +46,15 @@ namespace Ixtador.Framework.DataStructures
     {
       // Walks the face loop through PreviousEdge until it is back at the stored edge, so Edge must
       // be set and the PreviousEdge links must close into a ring, or this throws or never ends.
-      HalfEdge tEdge = _halfEdge;
+      HalfEdge current = _halfEdge;
       do
       {
-        if (tEdge == edge)
+        if (current == edge)
         {
           return true;
         }
-        tEdge = tEdge.PreviousEdge;
-      } while (tEdge != _halfEdge);
+        current = current.PreviousEdge;
+      } while (current != _halfEdge);
 
       return false;
     }
@@ -64,15 +64,15 @@ namespace Ixtador.Framework.DataStructures
     /// </summary>
     public bool IsVertexOnFace(HEVertex vertex)
     {
-      HalfEdge tEdge = _halfEdge;
+      HalfEdge current = _halfEdge;
       do
       {
-        if (tEdge.StartVertex == vertex)
+        if (current.StartVertex == vertex)
         {
           return true;
         }
-        tEdge = tEdge.PreviousEdge;
-      } while (tEdge != _halfEdge);
+        current = current.PreviousEdge;
+      } while (current != _halfEdge);
 
       return false;
     }
@@ -82,52 +82,52 @@ namespace Ixtador.Framework.DataStructures
     /// </summary>
     public bool IsPointInFace(float x, float y)
     {
-      int nCounter = 0;
-      HalfEdge tEdge = _halfEdge;
+      int crossings = 0;
+      HalfEdge current = _halfEdge;
       do
       {
         // Ray-casting parity test: only edges whose Y range spans the query Y are counted, with
         // the ray going toward +X.
-        if ((y - tEdge.TwinHalfEdge.StartVertex.Y) * (y - tEdge.StartVertex.Y) <= 0)
+        if ((y - current.TwinHalfEdge.StartVertex.Y) * (y - current.StartVertex.Y) <= 0)
         {
-          // The names are swapped: xIntercept holds the edge's Y difference and yIntercept its X
+          // deltaY holds the edge's Y difference and deltaX its X
           // difference. At an end's Y the crossing is that end's X exactly: the start's is taken as
           // is, and the other end's adds a zero offset. A horizontal edge takes the start's X.
-          float xIntercept = tEdge.StartVertex.Y - tEdge.TwinHalfEdge.StartVertex.Y;
-          float yIntercept = tEdge.StartVertex.X - tEdge.TwinHalfEdge.StartVertex.X;
-          float xInter = y == tEdge.StartVertex.Y ? tEdge.StartVertex.X : ((y - tEdge.TwinHalfEdge.StartVertex.Y) * yIntercept / xIntercept + tEdge.TwinHalfEdge.StartVertex.X);
+          float deltaY = current.StartVertex.Y - current.TwinHalfEdge.StartVertex.Y;
+          float deltaX = current.StartVertex.X - current.TwinHalfEdge.StartVertex.X;
+          float crossingX = y == current.StartVertex.Y ? current.StartVertex.X : ((y - current.TwinHalfEdge.StartVertex.Y) * deltaX / deltaY + current.TwinHalfEdge.StartVertex.X);
           // A crossing counts only if it lies within the edge's X range and at or to the right of
           // the query point.
-          if ((xInter - tEdge.TwinHalfEdge.StartVertex.X) * (xInter - tEdge.StartVertex.X) <= 0 && xInter >= x)
+          if ((crossingX - current.TwinHalfEdge.StartVertex.X) * (crossingX - current.StartVertex.X) <= 0 && crossingX >= x)
           {
-            double angle = Math.Atan2(tEdge.StartVertex.Y - tEdge.TwinHalfEdge.StartVertex.Y,
-              tEdge.StartVertex.X - tEdge.TwinHalfEdge.StartVertex.X);
+            double angle = Math.Atan2(current.StartVertex.Y - current.TwinHalfEdge.StartVertex.Y,
+              current.StartVertex.X - current.TwinHalfEdge.StartVertex.X);
             // Only edges going up or down (angle strictly between 0 and π, or between -π and 0) are
             // counted. Horizontal edges are not.
             if (angle > 0 && angle < Math.PI)
             {
               // If the crossing lands exactly on one endpoint it is skipped, so a vertex shared by
               // two edges is not counted twice.
-              if (xInter != tEdge.TwinHalfEdge.StartVertex.X || y != tEdge.TwinHalfEdge.StartVertex.Y)
+              if (crossingX != current.TwinHalfEdge.StartVertex.X || y != current.TwinHalfEdge.StartVertex.Y)
               {
-                nCounter++;
+                crossings++;
               }
             }
             else if (angle < 0 && angle > -Math.PI)
             {
-              if (xInter != tEdge.StartVertex.X || y != tEdge.StartVertex.Y)
+              if (crossingX != current.StartVertex.X || y != current.StartVertex.Y)
               {
-                nCounter++;
+                crossings++;
               }
             }
           }
         }
-        tEdge = tEdge.PreviousEdge;
-      } while (tEdge != _halfEdge);
+        current = current.PreviousEdge;
+      } while (current != _halfEdge);
 
       // An odd number of crossings means inside. For example, 1 crossing is inside and 2 crossings
       // is outside.
-      return ((nCounter % 2) == 1);
+      return ((crossings % 2) == 1);
     }
 
     /// <summary>
