@@ -66,15 +66,15 @@ namespace Ixtador.Framework.DataStructures
       // Turns around this vertex through PreviousEdge.TwinHalfEdge, checking the far end of each
       // incident edge. Edge must be set and the fan must close back on it, or this throws or loops
       // forever.
-      HalfEdge tEdge = Edge;
+      HalfEdge current = Edge;
       do
       {
-        if (tEdge.PreviousEdge.StartVertex == vertex)
+        if (current.PreviousEdge.StartVertex == vertex)
         {
           return true;
         }
-        tEdge = tEdge.PreviousEdge.TwinHalfEdge;
-      } while (tEdge != Edge);
+        current = current.PreviousEdge.TwinHalfEdge;
+      } while (current != Edge);
       return false;
     }
     #endregion
