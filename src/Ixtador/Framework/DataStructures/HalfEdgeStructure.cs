@@ -35,83 +35,83 @@ namespace Ixtador.Framework.DataStructures
 
             var eps = Constants.PointEquivalenceTolerance;
             var lines = GetAllLines(shapeList);
-            IxtadorLine ln, tmp;
-            HEVertex v, headV = null, tailV = null;
-            HalfEdge ed, ed2;
-            var exists = false;
-            var exists1 = false;
-            var exists2 = false;
+            IxtadorLine line, earlierLine;
+            HEVertex vertex, headV = null, tailV = null;
+            HalfEdge fromTail, fromHead;
+            var isDuplicate = false;
+            var headExists = false;
+            var tailExists = false;
             for (int i = 0; i < lines.Count; i++)
             {
-                ln = lines[i];
+                line = lines[i];
                 // A zero-length line would create a twin pair with the same source on both sides,
                 // so it is dropped.
-                if (ln.Tail.Equals(ln.Head))
+                if (line.Tail.Equals(line.Head))
                     continue;
                 for (int j = 0; j < i; j++)
                 {
-                    tmp = lines[j];
+                    earlierLine = lines[j];
                     // A line is skipped when it matches any earlier line within the tolerance, so
                     // overlapping duplicates create only one twin pair. The comparison is
                     // quadratic in the number of lines.
-                    if (Equals(ln, tmp, eps))
+                    if (Equals(line, earlierLine, eps))
                     {
-                        exists = true;
+                        isDuplicate = true;
                         break;
                     }
                 }
-                if (!exists)
+                if (!isDuplicate)
                 {
-                    ed = new HalfEdge();
-                    ed2 = new HalfEdge();
+                    fromTail = new HalfEdge();
+                    fromHead = new HalfEdge();
 
                     for (int k = 0; k < vertices.Count; k++)
                     {
-                        v = vertices[k];
+                        vertex = vertices[k];
                         // Endpoints within the tolerance of an existing vertex reuse that vertex,
                         // which is how shared corners join the edges of different lines. If
                         // several vertices match, the last one wins.
-                        if (Equals(ln.Head.X, ln.Head.Y, v, eps))
+                        if (Equals(line.Head.X, line.Head.Y, vertex, eps))
                         {
-                            headV = v;
-                            exists1 = true;
+                            headV = vertex;
+                            headExists = true;
                         }
-                        if (Equals(ln.Tail.X, ln.Tail.Y, v, eps))
+                        if (Equals(line.Tail.X, line.Tail.Y, vertex, eps))
                         {
-                            tailV = v;
-                            exists2 = true;
+                            tailV = vertex;
+                            tailExists = true;
                         }
                     }
-                    if (!exists1)
+                    if (!headExists)
                     {
                         headV = new HEVertex();
-                        headV.X = ln.Head.X;
-                        headV.Y = ln.Head.Y;
+                        headV.X = line.Head.X;
+                        headV.Y = line.Head.Y;
                         // LeaveEdge is set only when the vertex is new. A reused vertex keeps the
                         // edge it was first given.
-                        headV.LeaveEdge = ed2;
+                        headV.LeaveEdge = fromHead;
                         vertices.Add(headV);
                     }
-                    if (!exists2)
+                    if (!tailExists)
                     {
                         tailV = new HEVertex();
-                        tailV.X = ln.Tail.X;
-                        tailV.Y = ln.Tail.Y;
-                        tailV.LeaveEdge = ed;
+                        tailV.X = line.Tail.X;
+                        tailV.Y = line.Tail.Y;
+                        tailV.LeaveEdge = fromTail;
                         vertices.Add(tailV);
                     }
-                    ed.SourceVertex = tailV;
-                    ed2.SourceVertex = headV;
-                    ed.Twin = ed2;
-                    ed2.Twin = ed;
-                    edges.Add(ed);
-                    edges.Add(ed2);
+                    fromTail.SourceVertex = tailV;
+                    fromHead.SourceVertex = headV;
+                    fromTail.Twin = fromHead;
+                    fromHead.Twin = fromTail;
+                    edges.Add(fromTail);
+                    edges.Add(fromHead);
                     // These flags must be reset for every line, or a later line would reuse the
                     // previous line's vertices.
-                    exists1 = false;
-                    exists2 = false;
+                    headExists = false;
+                    tailExists = false;
                 }
-                exists = false;
+                isDuplicate = false;
             }
             // Only vertices, twins and sources are set so far. Restructure fills in Next, Prev and
             // the faces.
@@ -159,21 +159,21 @@ namespace Ixtador.Framework.DataStructures
             var newEdges = mesh.EdgeList;
             for (int i = 0; i < faces.Count; i++)
             {
-                var s_f = new HEFace();
-                newFaces.Add(s_f);
+                var face = new HEFace();
+                newFaces.Add(face);
             }
             for (int i = 0; i < vertices.Count; i++)
             {
-                var s_v = new HEVertex();
-                s_v.X = vertices[i].X;
-                s_v.Y = vertices[i].Y;
-                newVertices.Add(s_v);
+                var vertex = new HEVertex();
+                vertex.X = vertices[i].X;
+                vertex.Y = vertices[i].Y;
+                newVertices.Add(vertex);
             }
-            HalfEdge s_ed;
+            HalfEdge edge;
             for (int i = 0; i < edges.Count; i++)
             {
-                s_ed = new HalfEdge();
-                newEdges.Add(s_ed);
+                edge = new HalfEdge();
+                newEdges.Add(edge);
             }
             for (int i = 0; i < faces.Count; i++)
             {
@@ -227,15 +227,15 @@ namespace Ixtador.Framework.DataStructures
         /// </summary>
         public void Restructure()
         {
-            var flags = new bool[edges.Count];
+            var visited = new bool[edges.Count];
             var newFaces = new List<HEFace>();
             // Edges are sorted before faces are traced, so faces are numbered in the order of
-            // their lowest-sorted unvisited edge. The flags array is indexed by position after
+            // their lowest-sorted unvisited edge. The visited array is indexed by position after
             // this sort, which is why every lookup goes through IndexOf.
             edges.Sort(CompareEdgesByExtent);
-            HEFace tmpFace;
-            List<HalfEdge> parentEdges = new List<HalfEdge>();
-            HalfEdge cur, start, parent;
+            HEFace face;
+            List<HalfEdge> incomingEdges = new List<HalfEdge>();
+            HalfEdge cur, start, nextEdge;
             for (int i = 0; i < edges.Count; i++)
             {
                 start = edges[i];
@@ -243,11 +243,11 @@ namespace Ixtador.Framework.DataStructures
                 // Each half-edge belongs to exactly one face cycle, so an edge already flagged by
                 // an earlier trace is skipped. Cost is quadratic, because IndexOf and the inner
                 // scan are both linear.
-                if (!flags[edges.IndexOf(cur)])
+                if (!visited[edges.IndexOf(cur)])
                 {
-                    tmpFace = new HEFace();
-                    newFaces.Add(tmpFace);
-                    tmpFace.OuterComponent = cur;
+                    face = new HEFace();
+                    newFaces.Add(face);
+                    face.OuterComponent = cur;
                     do
                     {
                         foreach (var e in edges)
@@ -256,26 +256,26 @@ namespace Ixtador.Framework.DataStructures
                             // every edge that ends at that vertex. cur.Twin is always one of them.
                             if (cur.SourceVertex == e.Twin.SourceVertex)
                             {
-                                parentEdges.Add(e);
+                                incomingEdges.Add(e);
                             }
                         }
-                        parentEdges.Sort(CompareTwoEdgesByAngle);
+                        incomingEdges.Sort(CompareTwoEdgesByAngle);
                         // The candidates are treated as a cyclic order by angle. When cur.Twin is
                         // the last one, the choice wraps to the first.
-                        if (parentEdges.IndexOf(cur.Twin) == parentEdges.Count - 1)
+                        if (incomingEdges.IndexOf(cur.Twin) == incomingEdges.Count - 1)
                         {
-                            parent = parentEdges[0];
+                            nextEdge = incomingEdges[0];
                         }
                         else
                         {
-                            parent = parentEdges[parentEdges.IndexOf(cur.Twin) + 1];
+                            nextEdge = incomingEdges[incomingEdges.IndexOf(cur.Twin) + 1];
                         }
-                        cur.Next = parent;
-                        parent.Prev = cur;
-                        cur.IncidentFace = tmpFace;
-                        flags[edges.IndexOf(cur)] = true;
-                        parentEdges.Clear();
-                        cur = parent;
+                        cur.Next = nextEdge;
+                        nextEdge.Prev = cur;
+                        cur.IncidentFace = face;
+                        visited[edges.IndexOf(cur)] = true;
+                        incomingEdges.Clear();
+                        cur = nextEdge;
                     }
                     while (start != cur);
                 }
@@ -289,11 +289,11 @@ namespace Ixtador.Framework.DataStructures
             // without having that vertex on its own boundary.
             foreach (var f in faces)
             {
-                foreach (var e in faces)
+                foreach (var other in faces)
                 {
-                    if (f.Contains(e.OuterComponent.SourceVertex.X, e.OuterComponent.SourceVertex.Y))
+                    if (f.Contains(other.OuterComponent.SourceVertex.X, other.OuterComponent.SourceVertex.Y))
                     {
-                        if (!f.Contains(e.OuterComponent.SourceVertex))
+                        if (!f.Contains(other.OuterComponent.SourceVertex))
                         {
                             faces[faces.IndexOf(f)] = faces[0];
                             faces[0] = f;
@@ -336,33 +336,33 @@ namespace Ixtador.Framework.DataStructures
                 // Last resort: the face with the most boundary edges becomes the outer face. On a
                 // tie, a face whose half-edges run clockwise, as those of a grid's outer face do,
                 // wins; past that the earlier face wins, because the comparison is strict.
-                int id = 0;
-                int n = 0;
+                int outerIndex = 0;
+                int bestCount = 0;
                 foreach (var f in faces)
                 {
                     int count = 0;
                     double area = 0;
-                    var h = f.OuterComponent;
+                    var edge = f.OuterComponent;
                     do
                     {
                         ++count;
-                        area += (double)h.SourceVertex.X * h.Twin.SourceVertex.Y - (double)h.Twin.SourceVertex.X * h.SourceVertex.Y;
-                        h = h.Next;
+                        area += (double)edge.SourceVertex.X * edge.Twin.SourceVertex.Y - (double)edge.Twin.SourceVertex.X * edge.SourceVertex.Y;
+                        edge = edge.Next;
                     }
-                    while (h != f.OuterComponent);
+                    while (edge != f.OuterComponent);
                     count = count * 2 + (area < 0 ? 1 : 0);
-                    if (count > n)
+                    if (count > bestCount)
                     {
-                        id = faces.IndexOf(f);
-                        n = count;
+                        outerIndex = faces.IndexOf(f);
+                        bestCount = count;
                     }
                 }
                 // Faces are swapped only when there are at least two, so a single face stays where
                 // it is.
                 if (faces.Count > 1)
                 {
-                    var f = faces[id];
-                    faces[id] = faces[0];
+                    var f = faces[outerIndex];
+                    faces[outerIndex] = faces[0];
                     faces[0] = f;
                 }
             }
@@ -393,10 +393,10 @@ namespace Ixtador.Framework.DataStructures
             ClearAll();
             float x, y;
             HEVertex v;
-            HEVertex[][] vmat = new HEVertex[nx + 1][];
+            HEVertex[][] grid = new HEVertex[nx + 1][];
             for (int i = 0; i <= nx ; i++)
             {
-                vmat[i] = new HEVertex[ny + 1];
+                grid[i] = new HEVertex[ny + 1];
                 x = gridXPositions[i];
                 for (int j = 0; j <= ny ; j++)
                 {
@@ -404,7 +404,7 @@ namespace Ixtador.Framework.DataStructures
                     y = gridYPositions[j];
                     v.X = x;
                     v.Y = y;
-                    vmat[i][j] = v;
+                    grid[i][j] = v;
                     vertices.Add(v);
                 }
             }
@@ -417,15 +417,15 @@ namespace Ixtador.Framework.DataStructures
             HEFace face = new HEFace();
             // This placeholder face is replaced when Restructure rebuilds the face list.
             faces.Add(face);
-            var lstEdges = new List<HalfEdge>();
+            var verticalEdges = new List<HalfEdge>();
             for (int i = 0; i < nx; i++)
             {
                 for (int j = 0; j < ny; j++)
                 {
                     if (i < nx - 1)
                     {
-                        v1 = vmat[i][j];
-                        v2 = vmat[i + 1][j];
+                        v1 = grid[i][j];
+                        v2 = grid[i + 1][j];
                         ed1 = new HalfEdge();
                         ed2 = new HalfEdge();
                         ed1.SourceVertex = v1;
@@ -441,8 +441,8 @@ namespace Ixtador.Framework.DataStructures
                     }
                     if (j < ny - 1)
                     {
-                        v1 = vmat[i][j];
-                        v2 = vmat[i][j + 1];
+                        v1 = grid[i][j];
+                        v2 = grid[i][j + 1];
                         ed1 = new HalfEdge();
                         ed2 = new HalfEdge();
                         ed1.SourceVertex = v1;
@@ -451,14 +451,14 @@ namespace Ixtador.Framework.DataStructures
                         v2.LeaveEdge = ed2;
                         ed1.Twin = ed2;
                         ed2.Twin = ed1;
-                        lstEdges.Add(ed1);
-                        lstEdges.Add(ed2);
+                        verticalEdges.Add(ed1);
+                        verticalEdges.Add(ed2);
                     }
                 }
             }
             // Vertical edges are appended after all horizontal ones. Restructure sorts the list
             // anyway.
-            edges.InsertRange(edges.Count, lstEdges);
+            edges.InsertRange(edges.Count, verticalEdges);
             Restructure();
         }
 
@@ -510,10 +510,10 @@ namespace Ixtador.Framework.DataStructures
             ClearAll();
             float x, y;
             HEVertex v;
-            HEVertex[][] vmat = new HEVertex[nx + 1][];
+            HEVertex[][] grid = new HEVertex[nx + 1][];
             for (int i = 0; i <= nx; i++)
             {
-                vmat[i] = new HEVertex[ny + 1];
+                grid[i] = new HEVertex[ny + 1];
                 // Each coordinate is computed as the corner plus spacing times the index, not as a
                 // running sum, so rounding error does not build up along the row.
                 x = lowerLeftCorner.X + xSpacing * i ;
@@ -523,7 +523,7 @@ namespace Ixtador.Framework.DataStructures
                     y = lowerLeftCorner.Y + ySpacing * j;
                     v.X = x;
                     v.Y = y;
-                    vmat[i][j] = v;
+                    grid[i][j] = v;
                     vertices.Add(v);
                 }
             }
@@ -533,15 +533,15 @@ namespace Ixtador.Framework.DataStructures
             HalfEdge ed1, ed2;
             HEFace face = new HEFace();
             faces.Add(face);
-            var lstEdges = new List<HalfEdge>();
+            var verticalEdges = new List<HalfEdge>();
             for (int i = 0; i < nx; i++)
             {
                 for (int j = 0; j < ny; j++)
                 {
                     if (i < nx - 1)
                     {
-                        v1 = vmat[i][j];
-                        v2 = vmat[i + 1][j];
+                        v1 = grid[i][j];
+                        v2 = grid[i + 1][j];
                         ed1 = new HalfEdge();
                         ed2 = new HalfEdge();
                         ed1.SourceVertex = v1;
@@ -555,8 +555,8 @@ namespace Ixtador.Framework.DataStructures
                     }
                     if (j < ny - 1)
                     {
-                        v1 = vmat[i][j];
-                        v2 = vmat[i][j + 1];
+                        v1 = grid[i][j];
+                        v2 = grid[i][j + 1];
                         ed1 = new HalfEdge();
                         ed2 = new HalfEdge();
                         ed1.SourceVertex = v1;
@@ -565,12 +565,12 @@ namespace Ixtador.Framework.DataStructures
                         v2.LeaveEdge = ed2;
                         ed1.Twin = ed2;
                         ed2.Twin = ed1;
-                        lstEdges.Add(ed1);
-                        lstEdges.Add(ed2);
+                        verticalEdges.Add(ed1);
+                        verticalEdges.Add(ed2);
                     }
                 }
             }
-            edges.InsertRange(edges.Count, lstEdges);
+            edges.InsertRange(edges.Count, verticalEdges);
             Restructure();
         }
 
@@ -581,31 +581,31 @@ namespace Ixtador.Framework.DataStructures
         {
             // Each boundary edge adds both of its endpoints, so every vertex appears twice in a
             // row. For example, a square face gives 8 points.
-            var lst = new List<IxtadorPolyline>();
-            HEFace fc;
-            IxtadorPolyline pt;
-            IxtadorPoint p, p2;
+            var polygons = new List<IxtadorPolyline>();
+            HEFace face;
+            IxtadorPolyline polygon;
+            IxtadorPoint start, end;
             for (int i = 0; i < faces.Count; i++)
             {
-                pt = new IxtadorPolyline();
-                fc = faces[i];
-                var edge = fc.OuterComponent;
+                polygon = new IxtadorPolyline();
+                face = faces[i];
+                var edge = face.OuterComponent;
                 do
                 {
-                    p = new IxtadorPoint();
-                    p2 = new IxtadorPoint();
-                    p.X = edge.SourceVertex.X;
-                    p.Y = edge.SourceVertex.Y;
-                    p2.X = edge.Twin.SourceVertex.X;
-                    p2.Y = edge.Twin.SourceVertex.Y;
-                    pt.Points.Add(p);
-                    pt.Points.Add(p2);
+                    start = new IxtadorPoint();
+                    end = new IxtadorPoint();
+                    start.X = edge.SourceVertex.X;
+                    start.Y = edge.SourceVertex.Y;
+                    end.X = edge.Twin.SourceVertex.X;
+                    end.Y = edge.Twin.SourceVertex.Y;
+                    polygon.Points.Add(start);
+                    polygon.Points.Add(end);
                     edge = edge.Next;
                 }
-                while (edge != fc.OuterComponent);
-                lst.Add(pt);
+                while (edge != face.OuterComponent);
+                polygons.Add(polygon);
             }
-            return lst;
+            return polygons;
         }
 
         /// <summary>
@@ -614,33 +614,33 @@ namespace Ixtador.Framework.DataStructures
         /// <param name="isIntersecting">Wether a polygon is self intersecting.</param>
         public IList<IxtadorPolyline> GetPolygons(bool isIntersecting)
         {
-            var lst = new List<IxtadorPolyline>();
-            HEFace fc;
-            IxtadorPolyline pt;
-            IxtadorPoint p;
+            var polygons = new List<IxtadorPolyline>();
+            HEFace face;
+            IxtadorPolyline polygon;
+            IxtadorPoint point;
             // When isIntersecting is false, face 0 (the outer face chosen by Restructure) is left
             // out.
-            var start = !isIntersecting ? 1 : 0;
-            for (int i = start; i < faces.Count; i++)
+            var firstIndex = !isIntersecting ? 1 : 0;
+            for (int i = firstIndex; i < faces.Count; i++)
             {
-                pt = new IxtadorPolyline();
+                polygon = new IxtadorPolyline();
                 // Each point added is an edge's source vertex, so a triangle gives 3 points.
                 // Closure comes from IsClosed, not from a repeated point.
-                pt.IsClosed = true;
-                fc = faces[i];
-                var edge = fc.OuterComponent;
+                polygon.IsClosed = true;
+                face = faces[i];
+                var edge = face.OuterComponent;
                 do
                 {
-                    p = new IxtadorPoint();
-                    p.X = edge.SourceVertex.X;
-                    p.Y = edge.SourceVertex.Y;
-                    pt.Points.Add(p);
+                    point = new IxtadorPoint();
+                    point.X = edge.SourceVertex.X;
+                    point.Y = edge.SourceVertex.Y;
+                    polygon.Points.Add(point);
                     edge = edge.Next;
                 }
-                while (edge != fc.OuterComponent);
-                lst.Add(pt);
+                while (edge != face.OuterComponent);
+                polygons.Add(polygon);
             }
-            return lst;
+            return polygons;
         }
 
         /// <summary>
@@ -726,7 +726,7 @@ namespace Ixtador.Framework.DataStructures
 
         private static List<IxtadorLine> GetAllLines(IEnumerable<IxtadorShape> shapes)
         {
-            var lst = new List<IxtadorLine>();
+            var lines = new List<IxtadorLine>();
             // Only plain line shapes are kept. Any other shape type from the explode step is
             // ignored.
             using (var e = shapes.ExplodeShapes(ExplodeOption.DoNotExplodePolyline, false, 0.0f).GetEnumerator())
@@ -737,14 +737,14 @@ namespace Ixtador.Framework.DataStructures
                     switch (shape.ShapeType)
                     {
                         case ShapeType.Line:
-                            lst.Add(shape as IxtadorLine);
+                            lines.Add(shape as IxtadorLine);
                             break;
                         default:
                             break;
                     }
                 }
             }
-            return lst;
+            return lines;
         }
 
         /// <summary>
@@ -809,8 +809,8 @@ namespace Ixtador.Framework.DataStructures
         /// </summary>
         public void Deserialize(BinaryReader reader, float deserializeVersion)
         {
-            var fIdxs = new List<int>();
-            var vIdxs = new List<int>();
+            var faceEdgeIdxs = new List<int>();
+            var vertexEdgeIdxs = new List<int>();
             var srcVIdxs = new List<int>();
             var faceIdxs = new List<int>();
             var twinIdxs = new List<int>();
@@ -830,9 +830,9 @@ namespace Ixtador.Framework.DataStructures
                 nFaces = reader.ReadInt32();
                 for (int i = 0; i < nFaces; i++)
                 {
-                    var fc = new HEFace();
-                    this.FaceList.Add(fc);
-                    fIdxs.Add(reader.ReadInt32());
+                    var face = new HEFace();
+                    this.FaceList.Add(face);
+                    faceEdgeIdxs.Add(reader.ReadInt32());
                 }
             }
             // vertices
@@ -845,7 +845,7 @@ namespace Ixtador.Framework.DataStructures
                     vertex.X = reader.ReadSingle();
                     vertex.Y = reader.ReadSingle();
                     this.VertexList.Add(vertex);
-                    vIdxs.Add(reader.ReadInt32());
+                    vertexEdgeIdxs.Add(reader.ReadInt32());
                 }
             }
 
@@ -855,8 +855,8 @@ namespace Ixtador.Framework.DataStructures
                 nEdges = reader.ReadInt32();
                 for (int i = 0; i < nEdges; i++)
                 {
-                    var ed = new HalfEdge();
-                    edges.Add(ed);
+                    var edge = new HalfEdge();
+                    edges.Add(edge);
                     srcVIdxs.Add(reader.ReadInt32());
                     faceIdxs.Add(reader.ReadInt32());
                     twinIdxs.Add(reader.ReadInt32());
@@ -867,9 +867,9 @@ namespace Ixtador.Framework.DataStructures
             // Index -1, or any out-of-range index, makes GetLinked throw InvalidDataException.
             // Null links therefore cannot be read back.
             for (int i = 0; i < nFaces; ++i)
-                this.FaceList[i].OuterComponent = GetLinked(edges, fIdxs[i]);
+                this.FaceList[i].OuterComponent = GetLinked(edges, faceEdgeIdxs[i]);
             for (int i = 0; i < nVertices; ++i)
-                this.VertexList[i].LeaveEdge = GetLinked(edges, vIdxs[i]);
+                this.VertexList[i].LeaveEdge = GetLinked(edges, vertexEdgeIdxs[i]);
 
             for (int i = 0; i < nEdges; ++i)
             {
