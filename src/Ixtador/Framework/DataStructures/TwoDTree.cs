@@ -73,7 +73,7 @@ namespace Ixtador.Framework.DataStructures
     /// Collects hits during one query. NearestSet and Nearest overwrite the query box fields and
     /// share this list, so one tree cannot serve two queries at the same time.
     /// </summary>
-    private List<TreeNode> _nearest = new List<TreeNode>();
+    private List<TreeNode> _hits = new List<TreeNode>();
 
     /// <summary>
     /// The constructor
@@ -85,7 +85,7 @@ namespace Ixtador.Framework.DataStructures
     /// <summary>
     /// Traverses the tree
     /// </summary>
-    private void FindNearest(TreeNode node, bool isOrdering)
+    private void CollectInBox(TreeNode node, bool splitOnX)
     {
       bool testLeft = false, testRight = false;
       if (node == null)
@@ -95,7 +95,7 @@ namespace Ixtador.Framework.DataStructures
       // Levels alternate: even depths split on X and odd depths split on Y, matching AddElement.
       // Each subtree is visited only if the open query box reaches past the node's key on that
       // side.
-      if (isOrdering)
+      if (splitOnX)
       {
         if (node.X > _minX)
         {
@@ -117,32 +117,32 @@ namespace Ixtador.Framework.DataStructures
           testRight = true;
         }
       }
-      isOrdering = !isOrdering;
+      splitOnX = !splitOnX;
       if (testLeft)
       {
-        FindNearest(node.Left, isOrdering);
+        CollectInBox(node.Left, splitOnX);
         // A node is tested against the box only when both sides are visited. If the whole box is
         // on one side, the node itself cannot be inside, so the extra test is skipped.
         if (testRight)
         {
-          if (IsNearest(node))
+          if (IsInBox(node))
           {
-            _nearest.Add(node);
+            _hits.Add(node);
           }
         }
       }
 
       if (testRight)
       {
-        FindNearest(node.Right, isOrdering);
+        CollectInBox(node.Right, splitOnX);
       }
     }
 
     /// <summary>
     /// Checks if an element is nearest to the x and y coordinates specified
-    /// in FindNearest function
+    /// in CollectInBox function
     /// </summary>
-    private bool IsNearest(TreeNode node)
+    private bool IsInBox(TreeNode node)
     {
       // The box is open, so a point exactly threshold away on either axis is not returned.
       if (node.X > _minX)
@@ -163,13 +163,13 @@ namespace Ixtador.Framework.DataStructures
     /// </summary>
     public void AddElement(ITwoDTreeElement element)
     {
-      bool isOrdering = true;
+      bool splitOnX = true;
       bool isLeft = false;
 
       TreeNode node = _root, parent = null;
       while (node != null)
       {
-        if (isOrdering)
+        if (splitOnX)
         {
           // Equal keys go right, so duplicates are kept as separate nodes in the right subtree.
           isLeft = (element.X < node.X);
@@ -178,7 +178,7 @@ namespace Ixtador.Framework.DataStructures
         {
           isLeft = (element.Y < node.Y);
         }
-        isOrdering = !isOrdering;
+        splitOnX = !splitOnX;
         parent = node;
         if (isLeft)
         {
@@ -221,16 +221,16 @@ namespace Ixtador.Framework.DataStructures
       _maxX = x + threshold;
       _minY = y - threshold;
       _maxY = y + threshold;
-      FindNearest(_root, true);
+      CollectInBox(_root, true);
 
-      ITwoDTreeElement[] array = new ITwoDTreeElement[_nearest.Count];
-      for (int i = 0; i < _nearest.Count; i++)
+      ITwoDTreeElement[] elements = new ITwoDTreeElement[_hits.Count];
+      for (int i = 0; i < _hits.Count; i++)
       {
-        array[i] = _nearest[i].Element;
+        elements[i] = _hits[i].Element;
       }
       // The list is cleared after copying so the next query starts empty.
-      _nearest.Clear();
-      return array;
+      _hits.Clear();
+      return elements;
     }
 
     /// <summary>
@@ -242,10 +242,10 @@ namespace Ixtador.Framework.DataStructures
       _maxX = x + threshold;
       _minY = y - threshold;
       _maxY = y + threshold;
-      FindNearest(_root, true);
+      CollectInBox(_root, true);
       double dist, minDist = double.MaxValue, diffY, diffX;
       TreeNode nearest = null;
-      foreach (TreeNode node in _nearest)
+      foreach (TreeNode node in _hits)
       {
         diffX = x - node.X;
         diffY = y - node.Y;
@@ -262,7 +262,7 @@ namespace Ixtador.Framework.DataStructures
       // so both paths leave it empty.
       if (nearest != null)
       {
-        _nearest.Clear();
+        _hits.Clear();
         return nearest.Element;
       }
       return null;
