@@ -171,52 +171,52 @@ namespace Ixtador.Framework.DataStructures
     /// If there is no intersection point, returns null.</returns>
     public IxtadorPoint Intersection(LineEquation lineEquation)
     {
-      IxtadorPoint pt = new IxtadorPoint();
+      IxtadorPoint intersection = new IxtadorPoint();
       // Null is returned when both lines are horizontal, or both are vertical, since they are
       // parallel or the same line.
       if (_a == 0 && lineEquation._a == 0 ||
         _b == 0 && lineEquation._b == 0)
       {
-        pt = null;
+        intersection = null;
       }
       else if (_a == 0 &&
         lineEquation._b == 0)
       {
-        pt.Y = (float)(-_c / _b);
-        pt.X = (float)(-lineEquation._c / lineEquation._a);
+        intersection.Y = (float)(-_c / _b);
+        intersection.X = (float)(-lineEquation._c / lineEquation._a);
       }
       else if (_b == 0 &&
         lineEquation._a == 0)
       {
-        pt.Y = (float)(-lineEquation._c / lineEquation._b);
-        pt.X = (float)(-_c / _a);
+        intersection.Y = (float)(-lineEquation._c / lineEquation._b);
+        intersection.X = (float)(-_c / _a);
       }
       else if (-lineEquation._a * _b + _a * lineEquation._b != 0)
       {
         // Solves for y by eliminating x. The denominator is zero exactly for parallel lines.
-        double k = (lineEquation._a * _c - _a * lineEquation._c) /
+        double y = (lineEquation._a * _c - _a * lineEquation._c) /
           (-lineEquation._a * _b + _a * lineEquation._b);
-        pt.Y = (float)k;
+        intersection.Y = (float)y;
         // x is found from the sum of the two equations, or from their difference if the A terms
         // cancel.
         if ((_a + lineEquation._a) != 0)
         {
-          pt.X = (float)(-(_c + lineEquation._c + (_b + lineEquation._b) * k) / (_a + lineEquation._a));
+          intersection.X = (float)(-(_c + lineEquation._c + (_b + lineEquation._b) * y) / (_a + lineEquation._a));
         }
         else if (_a - lineEquation._a != 0)
         {
-          pt.X = (float)(-(_c - lineEquation._c + (_b - lineEquation._b) * k) / (_a - lineEquation._a));
+          intersection.X = (float)(-(_c - lineEquation._c + (_b - lineEquation._b) * y) / (_a - lineEquation._a));
         }
         else
         {
-          pt = null;
+          intersection = null;
         }
       }
       else
       {
-        pt = null;
+        intersection = null;
       }
-      return pt;
+      return intersection;
     }
 
     /// <summary>
@@ -296,15 +296,15 @@ namespace Ixtador.Framework.DataStructures
       // The two bisectors are the difference and the sum of the equations, each weighted by the
       // other line's normal length. This makes the distances to both lines equal. Two parallel
       // lines give a degenerate result.
-      var line1EquDivider = Math.Sqrt(line1Equation.A * line1Equation.A + line1Equation.B * line1Equation.B);
-      var line2EquDivider = Math.Sqrt(line2Equation.A * line2Equation.A + line2Equation.B * line2Equation.B);
-      bisector1.A = (line2EquDivider * line1Equation.A - line1EquDivider * line2Equation.A);
-      bisector1.B = (line2EquDivider * line1Equation.B - line1EquDivider * line2Equation.B);
-      bisector1.C = (line2EquDivider * line1Equation.C - line1EquDivider * line2Equation.C);
+      var line1NormalLength = Math.Sqrt(line1Equation.A * line1Equation.A + line1Equation.B * line1Equation.B);
+      var line2NormalLength = Math.Sqrt(line2Equation.A * line2Equation.A + line2Equation.B * line2Equation.B);
+      bisector1.A = (line2NormalLength * line1Equation.A - line1NormalLength * line2Equation.A);
+      bisector1.B = (line2NormalLength * line1Equation.B - line1NormalLength * line2Equation.B);
+      bisector1.C = (line2NormalLength * line1Equation.C - line1NormalLength * line2Equation.C);
 
-      bisector2.A = (line2EquDivider * line1Equation.A + line1EquDivider * line2Equation.A);
-      bisector2.B = (line2EquDivider * line1Equation.B + line1EquDivider * line2Equation.B);
-      bisector2.C = (line2EquDivider * line1Equation.C + line1EquDivider * line2Equation.C);
+      bisector2.A = (line2NormalLength * line1Equation.A + line1NormalLength * line2Equation.A);
+      bisector2.B = (line2NormalLength * line1Equation.B + line1NormalLength * line2Equation.B);
+      bisector2.C = (line2NormalLength * line1Equation.C + line1NormalLength * line2Equation.C);
 
       return arrayOfBisectors;
     }
