@@ -127,9 +127,7 @@ namespace Ixtador.Framework.Algorithms {
 				while (current.IsIntersection)
 					current = RemoveNode(current);
 
-				int currentId = current.PositionId;
-				int firstId = first_node.PositionId;
-				if (currentId == firstId)
+				if (current.PositionId == first_node.PositionId)
 					break;
 
 			} while (true);
@@ -152,9 +150,7 @@ namespace Ixtador.Framework.Algorithms {
 				p1 = current.P1;
 				p2 = current.GetP2(false);
 				direction = current.GetNodeDirection(false);
-				int currentId = current.PositionId;
-				int firstId = first_node.PositionId;
-				if (currentId == firstId)
+				if (current.PositionId == first_node.PositionId)
 					break;
 
 			} while (true);
@@ -235,10 +231,8 @@ namespace Ixtador.Framework.Algorithms {
 					result = true;
 
 				current = current.Next;
-				int currentId = current.PositionId;
-				int firstId = first_node.PositionId;
 
-				if (currentId == firstId)
+				if (current.PositionId == first_node.PositionId)
 					break;
 
 			} while (true);
@@ -363,10 +357,8 @@ namespace Ixtador.Framework.Algorithms {
 					MoveEndpointsOffTouch(AP1, AP2, BP1, BP2, ua, ub);
 					result = true;
 				} else if (ua > 0 && ua < 1 && ub > 0 && ub < 1) {
-					Double x = aStart.X + ua * (aEnd.X - aStart.X);
-					Double y = aStart.Y + ua * (aEnd.Y - aStart.Y);
-					crossingPoint.X = x;
-					crossingPoint.Y = y;
+					crossingPoint.X = aStart.X + ua * (aEnd.X - aStart.X);
+					crossingPoint.Y = aStart.Y + ua * (aEnd.Y - aStart.Y);
 					alongA[0] = ua;
 					alongB[0] = ub;
 					crossingCount = 1;
@@ -534,16 +526,13 @@ namespace Ixtador.Framework.Algorithms {
 			else
 				state = initialState;
 
-			int positionId;
-
 			do {
 				if (current.IsIntersection) {
 					current.PutIsOut(state);
 					state = state == false;
 				}
 				current = current.Next;
-				positionId = current.PositionId;
-			} while (positionId != operand.first_node.PositionId);
+			} while (current.PositionId != operand.first_node.PositionId);
 		}
 
 		/// <summary>
