@@ -174,9 +174,8 @@ namespace Ixtador.Framework.Algorithms {
 		/// </summary>
 		private static List<IxtadorPolyline> ExpandPolygon(Polygon polygon) {
 			List<IxtadorPolyline> polylineList = new List<IxtadorPolyline>();
-			Node firstNode = null;
+			Node firstNode = polygon.FirstNode;
 
-			firstNode = polygon.FirstNode;
 			Node current = firstNode;
 
 			while (firstNode != null) {
