@@ -688,28 +688,28 @@ namespace Ixtador.Framework.DataStructures
             // Edges are ordered by max X, then max Y, then min X, then min Y. A twin pair always
             // compares equal, and List.Sort is not stable, so the order within a pair is not
             // fixed.
-            double dx1 = Math.Max(ed1.SourceVertex.X, ed1.Twin.SourceVertex.X);
-            double dx2 = Math.Max(ed2.SourceVertex.X, ed2.Twin.SourceVertex.X);
-            var n = dx1.CompareTo(dx2);
-            if (n == 0)
+            double x1 = Math.Max(ed1.SourceVertex.X, ed1.Twin.SourceVertex.X);
+            double x2 = Math.Max(ed2.SourceVertex.X, ed2.Twin.SourceVertex.X);
+            var order = x1.CompareTo(x2);
+            if (order == 0)
             {
-                double dy1 = Math.Max(ed1.SourceVertex.Y, ed1.Twin.SourceVertex.Y);
-                double dy2 = Math.Max(ed2.SourceVertex.Y, ed2.Twin.SourceVertex.Y);
-                n = dy1.CompareTo(dy2);
-                if (n == 0)
+                double y1 = Math.Max(ed1.SourceVertex.Y, ed1.Twin.SourceVertex.Y);
+                double y2 = Math.Max(ed2.SourceVertex.Y, ed2.Twin.SourceVertex.Y);
+                order = y1.CompareTo(y2);
+                if (order == 0)
                 {
-                    dx1 = Math.Min(ed1.SourceVertex.X, ed1.Twin.SourceVertex.X);
-                    dx2 = Math.Min(ed2.SourceVertex.X, ed2.Twin.SourceVertex.X);
-                    n = dx1.CompareTo(dx2);
-                    if (n == 0)
+                    x1 = Math.Min(ed1.SourceVertex.X, ed1.Twin.SourceVertex.X);
+                    x2 = Math.Min(ed2.SourceVertex.X, ed2.Twin.SourceVertex.X);
+                    order = x1.CompareTo(x2);
+                    if (order == 0)
                     {
-                        dy1 = Math.Min(ed1.SourceVertex.Y, ed1.Twin.SourceVertex.Y);
-                        dy2 = Math.Min(ed2.SourceVertex.Y, ed2.Twin.SourceVertex.Y);
-                        n = dy1.CompareTo(dy2);
+                        y1 = Math.Min(ed1.SourceVertex.Y, ed1.Twin.SourceVertex.Y);
+                        y2 = Math.Min(ed2.SourceVertex.Y, ed2.Twin.SourceVertex.Y);
+                        order = y1.CompareTo(y2);
                     }
                 }
             }
-            return n;
+            return order;
         }
 
         /// <summary>
