@@ -25,19 +25,19 @@ public sealed class TextManipulator : IShapeManipulator
 		{
 			// Absolute value, so a mirrored axis (negative factor) never gives a negative font
 			// size, stroke width or spacing.
-			float num = Math.Abs(sX);
-			text.FontSize = (text.FontSize * num);
+			float drivingFactor = Math.Abs(sX);
+			text.FontSize = (text.FontSize * drivingFactor);
 			// Only Normal weight text has its stroke width scaled; other weights keep their stroke
 			// width unchanged.
 			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
-				text.StrokeWidth *= num;
+				text.StrokeWidth *= drivingFactor;
 			}
 
-			text.CharacterSpacing *= num;
-			text.LineSpacing *= num;
-			text.ScaleX = (scaleXPercent / num);
-			text.ScaleY = (scaleYPercent / num);
+			text.CharacterSpacing *= drivingFactor;
+			text.LineSpacing *= drivingFactor;
+			text.ScaleX = (scaleXPercent / drivingFactor);
+			text.ScaleY = (scaleYPercent / drivingFactor);
 			// The ratio uses the signed factors, so opposite signs (one axis mirrored) give a
 			// negative ratio and also take this branch.
 			if (sY / sX < 1E-06f)
@@ -48,17 +48,17 @@ public sealed class TextManipulator : IShapeManipulator
 		else
 		{
 			// Same absolute-value rule as the X-driven branch, here with sY as the driving factor.
-			float num2 = Math.Abs(sY);
-			text.FontSize = (text.FontSize * num2);
+			float drivingFactor = Math.Abs(sY);
+			text.FontSize = (text.FontSize * drivingFactor);
 			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
-				text.StrokeWidth *= num2;
+				text.StrokeWidth *= drivingFactor;
 			}
 
-			text.CharacterSpacing *= num2;
-			text.LineSpacing *= num2;
-			text.ScaleX = (scaleXPercent / num2);
-			text.ScaleY = (scaleYPercent / num2);
+			text.CharacterSpacing *= drivingFactor;
+			text.LineSpacing *= drivingFactor;
+			text.ScaleX = (scaleXPercent / drivingFactor);
+			text.ScaleY = (scaleYPercent / drivingFactor);
 			if (sY / sX < 1E-06f)
 			{
 				text.ScaleY = (text.ScaleY * -1f);
@@ -70,47 +70,47 @@ public sealed class TextManipulator : IShapeManipulator
 
 	public IxtadorShape Clone(IxtadorShape shape)
 	{
-		IxtadorShape ixtadorShape = ShapeFactory.Create(IxtadorShapeType.Text);
-		ShapeFactory.Clone(ixtadorShape, shape);
-		return ixtadorShape;
+		IxtadorShape copy = ShapeFactory.Create(IxtadorShapeType.Text);
+		ShapeFactory.Clone(copy, shape);
+		return copy;
 	}
 
 	public void Move(IxtadorShape shape, float dx, float dy)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		// Position is copied into a new point, so the move only takes effect through the
 		// assignment back to Position.
-		IxtadorPoint point = new IxtadorPoint(ixtadorText.Position);
+		IxtadorPoint point = new IxtadorPoint(text.Position);
 
 		Points.Move(point, dx, dy);
 
-		ixtadorText.Position = (point);
+		text.Position = (point);
 	}
 
 	public void Rotate(IxtadorShape shape, float angle)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		// The text angle is added before the anchor is rotated. Both must change together or the
 		// glyphs would turn away from their anchor.
-		ixtadorText.TextAngle = (ixtadorText.TextAngle + angle);
+		text.TextAngle = (text.TextAngle + angle);
 		// Same copy-then-assign pattern as Move: editing the copy alone would leave Position
 		// unchanged.
-		IxtadorPoint point = new IxtadorPoint(ixtadorText.Position);
+		IxtadorPoint point = new IxtadorPoint(text.Position);
 
 		Points.Rotation(point, angle);
 
-		ixtadorText.Position = (point);
+		text.Position = (point);
 	}
 
 	public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		ixtadorText.TextAngle = (ixtadorText.TextAngle + angle);
-		IxtadorPoint point = new IxtadorPoint(ixtadorText.Position);
+		IxtadorText text = (IxtadorText)shape;
+		text.TextAngle = (text.TextAngle + angle);
+		IxtadorPoint point = new IxtadorPoint(text.Position);
 
 		Points.Rotation(point, angle, refPoint);
 
-		ixtadorText.Position = (point);
+		text.Position = (point);
 	}
 
 	/// <summary>
@@ -119,62 +119,62 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public void Scale(IxtadorShape shape, float scaleFactor)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint ixtadorPoint = new IxtadorPoint(1.0, 0.0);
-		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, -1.0);
+		IxtadorText text = (IxtadorText)shape;
+		IxtadorPoint xAxisEnd = new IxtadorPoint(1.0, 0.0);
+		IxtadorPoint yAxisEnd = new IxtadorPoint(0.0, -1.0);
 		Matrix matrix = new Matrix();
 		// Appends run scale, then shear, then rotate, then translate, the same order used by the
 		// hit tests and bounds below. Changing the order here alone would put them out of step.
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		ixtadorPoint.Transform(matrix);
-		ixtadorPoint2.Transform(matrix);
-		Points.Scale(ixtadorPoint, scaleFactor);
-		Points.Scale(ixtadorPoint2, scaleFactor);
-		IxtadorPoint point = new IxtadorPoint(ixtadorText.Position);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		xAxisEnd.Transform(matrix);
+		yAxisEnd.Transform(matrix);
+		Points.Scale(xAxisEnd, scaleFactor);
+		Points.Scale(yAxisEnd, scaleFactor);
+		IxtadorPoint point = new IxtadorPoint(text.Position);
 
 		Points.Scale(point, scaleFactor);
 
-		ixtadorText.Position = (point);
+		text.Position = (point);
 		// The new text angle is the slope from the scaled anchor to the first reference point. The
 		// shear comes from how far the second reference point departs from 270 degrees off that
 		// angle.
-		ixtadorText.TextAngle = (Points.SlopeAngle(point, ixtadorPoint));
-		float slopeAngle = Points.SlopeAngle(point, ixtadorPoint2);
+		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
+		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
 		// ConstrainAngle keeps the shear within (-180, 180] degrees; ShearX holds it in radians.
-		float z = MathExtensions.ConstrainAngle((float)ixtadorText.TextAngle + 270f - slopeAngle);
-		ixtadorText.ShearX = (z * 0.0174532924f);
+		float shear = MathExtensions.ConstrainAngle((float)text.TextAngle + 270f - slopeAngle);
+		text.ShearX = (shear * 0.0174532924f);
 		// For example, scaleFactor = -2 still doubles font size, stroke and spacing. The sign
 		// affects only positions.
-		float num = Math.Abs(scaleFactor);
-		ixtadorText.FontSize = (ixtadorText.FontSize * num);
-		if (ixtadorText.FontWeight == IxtadorFontWeight.Normal)
+		float factor = Math.Abs(scaleFactor);
+		text.FontSize = (text.FontSize * factor);
+		if (text.FontWeight == IxtadorFontWeight.Normal)
 		{
-			ixtadorText.StrokeWidth *= num;
+			text.StrokeWidth *= factor;
 		}
-		ixtadorText.CharacterSpacing *= num;
-		ixtadorText.LineSpacing *= num;
+		text.CharacterSpacing *= factor;
+		text.LineSpacing *= factor;
 	}
 
 	public void Scale(IxtadorShape shape, float scaleX, float scaleY)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint ixtadorPoint = new IxtadorPoint(1.0, 0.0);
-		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, -1.0);
+		IxtadorText text = (IxtadorText)shape;
+		IxtadorPoint xAxisEnd = new IxtadorPoint(1.0, 0.0);
+		IxtadorPoint yAxisEnd = new IxtadorPoint(0.0, -1.0);
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		ixtadorPoint.Transform(matrix);
-		ixtadorPoint2.Transform(matrix);
-		Points.Scale(ixtadorPoint, scaleX, scaleY);
-		Points.Scale(ixtadorPoint2, scaleX, scaleY);
-		IxtadorPoint point = new IxtadorPoint(ixtadorText.Position);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		xAxisEnd.Transform(matrix);
+		yAxisEnd.Transform(matrix);
+		Points.Scale(xAxisEnd, scaleX, scaleY);
+		Points.Scale(yAxisEnd, scaleX, scaleY);
+		IxtadorPoint point = new IxtadorPoint(text.Position);
 		Points.Scale(point, scaleX, scaleY);
-		ixtadorText.Position = (point);
+		text.Position = (point);
 		// This is an exact float comparison, so only identical factors take the uniform branch
 		// below.
 		if (scaleX != scaleY)
@@ -182,28 +182,28 @@ public sealed class TextManipulator : IShapeManipulator
 			// Both percentages come from distances measured after scaling. The second is
 			// multiplied by the cosine of the new shear, which the scaled points give, to take out
 			// the shear's lean; the old ShearX gives only the sign (pi marks an earlier mirror).
-			float num = Points.DistanceToPoint(point, ixtadorPoint) * 100.0f;
-			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Abs(Math.Cos((Points.SlopeAngle(point, ixtadorPoint) + 270f - Points.SlopeAngle(point, ixtadorPoint2)) * 0.0174532924f)) * Math.Sign(Math.Cos(ixtadorText.ShearX));
-			ApplyNonUniformScale(ixtadorText, scaleX, scaleY, num, num2);
+			float scaleXPercent = Points.DistanceToPoint(point, xAxisEnd) * 100.0f;
+			float scaleYPercent = Points.DistanceToPoint(point, yAxisEnd) * 100.0f * (float)Math.Abs(Math.Cos((Points.SlopeAngle(point, xAxisEnd) + 270f - Points.SlopeAngle(point, yAxisEnd)) * 0.0174532924f)) * Math.Sign(Math.Cos(text.ShearX));
+			ApplyNonUniformScale(text, scaleX, scaleY, scaleXPercent, scaleYPercent);
 		}
 		else
 		{
-			float num3 = Math.Abs(scaleX);
-			ixtadorText.FontSize = (ixtadorText.FontSize * num3);
-			if (ixtadorText.FontWeight == IxtadorFontWeight.Normal)
+			float factor = Math.Abs(scaleX);
+			text.FontSize = (text.FontSize * factor);
+			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
-				ixtadorText.StrokeWidth *= num3;
+				text.StrokeWidth *= factor;
 			}
 
-			ixtadorText.CharacterSpacing *= num3;
-			ixtadorText.LineSpacing *= num3;
+			text.CharacterSpacing *= factor;
+			text.LineSpacing *= factor;
 		}
 		// The angle and shear are recomputed after either branch, so they always reflect the
 		// scaled reference points.
-		ixtadorText.TextAngle = (Points.SlopeAngle(point, ixtadorPoint));
-		float slopeAngle = Points.SlopeAngle(point, ixtadorPoint2);
-		float z = MathExtensions.ConstrainAngle((float)ixtadorText.TextAngle + 270f - slopeAngle);
-		ixtadorText.ShearX = (z * 0.0174532924f);
+		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
+		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
+		float shear = MathExtensions.ConstrainAngle((float)text.TextAngle + 270f - slopeAngle);
+		text.ShearX = (shear * 0.0174532924f);
 	}
 
 	/// <summary>
@@ -212,43 +212,43 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public void Scale(IxtadorShape shape, float scaleX, float scaleY, IxtadorPoint refPoint)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint ixtadorPoint = new IxtadorPoint(1.0, 0.0);
-		IxtadorPoint ixtadorPoint2 = new IxtadorPoint(0.0, -1.0);
+		IxtadorText text = (IxtadorText)shape;
+		IxtadorPoint xAxisEnd = new IxtadorPoint(1.0, 0.0);
+		IxtadorPoint yAxisEnd = new IxtadorPoint(0.0, -1.0);
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		ixtadorPoint.Transform(matrix);
-		ixtadorPoint2.Transform(matrix);
-		Points.Scale(ixtadorPoint, scaleX, scaleY, refPoint);
-		Points.Scale(ixtadorPoint2, scaleX, scaleY, refPoint);
-		IxtadorPoint point = new IxtadorPoint(ixtadorText.Position);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		xAxisEnd.Transform(matrix);
+		yAxisEnd.Transform(matrix);
+		Points.Scale(xAxisEnd, scaleX, scaleY, refPoint);
+		Points.Scale(yAxisEnd, scaleX, scaleY, refPoint);
+		IxtadorPoint point = new IxtadorPoint(text.Position);
 		Points.Scale(point, scaleX, scaleY, refPoint);
-		ixtadorText.Position = (point);
+		text.Position = (point);
 		if (scaleX != scaleY)
 		{
-			float num = Points.DistanceToPoint(point, ixtadorPoint) * 100.0f;
-			float num2 = Points.DistanceToPoint(point, ixtadorPoint2) * 100.0f * (float)Math.Abs(Math.Cos((Points.SlopeAngle(point, ixtadorPoint) + 270f - Points.SlopeAngle(point, ixtadorPoint2)) * 0.0174532924f)) * Math.Sign(Math.Cos(ixtadorText.ShearX));
-			ApplyNonUniformScale(ixtadorText, scaleX, scaleY, num, num2);
+			float scaleXPercent = Points.DistanceToPoint(point, xAxisEnd) * 100.0f;
+			float scaleYPercent = Points.DistanceToPoint(point, yAxisEnd) * 100.0f * (float)Math.Abs(Math.Cos((Points.SlopeAngle(point, xAxisEnd) + 270f - Points.SlopeAngle(point, yAxisEnd)) * 0.0174532924f)) * Math.Sign(Math.Cos(text.ShearX));
+			ApplyNonUniformScale(text, scaleX, scaleY, scaleXPercent, scaleYPercent);
 		}
 		else
 		{
-			float num3 = Math.Abs(scaleX);
-			ixtadorText.FontSize = (ixtadorText.FontSize * num3);
-			if (ixtadorText.FontWeight == IxtadorFontWeight.Normal)
+			float factor = Math.Abs(scaleX);
+			text.FontSize = (text.FontSize * factor);
+			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
-				ixtadorText.StrokeWidth *= Math.Abs(num3);
+				text.StrokeWidth *= Math.Abs(factor);
 			}
 
-			ixtadorText.CharacterSpacing *= Math.Abs(num3);
-			ixtadorText.LineSpacing *= Math.Abs(num3);
+			text.CharacterSpacing *= Math.Abs(factor);
+			text.LineSpacing *= Math.Abs(factor);
 		}
-		ixtadorText.TextAngle = (Points.SlopeAngle(point, ixtadorPoint));
-		float slopeAngle = Points.SlopeAngle(point, ixtadorPoint2);
-		float z = MathExtensions.ConstrainAngle((float)ixtadorText.TextAngle + 270f - slopeAngle);
-		ixtadorText.ShearX = (z * 0.0174532924f);
+		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
+		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
+		float shear = MathExtensions.ConstrainAngle((float)text.TextAngle + 270f - slopeAngle);
+		text.ShearX = (shear * 0.0174532924f);
 	}
 
 	/// <summary>
@@ -258,10 +258,10 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public IxtadorShape Transform(IxtadorShape shape, float a, float b, float c, float d, float xShift, float yShift)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		if (xShift != 0.0 || yShift != 0.0)
 		{
-			ixtadorText.Move(xShift, yShift);
+			text.Move(xShift, yShift);
 		}
 		float elementX;
 		float elementY;
@@ -276,15 +276,15 @@ public sealed class TextManipulator : IShapeManipulator
 		// An identity scale is skipped, which leaves font size and spacing untouched.
 		if (elementX != 1.0 || elementY != 1.0)
 		{
-			ixtadorText.Scale(elementX, elementY);
+			text.Scale(elementX, elementY);
 		}
 		// Rotation comes last and turns the text about the default centre used by Rotate without a
 		// reference point.
 		if (slopeAngle != 0.0)
 		{
-			ixtadorText.Rotate((float)(slopeAngle * 180.0 / Math.PI));
+			text.Rotate((float)(slopeAngle * 180.0 / Math.PI));
 		}
-		return ixtadorText;
+		return text;
 	}
 
 	public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
@@ -303,25 +303,25 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
 		// DrawPoints returns segment end points as consecutive pairs (start, end). pathPoints
 		// comes back separately through the out parameter.
-		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
+		PointF[] segments = ShapePoints.DrawPoints(text.Path, matrix, out pathPoints, text);
 		// The GDI+ Matrix holds an unmanaged handle, so it is disposed once the points are
 		// produced.
 		matrix.Dispose();
 		// Steps by two over the start/end pairs, which requires the array length to be even.
-		for (int i = 0; i < array.Length; i += 2)
+		for (int i = 0; i < segments.Length; i += 2)
 		{
-			PointF q = array[i];
-			PointF p = array[i + 1];
-			if (GeoAlgorithm.DoLinesIntersection(q.X, q.Y, p.X, p.Y, rect))
+			PointF start = segments[i];
+			PointF end = segments[i + 1];
+			if (GeoAlgorithm.DoLinesIntersection(start.X, start.Y, end.X, end.Y, rect))
 			{
 				return true;
 			}
@@ -331,26 +331,26 @@ public sealed class TextManipulator : IShapeManipulator
 
 	public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
-		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
+		PointF[] segments = ShapePoints.DrawPoints(text.Path, matrix, out pathPoints, text);
 		matrix.Dispose();
 		// Text with no drawn geometry is never reported as inside.
-		if (array.Length == 0 && pathPoints.Length == 0)
+		if (segments.Length == 0 && pathPoints.Length == 0)
 		{
 			return false;
 		}
 		// Every segment and every path point must pass; the first failure returns false.
-		for (int i = 0; i < array.Length; i += 2)
+		for (int i = 0; i < segments.Length; i += 2)
 		{
-			PointF q = array[i];
-			PointF p = array[i + 1];
-			if (!GeoAlgorithm.IsIntersection(q.X, q.Y, p.X, p.Y, rect))
+			PointF start = segments[i];
+			PointF end = segments[i + 1];
+			if (!GeoAlgorithm.IsIntersection(start.X, start.Y, end.X, end.Y, rect))
 			{
 				return false;
 			}
@@ -367,22 +367,22 @@ public sealed class TextManipulator : IShapeManipulator
 
 	public bool CrossesOrInsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
-		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
+		PointF[] segments = ShapePoints.DrawPoints(text.Path, matrix, out pathPoints, text);
 		matrix.Dispose();
-		for (int i = 0; i < array.Length; i += 2)
+		for (int i = 0; i < segments.Length; i += 2)
 		{
-			PointF q = array[i];
-			PointF p = array[i + 1];
+			PointF start = segments[i];
+			PointF end = segments[i + 1];
 			// A segment counts if it either crosses the rectangle's edges or meets the
 			// IsIntersection test.
-			if (!(GeoAlgorithm.DoLinesIntersection(q.X, q.Y, p.X, p.Y, rect) ? true : GeoAlgorithm.IsIntersection(q.X, q.Y, p.X, p.Y, rect)))
+			if (!(GeoAlgorithm.DoLinesIntersection(start.X, start.Y, end.X, end.Y, rect) ? true : GeoAlgorithm.IsIntersection(start.X, start.Y, end.X, end.Y, rect)))
 			{
 				continue;
 			}
@@ -401,49 +401,49 @@ public sealed class TextManipulator : IShapeManipulator
 
 	public float ShortestDistanceFromPoint(IxtadorShape shape, IxtadorPoint point)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		// Holds a squared distance, starting from a large sentinel. -1 is returned only when there
 		// is no geometry at all.
-		float num = 1E+09f;
-		float num2 = -1f;
+		float minDistanceSquared = 1E+09f;
+		float noGeometry = -1f;
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
 		PointF[] pathPoints;
-		PointF[] array = ShapePoints.DrawPoints(ixtadorText.Path, matrix, out pathPoints, ixtadorText);
+		PointF[] segments = ShapePoints.DrawPoints(text.Path, matrix, out pathPoints, text);
 		matrix.Dispose();
-		if (array.Length == 0 && pathPoints.Length == 0)
+		if (segments.Length == 0 && pathPoints.Length == 0)
 		{
-			return num2;
+			return noGeometry;
 		}
 		// Squared distances are compared throughout, with a single square root at the end.
-		for (int i = 0; i < array.Length; i += 2)
+		for (int i = 0; i < segments.Length; i += 2)
 		{
-			float num3 = (array[i].X);
-			float num4 = (array[i].Y);
-			float num5 = array[i + 1].X - num3;
-			float num6 = array[i + 1].Y - num4;
-			float num7 = (float)point.X - num3;
-			float num8 = (float)point.Y - num4;
-			float num9 = num5 * num7 + num6 * num8;
-			// num9 is the dot product of the segment with the vector to the point. A value of zero
+			float startX = (segments[i].X);
+			float startY = (segments[i].Y);
+			float segmentX = segments[i + 1].X - startX;
+			float segmentY = segments[i + 1].Y - startY;
+			float toPointX = (float)point.X - startX;
+			float toPointY = (float)point.Y - startY;
+			float dot = segmentX * toPointX + segmentY * toPointY;
+			// dot is the dot product of the segment with the vector to the point. A value of zero
 			// or less means the foot falls before the start, and the segment is skipped.
-			if (!(num9 <= 0f))
+			if (!(dot <= 0f))
 			{
-				float num10 = num5 * num5 + num6 * num6;
-				// num10 <= num9 means the foot falls past the end, so only segments whose interior
+				float lengthSquared = segmentX * segmentX + segmentY * segmentY;
+				// lengthSquared <= dot means the foot falls past the end, so only segments whose interior
 				// holds the foot count. For example, segment (0,0)-(10,0) and point (4,3) give
-				// num9 = 40, num10 = 100, t = 0.4 and foot (4,0). The squared distance is 9, so
+				// dot = 40, lengthSquared = 100, t = 0.4 and foot (4,0). The squared distance is 9, so
 				// the result is 3.
-				if (!(num10 <= num9))
+				if (!(lengthSquared <= dot))
 				{
-					float num11 = num9 / num10;
-					float num12 = (num11 * num5 + num3 - (float)point.X) * (num11 * num5 + num3 - (float)point.X) + (num11 * num6 + num4 - (float)point.Y) * (num11 * num6 + num4 - (float)point.Y);
-					if (num > num12)
+					float t = dot / lengthSquared;
+					float distanceSquared = (t * segmentX + startX - (float)point.X) * (t * segmentX + startX - (float)point.X) + (t * segmentY + startY - (float)point.Y) * (t * segmentY + startY - (float)point.Y);
+					if (minDistanceSquared > distanceSquared)
 					{
-						num = num12;
+						minDistanceSquared = distanceSquared;
 					}
 				}
 			}
@@ -452,15 +452,15 @@ public sealed class TextManipulator : IShapeManipulator
 		// point.
 		for (int j = 0; j < pathPoints.Length; j++)
 		{
-			float num13 = ((float)point.X - pathPoints[j].X) * ((float)point.X - pathPoints[j].X) + ((float)point.Y - pathPoints[j].Y) * ((float)point.Y - pathPoints[j].Y);
-			if (num > num13)
+			float distanceSquared = ((float)point.X - pathPoints[j].X) * ((float)point.X - pathPoints[j].X) + ((float)point.Y - pathPoints[j].Y) * ((float)point.Y - pathPoints[j].Y);
+			if (minDistanceSquared > distanceSquared)
 			{
-				num = num13;
+				minDistanceSquared = distanceSquared;
 			}
 		}
 		// If geometry exists but no segment or point beat the sentinel, the result is the square
 		// root of 1E+09, about 31623, not -1.
-		return (float)Math.Sqrt(num);
+		return (float)Math.Sqrt(minDistanceSquared);
 	}
 
 	public IxtadorPoint ClosestPointTo(IxtadorShape shape, IxtadorPoint point)
@@ -474,156 +474,156 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public bool BoundaryMinimumX(IxtadorShape shape, ref float minimumX)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
+		IxtadorText text = (IxtadorText)shape;
 		// Without both corners there is no box. The method returns false and leaves minimumX as it
 		// was.
-		if (ixtadorText.LowerLeft == null)
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
 		// Corner order is lower-left, lower-right, upper-right, upper-left. Only the min/max over
 		// all four matters, so the order does not affect the result.
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
 		// The corners are copied before Transform so the stored LowerLeft and UpperRight are never
 		// moved.
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
 		// The sentinel is replaced by the first corner, since four corners always exist here.
-		float num = 1E+09f;
-		IxtadorPoint[] array2 = array;
+		float minX = 1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num > (float)ixtadorPoint.X)
+			IxtadorPoint corner = array2[i];
+			if (minX > (float)corner.X)
 			{
-				num = (float)ixtadorPoint.X;
+				minX = (float)corner.X;
 			}
 		}
-		minimumX = num;
+		minimumX = minX;
 		return true;
 	}
 
 	public bool BoundaryMinimumY(IxtadorShape shape, ref float minimumY)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = 1E+09f;
-		IxtadorPoint[] array2 = array;
+		float minY = 1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num > (float)ixtadorPoint.Y)
+			IxtadorPoint corner = array2[i];
+			if (minY > (float)corner.Y)
 			{
-				num = (float)ixtadorPoint.Y;
+				minY = (float)corner.Y;
 			}
 		}
-		minimumY = num;
+		minimumY = minY;
 		return true;
 	}
 
 	public bool BoundaryMaximumX(IxtadorShape shape, ref float maximumX)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = -1E+09f;
-		IxtadorPoint[] array2 = array;
+		float maxX = -1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num < (float)ixtadorPoint.X)
+			IxtadorPoint corner = array2[i];
+			if (maxX < (float)corner.X)
 			{
-				num = (float)ixtadorPoint.X;
+				maxX = (float)corner.X;
 			}
 		}
-		maximumX = num;
+		maximumX = maxX;
 		return true;
 	}
 
 	public bool BoundaryMaximumY(IxtadorShape shape, ref float maximumY)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = -1E+09f;
-		IxtadorPoint[] array2 = array;
+		float maxY = -1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num < (float)ixtadorPoint.Y)
+			IxtadorPoint corner = array2[i];
+			if (maxY < (float)corner.Y)
 			{
-				num = (float)ixtadorPoint.Y;
+				maxY = (float)corner.Y;
 			}
 		}
-		maximumY = num;
+		maximumY = maxY;
 		return true;
 	}
 
@@ -633,44 +633,44 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public bool BoundaryLowerLeftCorner(IxtadorShape shape, IxtadorPoint lowerLeftCorner)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = 1E+09f;
-		float num2 = 1E+09f;
-		IxtadorPoint[] array2 = array;
+		float minX = 1E+09f;
+		float minY = 1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num > (float)ixtadorPoint.X)
+			IxtadorPoint corner = array2[i];
+			if (minX > (float)corner.X)
 			{
-				num = (float)ixtadorPoint.X;
+				minX = (float)corner.X;
 			}
-			if (num2 > (float)ixtadorPoint.Y)
+			if (minY > (float)corner.Y)
 			{
-				num2 = (float)ixtadorPoint.Y;
+				minY = (float)corner.Y;
 			}
 		}
-		lowerLeftCorner.X = (num);
-		lowerLeftCorner.Y = (num2);
+		lowerLeftCorner.X = (minX);
+		lowerLeftCorner.Y = (minY);
 		return true;
 	}
 
@@ -680,44 +680,44 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public bool BoundaryUpperRightCorner(IxtadorShape shape, IxtadorPoint upperRightCorner)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = -1E+09f;
-		float num2 = -1E+09f;
-		IxtadorPoint[] array2 = array;
+		float maxX = -1E+09f;
+		float maxY = -1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num < (float)ixtadorPoint.X)
+			IxtadorPoint corner = array2[i];
+			if (maxX < (float)corner.X)
 			{
-				num = (float)ixtadorPoint.X;
+				maxX = (float)corner.X;
 			}
-			if (num2 < (float)ixtadorPoint.Y)
+			if (maxY < (float)corner.Y)
 			{
-				num2 = (float)ixtadorPoint.Y;
+				maxY = (float)corner.Y;
 			}
 		}
-		upperRightCorner.X = (num);
-		upperRightCorner.Y = (num2);
+		upperRightCorner.X = (maxX);
+		upperRightCorner.Y = (maxY);
 		return true;
 	}
 
@@ -727,143 +727,143 @@ public sealed class TextManipulator : IShapeManipulator
 	/// </summary>
 	public bool Boundary(IxtadorShape shape, IxtadorRectangle shapeBoundary)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = 1E+09f;
-		float num2 = 1E+09f;
-		float num3 = -1E+09f;
-		float num4 = -1E+09f;
-		IxtadorPoint[] array2 = array;
+		float minX = 1E+09f;
+		float minY = 1E+09f;
+		float maxX = -1E+09f;
+		float maxY = -1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num > (float)ixtadorPoint.X)
+			IxtadorPoint corner = array2[i];
+			if (minX > (float)corner.X)
 			{
-				num = (float)ixtadorPoint.X;
+				minX = (float)corner.X;
 			}
-			if (num2 > (float)ixtadorPoint.Y)
+			if (minY > (float)corner.Y)
 			{
-				num2 = (float)ixtadorPoint.Y;
+				minY = (float)corner.Y;
 			}
-			if (num3 < (float)ixtadorPoint.X)
+			if (maxX < (float)corner.X)
 			{
-				num3 = (float)ixtadorPoint.X;
+				maxX = (float)corner.X;
 			}
-			if (num4 < (float)ixtadorPoint.Y)
+			if (maxY < (float)corner.Y)
 			{
-				num4 = (float)ixtadorPoint.Y;
+				maxY = (float)corner.Y;
 			}
 		}
-		shapeBoundary.SouthWestCorner.X = (num);
-		shapeBoundary.SouthWestCorner.Y = (num2);
-		shapeBoundary.NorthEastCorner.X = (num3);
-		shapeBoundary.NorthEastCorner.Y = (num4);
+		shapeBoundary.SouthWestCorner.X = (minX);
+		shapeBoundary.SouthWestCorner.Y = (minY);
+		shapeBoundary.NorthEastCorner.X = (maxX);
+		shapeBoundary.NorthEastCorner.Y = (maxY);
 		return true;
 	}
 
 	public bool BoundaryWidth(IxtadorShape shape, ref float width)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
-		IxtadorPoint[] array = new IxtadorPoint[4];
+		IxtadorPoint[] corners = new IxtadorPoint[4];
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = 1E+09f;
-		float num2 = -1E+09f;
-		IxtadorPoint[] array2 = array;
+		float minX = 1E+09f;
+		float maxX = -1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num > (float)ixtadorPoint.X)
+			IxtadorPoint corner = array2[i];
+			if (minX > (float)corner.X)
 			{
-				num = (float)ixtadorPoint.X;
+				minX = (float)corner.X;
 			}
-			if (num2 < (float)ixtadorPoint.X)
+			if (maxX < (float)corner.X)
 			{
-				num2 = (float)ixtadorPoint.X;
+				maxX = (float)corner.X;
 			}
 		}
 		// Axis-aligned width of the transformed box. For example, corners with X values 2, 8, 5
 		// and -1 give 8 - (-1) = 9.
-		width = num2 - num;
+		width = maxX - minX;
 		return true;
 	}
 
 	public bool BoundaryHeight(IxtadorShape shape, ref float height)
 	{
-		IxtadorText ixtadorText = (IxtadorText)shape;
-		IxtadorPoint[] array = new IxtadorPoint[4];
-		if (ixtadorText.LowerLeft == null)
+		IxtadorText text = (IxtadorText)shape;
+		IxtadorPoint[] corners = new IxtadorPoint[4];
+		if (text.LowerLeft == null)
 		{
 			return false;
 		}
-		if (ixtadorText.UpperRight == null)
+		if (text.UpperRight == null)
 		{
 			return false;
 		}
 		Matrix matrix = new Matrix();
-		matrix.Scale((float)ixtadorText.ScaleX / 100.0f, (float)ixtadorText.ScaleY / 100.0f, MatrixOrder.Append);
-		matrix.Shear((float)Math.Tan(ixtadorText.ShearX), 0f, MatrixOrder.Append);
-		matrix.Rotate((float)ixtadorText.TextAngle, MatrixOrder.Append);
-		matrix.Translate((float)ixtadorText.Position.x, (float)ixtadorText.Position.y, MatrixOrder.Append);
-		array[0] = Points.Clone(new IxtadorPoint(ixtadorText.LowerLeft));
-		array[1] = new IxtadorPoint(ixtadorText.UpperRight.x, ixtadorText.LowerLeft.y);
-		array[2] = Points.Clone(new IxtadorPoint(ixtadorText.UpperRight));
-		array[3] = new IxtadorPoint(ixtadorText.LowerLeft.x, ixtadorText.UpperRight.y);
-		matrix.Transform(array);
+		matrix.Scale((float)text.ScaleX / 100.0f, (float)text.ScaleY / 100.0f, MatrixOrder.Append);
+		matrix.Shear((float)Math.Tan(text.ShearX), 0f, MatrixOrder.Append);
+		matrix.Rotate((float)text.TextAngle, MatrixOrder.Append);
+		matrix.Translate((float)text.Position.x, (float)text.Position.y, MatrixOrder.Append);
+		corners[0] = Points.Clone(new IxtadorPoint(text.LowerLeft));
+		corners[1] = new IxtadorPoint(text.UpperRight.x, text.LowerLeft.y);
+		corners[2] = Points.Clone(new IxtadorPoint(text.UpperRight));
+		corners[3] = new IxtadorPoint(text.LowerLeft.x, text.UpperRight.y);
+		matrix.Transform(corners);
 		matrix.Dispose();
-		float num = 1E+09f;
-		float num2 = -1E+09f;
-		IxtadorPoint[] array2 = array;
+		float minY = 1E+09f;
+		float maxY = -1E+09f;
+		IxtadorPoint[] array2 = corners;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			IxtadorPoint ixtadorPoint = array2[i];
-			if (num > (float)ixtadorPoint.Y)
+			IxtadorPoint corner = array2[i];
+			if (minY > (float)corner.Y)
 			{
-				num = (float)ixtadorPoint.Y;
+				minY = (float)corner.Y;
 			}
-			if (num2 < (float)ixtadorPoint.Y)
+			if (maxY < (float)corner.Y)
 			{
-				num2 = (float)ixtadorPoint.Y;
+				maxY = (float)corner.Y;
 			}
 		}
 		// Axis-aligned height, computed the same way from the Y values, so it is never negative.
-		height = num2 - num;
+		height = maxY - minY;
 		return true;
 	}
 }
