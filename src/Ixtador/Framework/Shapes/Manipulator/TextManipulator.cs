@@ -503,10 +503,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Dispose();
 		// The sentinel is replaced by the first corner, since four corners always exist here.
 		float minX = 1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (minX > (float)corner.X)
 			{
 				minX = (float)corner.X;
@@ -540,10 +539,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Transform(corners);
 		matrix.Dispose();
 		float minY = 1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (minY > (float)corner.Y)
 			{
 				minY = (float)corner.Y;
@@ -577,10 +575,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Transform(corners);
 		matrix.Dispose();
 		float maxX = -1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (maxX < (float)corner.X)
 			{
 				maxX = (float)corner.X;
@@ -614,10 +611,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Transform(corners);
 		matrix.Dispose();
 		float maxY = -1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (maxY < (float)corner.Y)
 			{
 				maxY = (float)corner.Y;
@@ -656,10 +652,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Dispose();
 		float minX = 1E+09f;
 		float minY = 1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (minX > (float)corner.X)
 			{
 				minX = (float)corner.X;
@@ -703,10 +698,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Dispose();
 		float maxX = -1E+09f;
 		float maxY = -1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (maxX < (float)corner.X)
 			{
 				maxX = (float)corner.X;
@@ -752,10 +746,9 @@ public sealed class TextManipulator : IShapeManipulator
 		float minY = 1E+09f;
 		float maxX = -1E+09f;
 		float maxY = -1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (minX > (float)corner.X)
 			{
 				minX = (float)corner.X;
@@ -805,10 +798,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Dispose();
 		float minX = 1E+09f;
 		float maxX = -1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (minX > (float)corner.X)
 			{
 				minX = (float)corner.X;
@@ -849,10 +841,9 @@ public sealed class TextManipulator : IShapeManipulator
 		matrix.Dispose();
 		float minY = 1E+09f;
 		float maxY = -1E+09f;
-		IxtadorPoint[] array2 = corners;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < corners.Length; i++)
 		{
-			IxtadorPoint corner = array2[i];
+			IxtadorPoint corner = corners[i];
 			if (minY > (float)corner.Y)
 			{
 				minY = (float)corner.Y;
