@@ -144,7 +144,7 @@ public sealed class TextManipulator : IShapeManipulator
 		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
 		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
 		// ConstrainAngle keeps the shear within (-180, 180] degrees; ShearX holds it in radians.
-		float shear = MathExtensions.ConstrainAngle((float)text.TextAngle + 270f - slopeAngle);
+		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
 		text.ShearX = (shear * 0.0174532924f);
 		// For example, scaleFactor = -2 still doubles font size, stroke and spacing. The sign
 		// affects only positions.
@@ -202,7 +202,7 @@ public sealed class TextManipulator : IShapeManipulator
 		// scaled reference points.
 		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
 		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
-		float shear = MathExtensions.ConstrainAngle((float)text.TextAngle + 270f - slopeAngle);
+		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
 		text.ShearX = (shear * 0.0174532924f);
 	}
 
@@ -247,7 +247,7 @@ public sealed class TextManipulator : IShapeManipulator
 		}
 		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
 		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
-		float shear = MathExtensions.ConstrainAngle((float)text.TextAngle + 270f - slopeAngle);
+		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
 		text.ShearX = (shear * 0.0174532924f);
 	}
 
@@ -425,8 +425,8 @@ public sealed class TextManipulator : IShapeManipulator
 			float startY = (segments[i].Y);
 			float segmentX = segments[i + 1].X - startX;
 			float segmentY = segments[i + 1].Y - startY;
-			float toPointX = (float)point.X - startX;
-			float toPointY = (float)point.Y - startY;
+			float toPointX = point.X - startX;
+			float toPointY = point.Y - startY;
 			float dot = segmentX * toPointX + segmentY * toPointY;
 			// dot is the dot product of the segment with the vector to the point. A value of zero
 			// or less means the foot falls before the start, and the segment is skipped.
@@ -440,7 +440,7 @@ public sealed class TextManipulator : IShapeManipulator
 				if (!(lengthSquared <= dot))
 				{
 					float t = dot / lengthSquared;
-					float distanceSquared = (t * segmentX + startX - (float)point.X) * (t * segmentX + startX - (float)point.X) + (t * segmentY + startY - (float)point.Y) * (t * segmentY + startY - (float)point.Y);
+					float distanceSquared = (t * segmentX + startX - point.X) * (t * segmentX + startX - point.X) + (t * segmentY + startY - point.Y) * (t * segmentY + startY - point.Y);
 					if (minDistanceSquared > distanceSquared)
 					{
 						minDistanceSquared = distanceSquared;
@@ -452,7 +452,7 @@ public sealed class TextManipulator : IShapeManipulator
 		// point.
 		for (int j = 0; j < pathPoints.Length; j++)
 		{
-			float distanceSquared = ((float)point.X - pathPoints[j].X) * ((float)point.X - pathPoints[j].X) + ((float)point.Y - pathPoints[j].Y) * ((float)point.Y - pathPoints[j].Y);
+			float distanceSquared = (point.X - pathPoints[j].X) * (point.X - pathPoints[j].X) + (point.Y - pathPoints[j].Y) * (point.Y - pathPoints[j].Y);
 			if (minDistanceSquared > distanceSquared)
 			{
 				minDistanceSquared = distanceSquared;
@@ -506,9 +506,9 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (minX > (float)corner.X)
+			if (minX > corner.X)
 			{
-				minX = (float)corner.X;
+				minX = corner.X;
 			}
 		}
 		minimumX = minX;
@@ -542,9 +542,9 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (minY > (float)corner.Y)
+			if (minY > corner.Y)
 			{
-				minY = (float)corner.Y;
+				minY = corner.Y;
 			}
 		}
 		minimumY = minY;
@@ -578,9 +578,9 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (maxX < (float)corner.X)
+			if (maxX < corner.X)
 			{
-				maxX = (float)corner.X;
+				maxX = corner.X;
 			}
 		}
 		maximumX = maxX;
@@ -614,9 +614,9 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (maxY < (float)corner.Y)
+			if (maxY < corner.Y)
 			{
-				maxY = (float)corner.Y;
+				maxY = corner.Y;
 			}
 		}
 		maximumY = maxY;
@@ -655,13 +655,13 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (minX > (float)corner.X)
+			if (minX > corner.X)
 			{
-				minX = (float)corner.X;
+				minX = corner.X;
 			}
-			if (minY > (float)corner.Y)
+			if (minY > corner.Y)
 			{
-				minY = (float)corner.Y;
+				minY = corner.Y;
 			}
 		}
 		lowerLeftCorner.X = (minX);
@@ -701,13 +701,13 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (maxX < (float)corner.X)
+			if (maxX < corner.X)
 			{
-				maxX = (float)corner.X;
+				maxX = corner.X;
 			}
-			if (maxY < (float)corner.Y)
+			if (maxY < corner.Y)
 			{
-				maxY = (float)corner.Y;
+				maxY = corner.Y;
 			}
 		}
 		upperRightCorner.X = (maxX);
@@ -749,21 +749,21 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (minX > (float)corner.X)
+			if (minX > corner.X)
 			{
-				minX = (float)corner.X;
+				minX = corner.X;
 			}
-			if (minY > (float)corner.Y)
+			if (minY > corner.Y)
 			{
-				minY = (float)corner.Y;
+				minY = corner.Y;
 			}
-			if (maxX < (float)corner.X)
+			if (maxX < corner.X)
 			{
-				maxX = (float)corner.X;
+				maxX = corner.X;
 			}
-			if (maxY < (float)corner.Y)
+			if (maxY < corner.Y)
 			{
-				maxY = (float)corner.Y;
+				maxY = corner.Y;
 			}
 		}
 		shapeBoundary.SouthWestCorner.X = (minX);
@@ -801,13 +801,13 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (minX > (float)corner.X)
+			if (minX > corner.X)
 			{
-				minX = (float)corner.X;
+				minX = corner.X;
 			}
-			if (maxX < (float)corner.X)
+			if (maxX < corner.X)
 			{
-				maxX = (float)corner.X;
+				maxX = corner.X;
 			}
 		}
 		// Axis-aligned width of the transformed box. For example, corners with X values 2, 8, 5
@@ -844,13 +844,13 @@ public sealed class TextManipulator : IShapeManipulator
 		for (int i = 0; i < corners.Length; i++)
 		{
 			IxtadorPoint corner = corners[i];
-			if (minY > (float)corner.Y)
+			if (minY > corner.Y)
 			{
-				minY = (float)corner.Y;
+				minY = corner.Y;
 			}
-			if (maxY < (float)corner.Y)
+			if (maxY < corner.Y)
 			{
-				maxY = (float)corner.Y;
+				maxY = corner.Y;
 			}
 		}
 		// Axis-aligned height, computed the same way from the Y values, so it is never negative.
