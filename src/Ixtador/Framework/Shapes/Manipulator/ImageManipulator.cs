@@ -35,11 +35,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // The copy is created through the engine as an image shape and then filled from the
             // source. Passing a shape that is not a IxtadorImage throws InvalidCastException.
-            IxtadorShape d = IxtadorShapeEngine.CreateShape(IxtadorShapeType.Image);
+            IxtadorShape copy = IxtadorShapeEngine.CreateShape(IxtadorShapeType.Image);
 
-            ((IxtadorImage)d).CloneFrom((IxtadorImage)shape);
+            ((IxtadorImage)copy).CloneFrom((IxtadorImage)shape);
 
-            return d;
+            return copy;
         }
 
         /// <summary>
@@ -755,24 +755,24 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // Compute the shortest distance from the point to the image
             //
 
-            IxtadorPoint a1 = IxtadorPoint.CreateNew(rectangle.LowerLeftPoint);
+            IxtadorPoint lowerLeft = IxtadorPoint.CreateNew(rectangle.LowerLeftPoint);
 
-            // The corners a1 to a4 go around the rectangle in order, so the four segments below
+            // The corners lowerLeft to upperLeft go around the rectangle in order, so the four segments below
             // are its edges. The distance is measured in the unrotated frame, which is valid
             // because rotation preserves distances.
-            IxtadorPoint a2 = IxtadorPoint.CreateByCoordinates(rectangle.UpperRightPoint.X, rectangle.LowerLeftPoint.Y);
+            IxtadorPoint lowerRight = IxtadorPoint.CreateByCoordinates(rectangle.UpperRightPoint.X, rectangle.LowerLeftPoint.Y);
 
-            IxtadorPoint a3 = IxtadorPoint.CreateNew(rectangle.UpperRightPoint);
+            IxtadorPoint upperRight = IxtadorPoint.CreateNew(rectangle.UpperRightPoint);
 
-            IxtadorPoint a4 = IxtadorPoint.CreateByCoordinates(rectangle.LowerLeftPoint.X, rectangle.UpperRightPoint.Y);
+            IxtadorPoint upperLeft = IxtadorPoint.CreateByCoordinates(rectangle.LowerLeftPoint.X, rectangle.UpperRightPoint.Y);
 
-            float shortestDistance = IxtadorPoint.PointToSegmentDistance(p, a1, a2);
+            float shortestDistance = IxtadorPoint.PointToSegmentDistance(p, lowerLeft, lowerRight);
 
-            shortestDistance = Math.Min(IxtadorPoint.PointToSegmentDistance(p, a2, a3), shortestDistance);
+            shortestDistance = Math.Min(IxtadorPoint.PointToSegmentDistance(p, lowerRight, upperRight), shortestDistance);
 
-            shortestDistance = Math.Min(IxtadorPoint.PointToSegmentDistance(p, a3, a4), shortestDistance);
+            shortestDistance = Math.Min(IxtadorPoint.PointToSegmentDistance(p, upperRight, upperLeft), shortestDistance);
 
-            shortestDistance = Math.Min(IxtadorPoint.PointToSegmentDistance(p, a4, a1), shortestDistance);
+            shortestDistance = Math.Min(IxtadorPoint.PointToSegmentDistance(p, upperLeft, lowerLeft), shortestDistance);
 
             return shortestDistance;
         }
