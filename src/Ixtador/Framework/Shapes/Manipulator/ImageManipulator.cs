@@ -125,7 +125,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
             // minus YAngle, offset by RadAngleinPlane and negated. Both angles must be recomputed
             // together after any transform, and YAngle must be assigned before this line, because
             // the subtraction reads the value just written.
-            image.XAngle = (float)(-(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane));
+            image.XAngle = -(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 image.YAngle = IxtadorPoint.AngleBetween(point, referenceVector);
             }
 
-            image.XAngle = (float)(-(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane));
+            image.XAngle = -(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 image.YAngle = IxtadorPoint.AngleBetween(point, referenceVector);
             }
 
-            image.XAngle = (float)(-(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane));
+            image.XAngle = -(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 image.YAngle = IxtadorPoint.AngleBetween(point, referenceVector);
             }
 
-            image.XAngle = (float)(-(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane));
+            image.XAngle = -(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane);
 
             // Height becomes the distance from the new start point to the new reference vector,
             // with the original sign reapplied. For example, a height of -10 scaled by 2 gives a
@@ -435,7 +435,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 image.YAngle = IxtadorPoint.AngleBetween(point, referenceVector);
             }
 
-            image.XAngle = (float)(-(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane));
+            image.XAngle = -(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane);
 
             if (heightIsNegative)
             {
@@ -539,7 +539,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 image.YAngle = IxtadorPoint.AngleBetween(point, referenceVector);
             }
 
-            image.XAngle = (float)(-(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane));
+            image.XAngle = -(IxtadorPoint.AngleBetween(point, endPoint) - image.YAngle - IxtadorPoint.RadAngleinPlane);
 
             if (heightIsNegative)
             {
