@@ -719,7 +719,7 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // The crossing test runs first. The containment test runs only when no crossing is
             // found, because the || operator short-circuits.
-            return (((IShapeManipulator)this).CrossesRectangle(shape, rect) || ((IShapeManipulator)this).InsideRectangle(shape, rect));
+            return CrossesRectangle(shape, rect) || InsideRectangle(shape, rect);
         }
 
         /// <summary>
