@@ -32,11 +32,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
         {
             // A fresh polar array is made through the factory and then filled from the source, so
             // the copy gets its own state and not the source's references.
-            IxtadorShape aShape = IxtadorShapeFactory.Create(IxtadorShapeType.PolarArray);
+            IxtadorShape copy = IxtadorShapeFactory.Create(IxtadorShapeType.PolarArray);
             // The copy is filled from the source; the returned shape is the new instance, and the
             // source is not changed here.
-            aShape.Clone(shape);
-            return aShape;
+            copy.Clone(shape);
+            return copy;
         }
 
         /// <summary>
@@ -172,21 +172,21 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns><see langword="true"/> if the given point is located on the shape boundary; otherwise <see langword="false"/>.</returns>
         public bool IsPointOnTheShape(IxtadorShape shape, IxtadorPoint point)
         {
-            bool bRes = false;
+            bool result = false;
             // The test is delegated to each element of the generated collection, so the result
             // reflects the elements built by the last Update.
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
-            foreach (var shaneInCollection in collection)
+            foreach (var element in collection)
             {
                 // The loop stops at the first element that contains the point; an empty collection
                 // gives false.
-                if (shaneInCollection.Manipulator.IsPointOnTheShape(shaneInCollection, point))
+                if (element.Manipulator.IsPointOnTheShape(element, point))
                 {
-                    bRes = true;
+                    result = true;
                     break;
                 }
             }
-            return bRes;
+            return result;
         }
 
         /// <summary>
@@ -209,19 +209,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns><see langword="true"/> if the current shape crosses the given rectangle. Otherwise <see langword="false"/>.</returns>
         public bool CrossesRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
-            bool bRes = false;
+            bool result = false;
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
-            foreach (var shaneInCollection in collection)
+            foreach (var element in collection)
             {
                 // The array counts as crossing the rectangle as soon as any one element crosses
                 // it; an empty collection gives false.
-                if (shaneInCollection.Manipulator.CrossesRectangle(shaneInCollection, rect))
+                if (element.Manipulator.CrossesRectangle(element, rect))
                 {
-                    bRes = true;
+                    result = true;
                     break;
                 }
             }
-            return bRes;
+            return result;
         }
 
         /// <summary>
@@ -232,19 +232,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns><see langword="true"/> if the current shape is inside the given rectangle. Otherwise <see langword="false"/>.</returns>
         public bool InsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
-            bool bRes = false;
+            bool result = false;
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
-            foreach (var shaneInCollection in collection)
+            foreach (var element in collection)
             {
                 // The result is false as soon as any one element lies outside the rectangle, so the
                 // whole array has to fit; an empty collection gives false.
-                bRes = shaneInCollection.Manipulator.InsideRectangle(shaneInCollection, rect);
-                if (!bRes)
+                result = element.Manipulator.InsideRectangle(element, rect);
+                if (!result)
                 {
                     break;
                 }
             }
-            return bRes;
+            return result;
         }
 
         /// <summary>
@@ -255,19 +255,19 @@ namespace Ixtador.Framework.Shapes.Manipulator
         /// <returns><see langword="true"/> if the current shape is inside (or crosses) the given rectangle. Otherwise <see langword="false"/>.</returns>
         public bool CrossesOrInsideRectangle(IxtadorShape shape, IxtadorRectangle rect)
         {
-            bool bRes = false;
+            bool result = false;
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
-            foreach (var shaneInCollection in collection)
+            foreach (var element in collection)
             {
                 // The loop stops at the first element that crosses or lies inside; an empty
                 // collection gives false.
-                if (shaneInCollection.Manipulator.CrossesOrInsideRectangle(shaneInCollection, rect))
+                if (element.Manipulator.CrossesOrInsideRectangle(element, rect))
                 {
-                    bRes = true;
+                    result = true;
                     break;
                 }
             }
-            return bRes;
+            return result;
         }
 
         /// <summary>
@@ -281,17 +281,17 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
             // The search starts at float.MaxValue, so an empty collection returns float.MaxValue
             // rather than zero.
-            float sstDist = float.MaxValue;
-            foreach (var shaneInCollection in collection)
+            float shortestDistance = float.MaxValue;
+            foreach (var element in collection)
             {
-                float dist = shaneInCollection.ShortestDistanceFromPoint(point);
+                float dist = element.ShortestDistanceFromPoint(point);
                 // The strict comparison keeps the first of several equal distances.
-                if (dist < sstDist)
+                if (dist < shortestDistance)
                 {
-                    sstDist = dist;
+                    shortestDistance = dist;
                 }
             }
-            return sstDist;
+            return shortestDistance;
         }
 
         /// <summary>
@@ -305,11 +305,11 @@ namespace Ixtador.Framework.Shapes.Manipulator
             IEnumerable<IxtadorShape> collection = ((IxtadorPolarArray)shape).ShapeCollection;
             // This stays null when the collection is empty, so callers must check the result
             // before use.
-            IxtadorPoint stPnt = null;
-            float stDst = float.MaxValue;
-            foreach (var shaneInCollection in collection)
+            IxtadorPoint nearestPoint = null;
+            float nearestDistance = float.MaxValue;
+            foreach (var element in collection)
             {
-                IxtadorPoint closestPoint = shaneInCollection.ClosestPointTo(point);
+                IxtadorPoint closestPoint = element.ClosestPointTo(point);
                 // Elements that give no closest point (images and texts give null) are skipped.
                 if (closestPoint == null)
                 {
@@ -318,13 +318,13 @@ namespace Ixtador.Framework.Shapes.Manipulator
                 // The distance is measured again from the returned point, so the choice is based
                 // on the actual candidate point; ties keep the first element found.
                 float dist = closestPoint.DistanceFrom(point);
-                if (dist < stDst)
+                if (dist < nearestDistance)
                 {
-                    stDst = dist;
-                    stPnt = closestPoint;
+                    nearestDistance = dist;
+                    nearestPoint = closestPoint;
                 }
             }
-            return stPnt;
+            return nearestPoint;
         }
 
         /// <summary>
