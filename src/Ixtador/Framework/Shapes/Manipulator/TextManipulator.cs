@@ -26,7 +26,7 @@ public sealed class TextManipulator : IShapeManipulator
 			// Absolute value, so a mirrored axis (negative factor) never gives a negative font
 			// size, stroke width or spacing.
 			float drivingFactor = Math.Abs(sX);
-			text.FontSize = (text.FontSize * drivingFactor);
+			text.FontSize = text.FontSize * drivingFactor;
 			// Only Normal weight text has its stroke width scaled; other weights keep their stroke
 			// width unchanged.
 			if (text.FontWeight == IxtadorFontWeight.Normal)
@@ -36,20 +36,20 @@ public sealed class TextManipulator : IShapeManipulator
 
 			text.CharacterSpacing *= drivingFactor;
 			text.LineSpacing *= drivingFactor;
-			text.ScaleX = (scaleXPercent / drivingFactor);
-			text.ScaleY = (scaleYPercent / drivingFactor);
+			text.ScaleX = scaleXPercent / drivingFactor;
+			text.ScaleY = scaleYPercent / drivingFactor;
 			// The ratio uses the signed factors, so opposite signs (one axis mirrored) give a
 			// negative ratio and also take this branch.
 			if (sY / sX < 1E-06f)
 			{
-				text.ScaleY = (text.ScaleY * -1f);
+				text.ScaleY = text.ScaleY * -1f;
 			}
 		}
 		else
 		{
 			// Same absolute-value rule as the X-driven branch, here with sY as the driving factor.
 			float drivingFactor = Math.Abs(sY);
-			text.FontSize = (text.FontSize * drivingFactor);
+			text.FontSize = text.FontSize * drivingFactor;
 			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
 				text.StrokeWidth *= drivingFactor;
@@ -57,11 +57,11 @@ public sealed class TextManipulator : IShapeManipulator
 
 			text.CharacterSpacing *= drivingFactor;
 			text.LineSpacing *= drivingFactor;
-			text.ScaleX = (scaleXPercent / drivingFactor);
-			text.ScaleY = (scaleYPercent / drivingFactor);
+			text.ScaleX = scaleXPercent / drivingFactor;
+			text.ScaleY = scaleYPercent / drivingFactor;
 			if (sY / sX < 1E-06f)
 			{
-				text.ScaleY = (text.ScaleY * -1f);
+				text.ScaleY = text.ScaleY * -1f;
 			}
 		}
 	}
@@ -84,7 +84,7 @@ public sealed class TextManipulator : IShapeManipulator
 
 		Points.Move(point, dx, dy);
 
-		text.Position = (point);
+		text.Position = point;
 	}
 
 	public void Rotate(IxtadorShape shape, float angle)
@@ -92,25 +92,25 @@ public sealed class TextManipulator : IShapeManipulator
 		IxtadorText text = (IxtadorText)shape;
 		// The text angle is added before the anchor is rotated. Both must change together or the
 		// glyphs would turn away from their anchor.
-		text.TextAngle = (text.TextAngle + angle);
+		text.TextAngle = text.TextAngle + angle;
 		// Same copy-then-assign pattern as Move: editing the copy alone would leave Position
 		// unchanged.
 		IxtadorPoint point = new IxtadorPoint(text.Position);
 
 		Points.Rotation(point, angle);
 
-		text.Position = (point);
+		text.Position = point;
 	}
 
 	public void Rotate(IxtadorShape shape, float angle, IxtadorPoint refPoint)
 	{
 		IxtadorText text = (IxtadorText)shape;
-		text.TextAngle = (text.TextAngle + angle);
+		text.TextAngle = text.TextAngle + angle;
 		IxtadorPoint point = new IxtadorPoint(text.Position);
 
 		Points.Rotation(point, angle, refPoint);
 
-		text.Position = (point);
+		text.Position = point;
 	}
 
 	/// <summary>
@@ -137,19 +137,19 @@ public sealed class TextManipulator : IShapeManipulator
 
 		Points.Scale(point, scaleFactor);
 
-		text.Position = (point);
+		text.Position = point;
 		// The new text angle is the slope from the scaled anchor to the first reference point. The
 		// shear comes from how far the second reference point departs from 270 degrees off that
 		// angle.
-		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
+		text.TextAngle = Points.SlopeAngle(point, xAxisEnd);
 		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
 		// ConstrainAngle keeps the shear within (-180, 180] degrees; ShearX holds it in radians.
 		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
-		text.ShearX = (shear * 0.0174532924f);
+		text.ShearX = shear * 0.0174532924f;
 		// For example, scaleFactor = -2 still doubles font size, stroke and spacing. The sign
 		// affects only positions.
 		float factor = Math.Abs(scaleFactor);
-		text.FontSize = (text.FontSize * factor);
+		text.FontSize = text.FontSize * factor;
 		if (text.FontWeight == IxtadorFontWeight.Normal)
 		{
 			text.StrokeWidth *= factor;
@@ -174,7 +174,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Points.Scale(yAxisEnd, scaleX, scaleY);
 		IxtadorPoint point = new IxtadorPoint(text.Position);
 		Points.Scale(point, scaleX, scaleY);
-		text.Position = (point);
+		text.Position = point;
 		// This is an exact float comparison, so only identical factors take the uniform branch
 		// below.
 		if (scaleX != scaleY)
@@ -189,7 +189,7 @@ public sealed class TextManipulator : IShapeManipulator
 		else
 		{
 			float factor = Math.Abs(scaleX);
-			text.FontSize = (text.FontSize * factor);
+			text.FontSize = text.FontSize * factor;
 			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
 				text.StrokeWidth *= factor;
@@ -200,10 +200,10 @@ public sealed class TextManipulator : IShapeManipulator
 		}
 		// The angle and shear are recomputed after either branch, so they always reflect the
 		// scaled reference points.
-		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
+		text.TextAngle = Points.SlopeAngle(point, xAxisEnd);
 		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
 		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
-		text.ShearX = (shear * 0.0174532924f);
+		text.ShearX = shear * 0.0174532924f;
 	}
 
 	/// <summary>
@@ -226,7 +226,7 @@ public sealed class TextManipulator : IShapeManipulator
 		Points.Scale(yAxisEnd, scaleX, scaleY, refPoint);
 		IxtadorPoint point = new IxtadorPoint(text.Position);
 		Points.Scale(point, scaleX, scaleY, refPoint);
-		text.Position = (point);
+		text.Position = point;
 		if (scaleX != scaleY)
 		{
 			float scaleXPercent = Points.DistanceToPoint(point, xAxisEnd) * 100.0f;
@@ -236,7 +236,7 @@ public sealed class TextManipulator : IShapeManipulator
 		else
 		{
 			float factor = Math.Abs(scaleX);
-			text.FontSize = (text.FontSize * factor);
+			text.FontSize = text.FontSize * factor;
 			if (text.FontWeight == IxtadorFontWeight.Normal)
 			{
 				text.StrokeWidth *= Math.Abs(factor);
@@ -245,10 +245,10 @@ public sealed class TextManipulator : IShapeManipulator
 			text.CharacterSpacing *= Math.Abs(factor);
 			text.LineSpacing *= Math.Abs(factor);
 		}
-		text.TextAngle = (Points.SlopeAngle(point, xAxisEnd));
+		text.TextAngle = Points.SlopeAngle(point, xAxisEnd);
 		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
 		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
-		text.ShearX = (shear * 0.0174532924f);
+		text.ShearX = shear * 0.0174532924f;
 	}
 
 	/// <summary>
@@ -421,8 +421,8 @@ public sealed class TextManipulator : IShapeManipulator
 		// Squared distances are compared throughout, with a single square root at the end.
 		for (int i = 0; i < segments.Length; i += 2)
 		{
-			float startX = (segments[i].X);
-			float startY = (segments[i].Y);
+			float startX = segments[i].X;
+			float startY = segments[i].Y;
 			float segmentX = segments[i + 1].X - startX;
 			float segmentY = segments[i + 1].Y - startY;
 			float toPointX = point.X - startX;
@@ -664,8 +664,8 @@ public sealed class TextManipulator : IShapeManipulator
 				minY = corner.Y;
 			}
 		}
-		lowerLeftCorner.X = (minX);
-		lowerLeftCorner.Y = (minY);
+		lowerLeftCorner.X = minX;
+		lowerLeftCorner.Y = minY;
 		return true;
 	}
 
@@ -710,8 +710,8 @@ public sealed class TextManipulator : IShapeManipulator
 				maxY = corner.Y;
 			}
 		}
-		upperRightCorner.X = (maxX);
-		upperRightCorner.Y = (maxY);
+		upperRightCorner.X = maxX;
+		upperRightCorner.Y = maxY;
 		return true;
 	}
 
@@ -766,10 +766,10 @@ public sealed class TextManipulator : IShapeManipulator
 				maxY = corner.Y;
 			}
 		}
-		shapeBoundary.SouthWestCorner.X = (minX);
-		shapeBoundary.SouthWestCorner.Y = (minY);
-		shapeBoundary.NorthEastCorner.X = (maxX);
-		shapeBoundary.NorthEastCorner.Y = (maxY);
+		shapeBoundary.SouthWestCorner.X = minX;
+		shapeBoundary.SouthWestCorner.Y = minY;
+		shapeBoundary.NorthEastCorner.X = maxX;
+		shapeBoundary.NorthEastCorner.Y = maxY;
 		return true;
 	}
 
