@@ -142,9 +142,9 @@ public sealed class TextManipulator : IShapeManipulator
 		// shear comes from how far the second reference point departs from 270 degrees off that
 		// angle.
 		text.TextAngle = Points.SlopeAngle(point, xAxisEnd);
-		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
+		float yAxisAngle = Points.SlopeAngle(point, yAxisEnd);
 		// ConstrainAngle keeps the shear within (-180, 180] degrees; ShearX holds it in radians.
-		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
+		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - yAxisAngle);
 		text.ShearX = shear * 0.0174532924f;
 		// For example, scaleFactor = -2 still doubles font size, stroke and spacing. The sign
 		// affects only positions.
@@ -201,8 +201,8 @@ public sealed class TextManipulator : IShapeManipulator
 		// The angle and shear are recomputed after either branch, so they always reflect the
 		// scaled reference points.
 		text.TextAngle = Points.SlopeAngle(point, xAxisEnd);
-		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
-		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
+		float yAxisAngle = Points.SlopeAngle(point, yAxisEnd);
+		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - yAxisAngle);
 		text.ShearX = shear * 0.0174532924f;
 	}
 
@@ -246,8 +246,8 @@ public sealed class TextManipulator : IShapeManipulator
 			text.LineSpacing *= Math.Abs(factor);
 		}
 		text.TextAngle = Points.SlopeAngle(point, xAxisEnd);
-		float slopeAngle = Points.SlopeAngle(point, yAxisEnd);
-		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - slopeAngle);
+		float yAxisAngle = Points.SlopeAngle(point, yAxisEnd);
+		float shear = MathExtensions.ConstrainAngle(text.TextAngle + 270f - yAxisAngle);
 		text.ShearX = shear * 0.0174532924f;
 	}
 
@@ -263,20 +263,20 @@ public sealed class TextManipulator : IShapeManipulator
 		{
 			text.Move(xShift, yShift);
 		}
-		float elementX;
-		float elementY;
+		float scaleX;
+		float scaleY;
 		// The rotation angle is that of the first column, (a, c). Dividing a and d by its cosine
 		// removes the rotation's share of those entries. For example, at angle 0 the cosine is 1,
-		// so elementX = a and elementY = d. Where the sine is larger (the cosine is 0 at 90
+		// so scaleX = a and scaleY = d. Where the sine is larger (the cosine is 0 at 90
 		// degrees), c and -b are divided by the sine instead.
 		double slopeAngle = Points.SlopeAngle(c, a);
 		bool bySine = Math.Abs(Math.Sin(slopeAngle)) > Math.Abs(Math.Cos(slopeAngle));
-		elementX = (float)(bySine ? (double)c / Math.Sin(slopeAngle) : (double)a / Math.Cos(slopeAngle));
-		elementY = (float)(bySine ? (double)(-b) / Math.Sin(slopeAngle) : (double)d / Math.Cos(slopeAngle));
+		scaleX = (float)(bySine ? (double)c / Math.Sin(slopeAngle) : (double)a / Math.Cos(slopeAngle));
+		scaleY = (float)(bySine ? (double)(-b) / Math.Sin(slopeAngle) : (double)d / Math.Cos(slopeAngle));
 		// An identity scale is skipped, which leaves font size and spacing untouched.
-		if (elementX != 1.0 || elementY != 1.0)
+		if (scaleX != 1.0 || scaleY != 1.0)
 		{
-			text.Scale(elementX, elementY);
+			text.Scale(scaleX, scaleY);
 		}
 		// Rotation comes last and turns the text about the default centre used by Rotate without a
 		// reference point.
