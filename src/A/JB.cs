@@ -42,7 +42,7 @@ namespace A
       copy.Closed = this.Closed;
       copy.Simple = this.Simple;
       foreach (HatchPoint point in this.Points)
-        copy.Points.Add(point.A());
+        copy.Points.Add(point.Copy());
       return copy;
     }
 

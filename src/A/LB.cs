@@ -195,8 +195,8 @@ namespace A
     internal LB gjl()
     {
       LB copy = new LB();
-      copy.StartPoint = this.StartPoint.A();
-      copy.EndPoint = this.EndPoint.A();
+      copy.StartPoint = this.StartPoint.Copy();
+      copy.EndPoint = this.EndPoint.Copy();
       copy.EdgeDirection = this.EdgeDirection;
       copy.Loop = this.Loop;
       copy.NextEdge = this.NextEdge;

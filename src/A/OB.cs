@@ -34,7 +34,7 @@ namespace A
           List<LB> offsetEdges = loop.OffsetEdges;
           int count = offsetEdges.Count;
           for (int index2 = GD.A(24332); index2 < count; index2 += GD.A(24336))
-            vertexesStartPoints.Add(offsetEdges[index2].StartPoint.A());
+            vertexesStartPoints.Add(offsetEdges[index2].StartPoint.Copy());
           if (Math.Abs(mjb.gjk()) > minArea)
           {
             mjb.Simple = GD.A(24340) != 0;

@@ -186,7 +186,7 @@ namespace A
                     {
                         if (edge == null || edge.Loop != null)
                             break;
-                        points.Add(edge.EndPoint.A());
+                        points.Add(edge.EndPoint.Copy());
                         edge.Loop = marker;
                         edge = edge.NextEdge;
                     }
@@ -556,7 +556,7 @@ namespace A
                 partPoints = part.Points;
                 for (int i = 0, j = (partPoints.Count - 1); i < j; ++i)
                 {
-                    var point = partPoints[i].A();
+                    var point = partPoints[i].Copy();
                     points.Add(point);
                 }
                 part = part.Next;

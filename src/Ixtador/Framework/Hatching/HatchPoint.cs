@@ -22,6 +22,6 @@ namespace Ixtador.Framework.Hatching
     /// <summary>
     /// Returns a new point with the same coordinates.
     /// </summary>
-    public HatchPoint A() => new HatchPoint(this.X, this.Y);
+    public HatchPoint Copy() => new HatchPoint(this.X, this.Y);
   }
 }
