@@ -3,10 +3,10 @@ namespace A
   internal static class GB
   {
     /// <summary>
-    /// Classifies the segment (x1,y1)-(x2,y2) against (x3,y3)-(x4,y4). For A, C and E, x and y
-    /// are the contact point; for C and E they are exactly the second segment's endpoint.
+    /// Classifies the segment (x1,y1)-(x2,y2) against (x3,y3)-(x4,y4). For Crossing, SecondStartInside and SecondEndInside, x and y
+    /// are the contact point; for SecondStartInside and SecondEndInside they are exactly the second segment's endpoint.
     /// </summary>
-    public static CB A(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double x, out double y)
+    public static SegmentRelation A(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double x, out double y)
     {
       x = 0;
       y = 0;
@@ -14,32 +14,32 @@ namespace A
       double numeratorFirst = (x4 - x3) * (y1 - y3) - (y4 - y3) * (x1 - x3);
       double numeratorSecond = (x2 - x1) * (y1 - y3) - (y2 - y1) * (x1 - x3);
       if (denominator == 0)
-        return numeratorFirst == 0 && numeratorSecond == 0 ? CB.B : CB.F;
+        return numeratorFirst == 0 && numeratorSecond == 0 ? SegmentRelation.Collinear : SegmentRelation.NoContact;
       if (x2 == x4 && y2 == y4)
-        return CB.D;
+        return SegmentRelation.SharedEnd;
       double alongFirst = numeratorFirst / denominator;
       double alongSecond = numeratorSecond / denominator;
       if (alongFirst <= 0 || alongFirst >= 1)
-        return CB.F;
+        return SegmentRelation.NoContact;
       if (alongSecond > 0 && alongSecond < 1)
       {
         x = x1 + alongFirst * (x2 - x1);
         y = y1 + alongFirst * (y2 - y1);
-        return CB.A;
+        return SegmentRelation.Crossing;
       }
       if (alongSecond == 0)
       {
         x = x3;
         y = y3;
-        return CB.C;
+        return SegmentRelation.SecondStartInside;
       }
       if (alongSecond == 1)
       {
         x = x4;
         y = y4;
-        return CB.E;
+        return SegmentRelation.SecondEndInside;
       }
-      return CB.F;
+      return SegmentRelation.NoContact;
     }
   }
 }

@@ -13,7 +13,7 @@ namespace A
     private HatchPoint endPoint;
     private NB loop;
     private LB nextEdge;
-    private FB edgeDirection;
+    private EdgeDirection edgeDirection;
     private double minX;
     private double maxX;
     private double minY;
@@ -24,7 +24,7 @@ namespace A
     {
     }
 
-    public LB(double startX, double startY, double endX, double endY, FB direction)
+    public LB(double startX, double startY, double endX, double endY, EdgeDirection direction)
       : base()
     {
       this.EdgeDirection = direction;
@@ -80,7 +80,7 @@ namespace A
       set => this.nextEdge = value;
     }
 
-    public FB EdgeDirection
+    public EdgeDirection EdgeDirection
     {
       get => this.edgeDirection;
       set => this.edgeDirection = value;

@@ -9,12 +9,12 @@ namespace A
   internal class NB
   {
     private List<LB> offsetEdges;
-    private KB loopState;
+    private LoopState loopState;
 
     public NB()
     {
       this.OffsetEdges = new List<LB>();
-      this.LoopState = (KB)GD.A(24248);
+      this.LoopState = (LoopState)GD.A(24248);
     }
 
     public List<LB> OffsetEdges
@@ -23,7 +23,7 @@ namespace A
       set => this.offsetEdges = value;
     }
 
-    public KB LoopState
+    public LoopState LoopState
     {
       get => this.loopState;
       set => this.loopState = value;

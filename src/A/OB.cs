@@ -26,7 +26,7 @@ namespace A
       for (int index1 = GD.A(24324); index1 < loopCount; index1 += GD.A(24344))
       {
         loop = loops[index1];
-        if (loop.LoopState == default(KB))
+        if (loop.LoopState == default(LoopState))
         {
           mjb = new JB();
           mjb.Closed = GD.A(24328) != 0;
@@ -70,7 +70,7 @@ namespace A
       for (int offIndex = GD.A(24364); offIndex < edgeCount; offIndex += GD.A(24392))
       {
         lb = edges[offIndex];
-        if (lb.Loop.LoopState == default(KB))
+        if (lb.Loop.LoopState == default(LoopState))
         {
           double low = lb.MinY - distance;
           double high = lb.MaxY + distance;
@@ -97,7 +97,7 @@ namespace A
                     {
                       // One close segment is enough to reject the whole loop, so the scan stops
                       // there.
-                      lb.Loop.LoopState = (KB)GD.A(24372);
+                      lb.Loop.LoopState = (LoopState)GD.A(24372);
                       break;
                     }
                   }
@@ -118,7 +118,7 @@ namespace A
                 {
                   if (OB.A(lb.StartPoint.X, lb.StartPoint.Y, lb.EndPoint.X, lb.EndPoint.Y, lrb.StartPoint.X, lrb.StartPoint.Y, lrb.EndPoint.X, lrb.EndPoint.Y, distance, squaredDistance))
                   {
-                    lb.Loop.LoopState = (KB)GD.A(24384);
+                    lb.Loop.LoopState = (LoopState)GD.A(24384);
                     break;
                   }
                 }

@@ -218,7 +218,7 @@ namespace A
                     {
                         while (end.X > start.X)
                         {
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.A);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.XIncreasing);
                             if (previousEdge != null)
                                 previousEdge.NextEdge = edge;
                             else
@@ -238,7 +238,7 @@ namespace A
                     {
                         while (end.X < start.X)
                         {
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.B);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
                             edges.Add(edge);
                             if (previousEdge != null)
                                 previousEdge.NextEdge = edge;
@@ -255,9 +255,9 @@ namespace A
                     else
                     {
                         if (end.Y > start.Y)
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.C);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.VerticalUp);
                         else
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.B);
+                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
                         edges.Add(edge);
                         if (previousEdge != null)
                             previousEdge.NextEdge = edge;
@@ -270,7 +270,7 @@ namespace A
                 Ixtador.Framework.Hatching.HatchPoint closingEnd = points[0];
                 if (closingStart.X < closingEnd.X)
                 {
-                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.A);
+                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XIncreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -278,7 +278,7 @@ namespace A
                 }
                 else if (closingStart.X > closingEnd.X)
                 {
-                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.B);
+                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -287,9 +287,9 @@ namespace A
                 else
                 {
                     if (closingEnd.Y > closingStart.Y)
-                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.C);
+                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.VerticalUp);
                     else
-                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.B);
+                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -330,7 +330,7 @@ namespace A
                     double otherMaxY = second.MaxY;
                     if (otherMinY >= maxY || otherMaxY <= minY)
                         continue;
-                    if (GB.A(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == CB.A)
+                    if (GB.A(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == SegmentRelation.Crossing)
                     {
                         //AddIntersection
                         EB intersection = new EB(x, y, first, second);
@@ -389,9 +389,9 @@ namespace A
                             intersection.Second = firstTail;
                             continue;
                         }
-                        if (intersection.Second == second && (second.EdgeDirection == 0 || second.EdgeDirection == FB.C))
+                        if (intersection.Second == second && (second.EdgeDirection == 0 || second.EdgeDirection == EdgeDirection.VerticalUp))
                         {
-                            if (second.EdgeDirection == FB.C)
+                            if (second.EdgeDirection == EdgeDirection.VerticalUp)
                                 intersection.Second = secondTail;
                             else if (second.StartPoint.X < second.EndPoint.X)
                             {
@@ -596,7 +596,7 @@ namespace A
             bool intersected = false;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             PB first, second;
-            CB relation;
+            SegmentRelation relation;
             System.Collections.Generic.List<PB> segments = new List<PB>();
             System.Collections.Generic.List<QB> splits = new List<QB>();
             SB.A(polygon, segments);
@@ -620,13 +620,13 @@ namespace A
                     double secondStartY = secondStart.Y;
                     var secondEndY = secondEnd.Y;
                     relation = GB.A(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
-                    if (relation == CB.A)
+                    if (relation == SegmentRelation.Crossing)
                     {
                         splits.Add(new QB(x, y, (first.StartIndex + 1), first));
                         splits.Add(new QB(x, y, (second.StartIndex + 1), second));
                         if (!intersected) intersected = true;
                     }
-                    else if (relation == CB.B)
+                    else if (relation == SegmentRelation.Collinear)
                     {
                         // For collinear segments, each endpoint is projected onto the shared
                         // direction. An endpoint strictly inside the other segment, shown by a
@@ -659,11 +659,11 @@ namespace A
                             splits.Add(new QB(secondEndX, secondEndY, (second.StartIndex + 1), second));
                         }
                     }
-                    else if (relation == CB.C)
+                    else if (relation == SegmentRelation.SecondStartInside)
                         splits.Add(new QB(x, y, (first.StartIndex + 1), first));
-                    else if (relation == CB.E)
+                    else if (relation == SegmentRelation.SecondEndInside)
                         splits.Add(new QB(x, y, (first.StartIndex + 1), first));
-                    else if (relation == CB.D)
+                    else if (relation == SegmentRelation.SharedEnd)
                     {
                         // A touch between segments that are not two apart is recorded by index
                         // only, and never for segment 0.

@@ -3,19 +3,19 @@ namespace A
   /// <summary>
   /// Relation of two segments as reported by GB.
   /// </summary>
-  internal enum CB
+  internal enum SegmentRelation
   {
     /// <summary>The segments cross at a point strictly inside both.</summary>
-    A,
+    Crossing,
     /// <summary>The segments lie on one line.</summary>
-    B,
+    Collinear,
     /// <summary>The start of the second segment lies strictly inside the first.</summary>
-    C,
+    SecondStartInside,
     /// <summary>The segments end at the same point.</summary>
-    D,
+    SharedEnd,
     /// <summary>The end of the second segment lies strictly inside the first.</summary>
-    E,
+    SecondEndInside,
     /// <summary>No contact.</summary>
-    F
+    NoContact
   }
 }

@@ -3,13 +3,13 @@ namespace A
   /// <summary>
   /// Direction of an LB edge.
   /// </summary>
-  internal enum FB
+  internal enum EdgeDirection
   {
     /// <summary>X increasing.</summary>
-    A = 0,
+    XIncreasing = 0,
     /// <summary>X decreasing, vertical downward or zero length.</summary>
-    B,
+    XDecreasing,
     /// <summary>Vertical upward.</summary>
-    C
+    VerticalUp
   }
 }

@@ -3,11 +3,11 @@ namespace A
   /// <summary>
   /// State of an NB loop; the default state is a loop that has not been rejected.
   /// </summary>
-  internal enum KB
+  internal enum LoopState
   {
     /// <summary>Kept.</summary>
-    A,
+    Kept,
     /// <summary>Rejected.</summary>
-    B
+    Rejected
   }
 }
