@@ -67,9 +67,9 @@ namespace A
           // highX1, so the two X ranges overlap.
           if ((lowX2 - lowX1) * (lowX2 - highX1) <= GD.gik(24216))
           {
-            // When GB reports a crossing, the loop is marked as crossing itself and both loops
+            // When SegmentClassifier reports a crossing, the loop is marked as crossing itself and both loops
             // end.
-            if ((int)GB.A(lb1.StartPoint.X, lb1.StartPoint.Y, lb1.EndPoint.X, lb1.EndPoint.Y, lb2.StartPoint.X, lb2.StartPoint.Y, lb2.EndPoint.X, lb2.EndPoint.Y, out double _, out double _) != GD.A(24224))
+            if ((int)SegmentClassifier.Classify(lb1.StartPoint.X, lb1.StartPoint.Y, lb1.EndPoint.X, lb1.EndPoint.Y, lb2.StartPoint.X, lb2.StartPoint.Y, lb2.EndPoint.X, lb2.EndPoint.Y, out double _, out double _) != GD.A(24224))
               continue;
             flag3 = GD.A(24228) != 0;
             flag2 = GD.A(24232) != 0;

@@ -330,7 +330,7 @@ namespace A
                     double otherMaxY = second.MaxY;
                     if (otherMinY >= maxY || otherMaxY <= minY)
                         continue;
-                    if (GB.A(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == SegmentRelation.Crossing)
+                    if (SegmentClassifier.Classify(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == SegmentRelation.Crossing)
                     {
                         //AddIntersection
                         EB intersection = new EB(x, y, first, second);
@@ -619,7 +619,7 @@ namespace A
                     if (secondMinX < firstMinX || secondMinX > firstMaxX) break;
                     double secondStartY = secondStart.Y;
                     var secondEndY = secondEnd.Y;
-                    relation = GB.A(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
+                    relation = SegmentClassifier.Classify(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
                     if (relation == SegmentRelation.Crossing)
                     {
                         splits.Add(new QB(x, y, (first.StartIndex + 1), first));

@@ -1,7 +1,7 @@
 namespace A
 {
   /// <summary>
-  /// Relation of two segments as reported by GB.
+  /// Relation of two segments as reported by SegmentClassifier.
   /// </summary>
   internal enum SegmentRelation
   {
