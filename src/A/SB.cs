@@ -311,7 +311,7 @@ namespace A
             edges.Sort(LB.B);
             int count = edges.Count;
             double x, y;
-            System.Collections.Generic.List<EB> intersections = new List<EB>();
+            System.Collections.Generic.List<EdgeCrossing> intersections = new List<EdgeCrossing>();
             bool found = false;
             for (int i = 0; i < count; ++i)
             {
@@ -333,7 +333,7 @@ namespace A
                     if (SegmentClassifier.Classify(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == SegmentRelation.Crossing)
                     {
                         //AddIntersection
-                        EB intersection = new EB(x, y, first, second);
+                        EdgeCrossing intersection = new EdgeCrossing(x, y, first, second);
                         intersections.Add(intersection);
                         found = true;
                     }
@@ -341,12 +341,12 @@ namespace A
             }
 
             int intersectionCount = intersections.Count;
-            if (intersectionCount > 0) intersections.Sort(EB.B);
+            if (intersectionCount > 0) intersections.Sort(EdgeCrossing.CompareByPosition);
             if (intersectionCount != 0)
             {
                 for (int i = 0; i < intersectionCount; ++i)
                 {
-                    EB intersection = intersections[i];
+                    EdgeCrossing intersection = intersections[i];
                     LB first = intersection.First;
                     LB second = intersection.Second;
                     x = intersection.X; y = intersection.Y;

@@ -5,9 +5,9 @@ namespace A
   /// <summary>
   /// Crossing point of two LB edges.
   /// </summary>
-  internal class EB : HatchPoint
+  internal class EdgeCrossing : HatchPoint
   {
-    public EB(double x, double y, LB first, LB second)
+    public EdgeCrossing(double x, double y, LB first, LB second)
       : base(x, y)
     {
       this.First = first;
@@ -21,7 +21,7 @@ namespace A
     /// <summary>
     /// Orders crossings by X, then by Y.
     /// </summary>
-    public static int B(EB first, EB second)
+    public static int CompareByPosition(EdgeCrossing first, EdgeCrossing second)
     {
       int result = first.X.CompareTo(second.X);
       return result != 0 ? result : first.Y.CompareTo(second.Y);
