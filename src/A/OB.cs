@@ -16,11 +16,11 @@ namespace A
     /// points; loops whose area is at or below distance squared are dropped. For example, distance
     /// 2 needs area above 4.
     /// </summary>
-    private static void A(List<NB> loops, List<JB> results, double distance)
+    private static void A(List<NB> loops, List<HatchPolyline> results, double distance)
     {
       int loopCount = loops.Count;
       NB loop;
-      JB mjb;
+      HatchPolyline mjb;
       List<HatchPoint> vertexesStartPoints;
       double minArea = distance * distance;
       for (int index1 = GD.A(24324); index1 < loopCount; index1 += GD.A(24344))
@@ -28,14 +28,14 @@ namespace A
         loop = loops[index1];
         if (loop.LoopState == default(LoopState))
         {
-          mjb = new JB();
+          mjb = new HatchPolyline();
           mjb.Closed = GD.A(24328) != 0;
           vertexesStartPoints = mjb.Points;
           List<LB> offsetEdges = loop.OffsetEdges;
           int count = offsetEdges.Count;
           for (int index2 = GD.A(24332); index2 < count; index2 += GD.A(24336))
             vertexesStartPoints.Add(offsetEdges[index2].StartPoint.Copy());
-          if (Math.Abs(mjb.gjk()) > minArea)
+          if (Math.Abs(mjb.SignedArea()) > minArea)
           {
             mjb.Simple = GD.A(24340) != 0;
             results.Add(mjb);
@@ -48,7 +48,7 @@ namespace A
     /// Rejects offset edges that come within the scaled distance of any segment of the existing
     /// outlines.
     /// </summary>
-    private static void A(List<LB> edges, List<JB> bulges, double distance)
+    private static void A(List<LB> edges, List<HatchPolyline> bulges, double distance)
     {
       distance = Math.Abs(distance) * GD.gik(24348);
       double squaredDistance = distance * distance;
@@ -133,9 +133,9 @@ namespace A
     /// Splits each polyline into consecutive segments, and adds a closing segment from the last
     /// vertex back to the first when the polyline is closed.
     /// </summary>
-    private static void A(List<JB> bulges, List<RB> segments)
+    private static void A(List<HatchPolyline> bulges, List<RB> segments)
     {
-      JB mjb;
+      HatchPolyline mjb;
       List<HatchPoint> vertexesStartPoints1;
       HatchPoint hatchPoint1;
       HatchPoint hatchPoint2 = null;
@@ -261,7 +261,7 @@ namespace A
     /// Splits into edges, builds loops, rejects loops near existing outlines, then keeps the large
     /// enough closed ones; the loops must be built before the proximity pass marks them.
     /// </summary>
-    public static List<JB> A(List<JB> results, List<JB> source, List<JB> existingBulges, double distance)
+    public static List<HatchPolyline> A(List<HatchPolyline> results, List<HatchPolyline> source, List<HatchPolyline> existingBulges, double distance)
     {
       List<LB> edgesList = new List<LB>();
       List<NB> loopsList = new List<NB>();

@@ -39,7 +39,7 @@ namespace A
         /// Tests whether every vertex of inner lies inside outer or on its boundary, using a
         /// quadrant winding count around each vertex. Returns true for an inner with no vertices.
         /// </summary>
-        private static bool A(JB outer, JB inner)
+        private static bool A(HatchPolyline outer, HatchPolyline inner)
         {
             //ie is inner inside outer?
             var result = true;
@@ -167,11 +167,11 @@ namespace A
         /// end point into a new polygon. Each edge is marked as it is visited, so every cycle is
         /// emitted once. The walk stops at a missing link or at an edge that is already marked.
         /// </summary>
-        private static void A(System.Collections.Generic.List<LB> edges, System.Collections.Generic.List<JB> polygons)
+        private static void A(System.Collections.Generic.List<LB> edges, System.Collections.Generic.List<HatchPolyline> polygons)
         {
             int count = edges.Count;
             LB first, edge;
-            JB polygon;
+            HatchPolyline polygon;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points;
             NB marker = new NB();
             for (int i = 0; i < count; ++i)
@@ -179,7 +179,7 @@ namespace A
                 first = edges[i];
                 if (first.Loop == null)
                 {
-                    polygon = new JB();
+                    polygon = new HatchPolyline();
                     points = polygon.Points;
                     edge = first;
                     do
@@ -202,7 +202,7 @@ namespace A
         /// a ring. The edge kind follows the x direction, and vertical edges are split by their y
         /// direction.
         /// </summary>
-        private static void A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.IList<LB> edges)
+        private static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.IList<LB> edges)
         {
             LB edge = default(LB);
             LB firstEdge = null;
@@ -444,11 +444,11 @@ namespace A
         /// reverse is taken, with wraparound. The walk turns the same way at every junction. For
         /// example, with 3 matches and the reverse at index 0, the position is (-1 + 3) % 3 = 2.
         /// </summary>
-        private static void A(System.Collections.Generic.List<UB> parts, System.Collections.Generic.List<JB> polygons, bool largestOnly)
+        private static void A(System.Collections.Generic.List<UB> parts, System.Collections.Generic.List<HatchPolyline> polygons, bool largestOnly)
         {
             UB start, next, current, candidate;
             System.Collections.Generic.List<UB> matches = new List<UB>();
-            System.Collections.Generic.List<JB> results = new List<JB>();
+            System.Collections.Generic.List<HatchPolyline> results = new List<HatchPolyline>();
             int count, index;
             for (count = parts.Count, index = 0; index < count; ++index)
             {
@@ -495,7 +495,7 @@ namespace A
         /// Lists the polygon's segments with their start index, adding the closing segment only
         /// when the polygon's flag allows, then sorts them.
         /// </summary>
-        private static void A(JB polygon, System.Collections.Generic.List<PB> segments)
+        private static void A(HatchPolyline polygon, System.Collections.Generic.List<PB> segments)
         {
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             int last = points.Count - 1;
@@ -521,16 +521,16 @@ namespace A
         /// Swaps the largest-area polygon into index 0. Ties go to the later polygon because the
         /// comparison uses &lt;.
         /// </summary>
-        private static void A(System.Collections.Generic.List<JB> polygons)
+        private static void A(System.Collections.Generic.List<HatchPolyline> polygons)
         {
             double largestArea = 0;
             double area;
             int count = polygons.Count, largestIndex = 0;
-            JB polygon;
+            HatchPolyline polygon;
             for (int i = 0; i < count; ++i)
             {
                 polygon = polygons[i];
-                area = Math.Abs(polygon.gjk());
+                area = Math.Abs(polygon.SignedArea());
                 if (area < largestArea)
                     continue;
                 largestArea = area;
@@ -545,9 +545,9 @@ namespace A
         /// Joins the points of each part in the loop, skipping each part's last point because it
         /// repeats the next part's first point.
         /// </summary>
-        private static void A(System.Collections.Generic.List<JB> polygons, UB start)
+        private static void A(System.Collections.Generic.List<HatchPolyline> polygons, UB start)
         {
-            JB polygon = new JB();
+            HatchPolyline polygon = new HatchPolyline();
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> partPoints;
             UB part = start;
@@ -569,7 +569,7 @@ namespace A
         /// Writes the polygon's bounding box into min and max. An empty polygon leaves the ±1E+300
         /// sentinels.
         /// </summary>
-        private static void A(JB polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
+        private static void A(HatchPolyline polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
             for (int i = 0; i < polygon.Points.Count; ++i)
@@ -591,7 +591,7 @@ namespace A
         /// with its reverse, and then walks those parts into simple loops. The results are given
         /// the winding sign of the input. Returns whether any proper crossing was found.
         /// </summary>
-        public static bool A(JB polygon, System.Collections.Generic.List<JB> results, bool largestOnly, double precision)
+        public static bool A(HatchPolyline polygon, System.Collections.Generic.List<HatchPolyline> results, bool largestOnly, double precision)
         {
             bool intersected = false;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
@@ -761,28 +761,28 @@ namespace A
                 SB.A(parts, results, largestOnly);
             }
             else
-                results.Add(polygon.A());
+                results.Add(polygon.Copy());
             // Results whose signed area has the opposite sign to the input are reversed, so they
             // keep the input's orientation.
-            var area = polygon.gjk();
+            var area = polygon.SignedArea();
             var resultCount = results.Count;
             for (int i = 0; i < resultCount; ++i)
             {
                 polygon = results[i];
-                if (area * polygon.gjk() < 0)
+                if (area * polygon.SignedArea() < 0)
                     polygon.Points.Reverse();
             }
             return intersected;
         }
 
-        public static void A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.List<JB> results)
+        public static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
         {
             System.Collections.Generic.List<LB> edges = new List<LB>();
             bool intersected = SB.A(polygons, edges);
             SB.A(edges, results);
         }
 
-        public static bool A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.List<LB> edges)
+        public static bool A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<LB> edges)
         {
             System.Collections.Generic.IList<LB> edgeList = edges;
             SB.A(polygons, edgeList);
@@ -793,12 +793,12 @@ namespace A
         /// Nests polygons by containment under a root node. Nodes are sorted by area first, so
         /// containers are placed before their contents. Top-level clockwise shapes are reversed.
         /// </summary>
-        public static void B(System.Collections.Generic.List<JB> polygons)
+        public static void B(System.Collections.Generic.List<HatchPolyline> polygons)
         {
             int count = polygons.Count;
             if (count == 0)
                 return;
-            JB polygon;
+            HatchPolyline polygon;
             double area;
             int i;
             System.Collections.Generic.List<TB> nodes = new List<TB>();
@@ -807,7 +807,7 @@ namespace A
             for (i = 0; i < count; ++i)
             {
                 polygon = polygons[i];
-                area = polygon.gjk();
+                area = polygon.SignedArea();
                 nodes.Add(new TB(polygon, Math.Abs(area), area > 0));
             }
             var nodeCount = nodes.Count;
@@ -842,7 +842,7 @@ namespace A
         /// Returns the diagonal length of the bounding box around all the polygons. For example, a
         /// box from (0,0) to (3,4) gives 5.
         /// </summary>
-        public static double A(System.Collections.Generic.IList<JB> polygons)
+        public static double A(System.Collections.Generic.IList<HatchPolyline> polygons)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
             Ixtador.Framework.Hatching.HatchPoint min = new HatchPoint(), max = new HatchPoint();
@@ -857,7 +857,7 @@ namespace A
             return Math.Sqrt((maxX - minX) * (maxX - minX) + (maxY - minY) * (maxY - minY));
         }
 
-        public static void A(System.Collections.Generic.List<JB> polygons, System.Collections.Generic.List<JB> results)
+        public static void A(System.Collections.Generic.List<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
         {
             int count = polygons.Count;
             for (int i = 0; i < count; ++i)

@@ -9,11 +9,11 @@ namespace A
     internal class TB
     {
         private System.Collections.Generic.List<TB> innerNodes;
-        private JB outerPolyline;
+        private HatchPolyline outerPolyline;
         private bool clockwise;
         private double outerArea;
 
-        public TB(JB polyline, double area, bool isClockwise)
+        public TB(HatchPolyline polyline, double area, bool isClockwise)
         {
             this.OuterPolyline = polyline;
             this.OuterPolyArea = area;
@@ -23,7 +23,7 @@ namespace A
 
         public System.Collections.Generic.List<TB> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
 
-        public JB OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
+        public HatchPolyline OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
 
         public bool ClockwisePolygon { get { return clockwise; } set { clockwise = value; } }
 

@@ -8,7 +8,7 @@ namespace A
   /// <summary>
   /// Polyline of hatch points.
   /// </summary>
-  internal class JB
+  internal class HatchPolyline
   {
     public List<HatchPoint> Points { get; } = new List<HatchPoint>();
 
@@ -22,7 +22,7 @@ namespace A
     /// <summary>
     /// Signed area of the points taken as a ring; positive when they run clockwise (Y up).
     /// </summary>
-    public double gjk()
+    public double SignedArea()
     {
       double sum = 0;
       for (int count = this.Points.Count, i = 0; i < count; ++i)
@@ -36,9 +36,9 @@ namespace A
     /// <summary>
     /// Copies the polyline with new point objects.
     /// </summary>
-    public JB A()
+    public HatchPolyline Copy()
     {
-      JB copy = new JB();
+      HatchPolyline copy = new HatchPolyline();
       copy.Closed = this.Closed;
       copy.Simple = this.Simple;
       foreach (HatchPoint point in this.Points)
@@ -50,7 +50,7 @@ namespace A
     /// Removes repeated consecutive points and a last point that repeats the first, before the
     /// polyline is split.
     /// </summary>
-    public void B(double offset)
+    public void RemoveRepeatedPoints(double offset)
     {
       for (int i = this.Points.Count - 1; i > 0; --i)
       {
@@ -67,10 +67,10 @@ namespace A
     /// outward when growing, else inward. Corners the edges move away from are joined by style;
     /// the others by the crossing of the moved edges. The result may cross itself.
     /// </summary>
-    public void A(JB target, double offset, bool growing, HatchCornerStyle style)
+    public void OffsetInto(HatchPolyline target, double offset, bool growing, HatchCornerStyle style)
     {
       // Positive moves an edge to its left; for a clockwise ring the left is outward.
-      double side = (this.gjk() > 0) == growing ? Math.Abs(offset) : -Math.Abs(offset);
+      double side = (this.SignedArea() > 0) == growing ? Math.Abs(offset) : -Math.Abs(offset);
       for (int count = this.Points.Count, i = 0; i < count; ++i)
       {
         HatchPoint previous = this.Points[(i + count - 1) % count], current = this.Points[i], next = this.Points[(i + 1) % count];
