@@ -3,20 +3,20 @@ using Ixtador.Framework.Hatching;
 namespace A
 {
   /// <summary>
-  /// Crossing point of two LB edges.
+  /// Crossing point of two OffsetEdge edges.
   /// </summary>
   internal class EdgeCrossing : HatchPoint
   {
-    public EdgeCrossing(double x, double y, LB first, LB second)
+    public EdgeCrossing(double x, double y, OffsetEdge first, OffsetEdge second)
       : base(x, y)
     {
       this.First = first;
       this.Second = second;
     }
 
-    public LB First { get; set; }
+    public OffsetEdge First { get; set; }
 
-    public LB Second { get; set; }
+    public OffsetEdge Second { get; set; }
 
     /// <summary>
     /// Orders crossings by X, then by Y.

@@ -1,7 +1,7 @@
 namespace A
 {
   /// <summary>
-  /// Direction of an LB edge.
+  /// Direction of an OffsetEdge edge.
   /// </summary>
   internal enum EdgeDirection
   {

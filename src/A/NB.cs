@@ -8,16 +8,16 @@ namespace A
   /// </summary>
   internal class NB
   {
-    private List<LB> offsetEdges;
+    private List<OffsetEdge> offsetEdges;
     private LoopState loopState;
 
     public NB()
     {
-      this.OffsetEdges = new List<LB>();
+      this.OffsetEdges = new List<OffsetEdge>();
       this.LoopState = (LoopState)GD.A(24248);
     }
 
-    public List<LB> OffsetEdges
+    public List<OffsetEdge> OffsetEdges
     {
       get => this.offsetEdges;
       set => this.offsetEdges = value;
@@ -38,16 +38,16 @@ namespace A
       bool flag1 = GD.A(24184) != 0;
       bool flag2 = GD.A(24188) != 0;
       bool flag3 = GD.A(24192) != 0;
-      LB lb1;
-      LB lb2;
-      List<LB> edgesList = new List<LB>();
+      OffsetEdge lb1;
+      OffsetEdge lb2;
+      List<OffsetEdge> edgesList = new List<OffsetEdge>();
       int ownCount = this.OffsetEdges.Count;
       for (int index = GD.A(24196); index < ownCount; index += GD.A(24200))
       {
         lb1 = this.OffsetEdges[index];
-        edgesList.Add(lb1.gjl());
+        edgesList.Add(lb1.Copy());
       }
-      edgesList.Sort(new Comparison<LB>(LB.A));
+      edgesList.Sort(new Comparison<OffsetEdge>(OffsetEdge.CompareByExtent));
       int count = edgesList.Count;
       for (int index1 = GD.A(24204); index1 < count & flag2; index1 += GD.A(24244))
       {

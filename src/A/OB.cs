@@ -31,7 +31,7 @@ namespace A
           mjb = new HatchPolyline();
           mjb.Closed = GD.A(24328) != 0;
           vertexesStartPoints = mjb.Points;
-          List<LB> offsetEdges = loop.OffsetEdges;
+          List<OffsetEdge> offsetEdges = loop.OffsetEdges;
           int count = offsetEdges.Count;
           for (int index2 = GD.A(24332); index2 < count; index2 += GD.A(24336))
             vertexesStartPoints.Add(offsetEdges[index2].StartPoint.Copy());
@@ -48,7 +48,7 @@ namespace A
     /// Rejects offset edges that come within the scaled distance of any segment of the existing
     /// outlines.
     /// </summary>
-    private static void A(List<LB> edges, List<HatchPolyline> bulges, double distance)
+    private static void A(List<OffsetEdge> edges, List<HatchPolyline> bulges, double distance)
     {
       distance = Math.Abs(distance) * GD.gik(24348);
       double squaredDistance = distance * distance;
@@ -63,7 +63,7 @@ namespace A
         return;
       rectPolyBulgeEdges.Sort(new Comparison<RB>(RB.A));
       sortedByY.Sort(new Comparison<RB>(RB.B));
-      LB lb;
+      OffsetEdge lb;
       RB lrb;
       double firstX = rectPolyBulgeEdges[GD.A(24356)].XMin;
       double firstY = sortedByY[GD.A(24360)].YMin;
@@ -232,17 +232,17 @@ namespace A
     /// Follows NextEdge from each edge that has no loop yet and collects a loop; a chain that
     /// breaks on a null link still becomes a loop with the edges reached.
     /// </summary>
-    private static void A(List<LB> edges, List<NB> loops)
+    private static void A(List<OffsetEdge> edges, List<NB> loops)
     {
       int count = edges.Count;
       for (int index = GD.A(24464); index < count; index += GD.A(24468))
       {
-        LB lb = edges[index];
+        OffsetEdge lb = edges[index];
         if (lb.Loop == null)
         {
           NB sp = new NB();
-          List<LB> offsetEdges = sp.OffsetEdges;
-          LB nextEdge = lb;
+          List<OffsetEdge> offsetEdges = sp.OffsetEdges;
+          OffsetEdge nextEdge = lb;
           do
           {
             if (nextEdge == null)
@@ -263,7 +263,7 @@ namespace A
     /// </summary>
     public static List<HatchPolyline> A(List<HatchPolyline> results, List<HatchPolyline> source, List<HatchPolyline> existingBulges, double distance)
     {
-      List<LB> edgesList = new List<LB>();
+      List<OffsetEdge> edgesList = new List<OffsetEdge>();
       List<NB> loopsList = new List<NB>();
       SB.A(source, edgesList);
       OB.A(edgesList, loopsList);

@@ -167,10 +167,10 @@ namespace A
         /// end point into a new polygon. Each edge is marked as it is visited, so every cycle is
         /// emitted once. The walk stops at a missing link or at an edge that is already marked.
         /// </summary>
-        private static void A(System.Collections.Generic.List<LB> edges, System.Collections.Generic.List<HatchPolyline> polygons)
+        private static void A(System.Collections.Generic.List<OffsetEdge> edges, System.Collections.Generic.List<HatchPolyline> polygons)
         {
             int count = edges.Count;
-            LB first, edge;
+            OffsetEdge first, edge;
             HatchPolyline polygon;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points;
             NB marker = new NB();
@@ -202,14 +202,14 @@ namespace A
         /// a ring. The edge kind follows the x direction, and vertical edges are split by their y
         /// direction.
         /// </summary>
-        private static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.IList<LB> edges)
+        private static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.IList<OffsetEdge> edges)
         {
-            LB edge = default(LB);
-            LB firstEdge = null;
+            OffsetEdge edge = default(OffsetEdge);
+            OffsetEdge firstEdge = null;
             for (int count = polygons.Count, index = 0; index < count; ++index)
             {
                 var points = polygons[index].Points;
-                LB previousEdge = null;
+                OffsetEdge previousEdge = null;
                 int last = points.Count - 1;
                 for (int i = 0; i < last; ++i)
                 {
@@ -218,7 +218,7 @@ namespace A
                     {
                         while (end.X > start.X)
                         {
-                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.XIncreasing);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.XIncreasing);
                             if (previousEdge != null)
                                 previousEdge.NextEdge = edge;
                             else
@@ -238,7 +238,7 @@ namespace A
                     {
                         while (end.X < start.X)
                         {
-                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
                             edges.Add(edge);
                             if (previousEdge != null)
                                 previousEdge.NextEdge = edge;
@@ -255,9 +255,9 @@ namespace A
                     else
                     {
                         if (end.Y > start.Y)
-                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.VerticalUp);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.VerticalUp);
                         else
-                            edge = new LB(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
                         edges.Add(edge);
                         if (previousEdge != null)
                             previousEdge.NextEdge = edge;
@@ -270,7 +270,7 @@ namespace A
                 Ixtador.Framework.Hatching.HatchPoint closingEnd = points[0];
                 if (closingStart.X < closingEnd.X)
                 {
-                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XIncreasing);
+                    edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XIncreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -278,7 +278,7 @@ namespace A
                 }
                 else if (closingStart.X > closingEnd.X)
                 {
-                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
+                    edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -287,9 +287,9 @@ namespace A
                 else
                 {
                     if (closingEnd.Y > closingStart.Y)
-                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.VerticalUp);
+                        edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.VerticalUp);
                     else
-                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
+                        edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -306,22 +306,22 @@ namespace A
         /// cuts both edges at that point and cross-links their tails, so that later walks switch
         /// outlines at crossings.
         /// </summary>
-        private static bool A(System.Collections.Generic.List<LB> edges)
+        private static bool A(System.Collections.Generic.List<OffsetEdge> edges)
         {
-            edges.Sort(LB.B);
+            edges.Sort(OffsetEdge.CompareByMinX);
             int count = edges.Count;
             double x, y;
             System.Collections.Generic.List<EdgeCrossing> intersections = new List<EdgeCrossing>();
             bool found = false;
             for (int i = 0; i < count; ++i)
             {
-                LB first = edges[i];
+                OffsetEdge first = edges[i];
                 double startX = first.StartPoint.X, startY = first.StartPoint.Y;
                 double endX = first.EndPoint.X, endY = first.EndPoint.Y;
                 double minY = first.MinY, maxY = first.MaxY, maxX = first.MaxX;
                 for (int j = (i + 1); j < count; ++j)
                 {
-                    LB second = edges[j];
+                    OffsetEdge second = edges[j];
                     double otherMinX = second.MinX;
                     // Edges are sorted by minimum x, so once a later edge starts at or beyond this
                     // edge's maximum x, no later edge can overlap it.
@@ -347,15 +347,15 @@ namespace A
                 for (int i = 0; i < intersectionCount; ++i)
                 {
                     EdgeCrossing intersection = intersections[i];
-                    LB first = intersection.First;
-                    LB second = intersection.Second;
+                    OffsetEdge first = intersection.First;
+                    OffsetEdge second = intersection.Second;
                     x = intersection.X; y = intersection.Y;
                     // The tail takes the remainder of the edge beyond the crossing. The original
                     // edge's end point is moved onto the crossing.
-                    LB firstTail = new LB(x, y, first.EndPoint.X, first.EndPoint.Y, first.EdgeDirection);
+                    OffsetEdge firstTail = new OffsetEdge(x, y, first.EndPoint.X, first.EndPoint.Y, first.EdgeDirection);
                     first.EndPoint.X = x;
                     first.EndPoint.Y = y;
-                    LB secondTail = new LB(x, y, second.EndPoint.X, second.EndPoint.Y, second.EdgeDirection);
+                    OffsetEdge secondTail = new OffsetEdge(x, y, second.EndPoint.X, second.EndPoint.Y, second.EdgeDirection);
                     second.EndPoint.X = x;
                     second.EndPoint.Y = y;
                     // The tails are linked to the original successors before the originals are
@@ -365,8 +365,8 @@ namespace A
                     firstTail.NextEdge = first.NextEdge;
                     first.NextEdge = secondTail;
                     second.NextEdge = firstTail;
-                    first.A();
-                    second.A();
+                    first.UpdateBounds();
+                    second.UpdateBounds();
                     edges.Add(firstTail);
                     edges.Add(secondTail);
                     // Later crossings that still reference an edge just cut are moved to its tail,
@@ -777,14 +777,14 @@ namespace A
 
         public static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
         {
-            System.Collections.Generic.List<LB> edges = new List<LB>();
+            System.Collections.Generic.List<OffsetEdge> edges = new List<OffsetEdge>();
             bool intersected = SB.A(polygons, edges);
             SB.A(edges, results);
         }
 
-        public static bool A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<LB> edges)
+        public static bool A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<OffsetEdge> edges)
         {
-            System.Collections.Generic.IList<LB> edgeList = edges;
+            System.Collections.Generic.IList<OffsetEdge> edgeList = edges;
             SB.A(polygons, edgeList);
             return SB.A(edges);
         }

@@ -7,24 +7,24 @@ namespace A
   /// Edge of an offset outline, linked to the next edge of its loop, with a cached bounding box
   /// used for sorting and proximity tests.
   /// </summary>
-  internal class LB
+  internal class OffsetEdge
   {
     private HatchPoint startPoint;
     private HatchPoint endPoint;
     private NB loop;
-    private LB nextEdge;
+    private OffsetEdge nextEdge;
     private EdgeDirection edgeDirection;
     private double minX;
     private double maxX;
     private double minY;
     private double maxY;
 
-    public LB()
+    public OffsetEdge()
       : base()
     {
     }
 
-    public LB(double startX, double startY, double endX, double endY, EdgeDirection direction)
+    public OffsetEdge(double startX, double startY, double endX, double endY, EdgeDirection direction)
       : base()
     {
       this.EdgeDirection = direction;
@@ -74,7 +74,7 @@ namespace A
       set => this.loop = value;
     }
 
-    public LB NextEdge
+    public OffsetEdge NextEdge
     {
       get => this.nextEdge;
       set => this.nextEdge = value;
@@ -114,7 +114,7 @@ namespace A
     /// Recomputes the cached bounds from the current points; call it after moving StartPoint or
     /// EndPoint, or the sort and proximity filters work with stale boxes.
     /// </summary>
-    public void A()
+    public void UpdateBounds()
     {
       if ((int)this.EdgeDirection == GD.A(24092))
       {
@@ -142,7 +142,7 @@ namespace A
     /// Orders edges by lower X, then upper X, then lower Y, then upper Y, so the sweep in NB can
     /// stop its inner scan once edges no longer overlap in X.
     /// </summary>
-    public static int A(LB first, LB second)
+    public static int CompareByExtent(OffsetEdge first, OffsetEdge second)
     {
       double firstStartX = first.StartPoint.X;
       double firstEndX = first.EndPoint.X;
@@ -176,13 +176,13 @@ namespace A
       return result;
     }
 
-    public static int B(LB first, LB second)
+    public static int CompareByMinX(OffsetEdge first, OffsetEdge second)
     {
       double a = first.MinX;
       return a.CompareTo(second.MinX);
     }
 
-    public static int C(LB first, LB second)
+    public static int CompareByMinY(OffsetEdge first, OffsetEdge second)
     {
       double a = first.MinY;
       return a.CompareTo(second.MinY);
@@ -192,9 +192,9 @@ namespace A
     /// Copies the points, direction, loop and next edge, so sorting the copies leaves the loop's
     /// own edge order untouched.
     /// </summary>
-    internal LB gjl()
+    internal OffsetEdge Copy()
     {
-      LB copy = new LB();
+      OffsetEdge copy = new OffsetEdge();
       copy.StartPoint = this.StartPoint.Copy();
       copy.EndPoint = this.EndPoint.Copy();
       copy.EdgeDirection = this.EdgeDirection;
