@@ -52,19 +52,19 @@ namespace A
     {
       distance = Math.Abs(distance) * GD.gik(24348);
       double squaredDistance = distance * distance;
-      List<RB> rectPolyBulgeEdges = new List<RB>();
+      List<OutlineSegment> rectPolyBulgeEdges = new List<OutlineSegment>();
       OB.A(bulges, rectPolyBulgeEdges);
-      List<RB> sortedByY = new List<RB>(rectPolyBulgeEdges);
+      List<OutlineSegment> sortedByY = new List<OutlineSegment>(rectPolyBulgeEdges);
       int edgeCount = edges.Count;
       int segmentCount = rectPolyBulgeEdges.Count;
       // Returns early when either list is empty: with no segments no edge can come too close,
       // and the first element reads below need segments to be present.
       if (edgeCount == 0 || segmentCount == 0)
         return;
-      rectPolyBulgeEdges.Sort(new Comparison<RB>(RB.A));
-      sortedByY.Sort(new Comparison<RB>(RB.B));
+      rectPolyBulgeEdges.Sort(new Comparison<OutlineSegment>(OutlineSegment.CompareByXMin));
+      sortedByY.Sort(new Comparison<OutlineSegment>(OutlineSegment.CompareByYMin));
       OffsetEdge lb;
-      RB lrb;
+      OutlineSegment lrb;
       double firstX = rectPolyBulgeEdges[GD.A(24356)].XMin;
       double firstY = sortedByY[GD.A(24360)].YMin;
       for (int offIndex = GD.A(24364); offIndex < edgeCount; offIndex += GD.A(24392))
@@ -133,7 +133,7 @@ namespace A
     /// Splits each polyline into consecutive segments, and adds a closing segment from the last
     /// vertex back to the first when the polyline is closed.
     /// </summary>
-    private static void A(List<HatchPolyline> bulges, List<RB> segments)
+    private static void A(List<HatchPolyline> bulges, List<OutlineSegment> segments)
     {
       HatchPolyline mjb;
       List<HatchPoint> vertexesStartPoints1;
@@ -150,11 +150,11 @@ namespace A
           for (int index2 = GD.A(24408); index2 < pointCount; index2 += GD.A(24412))
           {
             hatchPoint2 = vertexesStartPoints1[index2];
-            segments.Add(new RB(hatchPoint1, hatchPoint2));
+            segments.Add(new OutlineSegment(hatchPoint1, hatchPoint2));
             hatchPoint1 = hatchPoint2;
           }
           if (mjb.Closed)
-            segments.Add(new RB(hatchPoint2, vertexesStartPoints1[GD.A(24416)]));
+            segments.Add(new OutlineSegment(hatchPoint2, vertexesStartPoints1[GD.A(24416)]));
         }
       }
     }

@@ -12,7 +12,7 @@ namespace A
         /// contains it. Only a larger area can contain a smaller one. The winding flag alternates
         /// at each level, so holes and outer shapes alternate in point order.
         /// </summary>
-        private static bool A(TB outer, TB inner, bool reverseIfClockwise)
+        private static bool A(ContainmentNode outer, ContainmentNode inner, bool reverseIfClockwise)
         {
             if (outer.OuterPolyArea > inner.OuterPolyArea)
             {
@@ -409,9 +409,9 @@ namespace A
         /// <summary>
         /// Reports whether existing already holds a part with the same points in the same order.
         /// </summary>
-        private static bool A(UB candidate, System.Collections.Generic.List<UB> existing)
+        private static bool A(SplitPart candidate, System.Collections.Generic.List<SplitPart> existing)
         {
-            UB other;
+            SplitPart other;
             int count = existing.Count;
             int pointCount = candidate.Points.Count;
             bool duplicate = false;
@@ -444,10 +444,10 @@ namespace A
         /// reverse is taken, with wraparound. The walk turns the same way at every junction. For
         /// example, with 3 matches and the reverse at index 0, the position is (-1 + 3) % 3 = 2.
         /// </summary>
-        private static void A(System.Collections.Generic.List<UB> parts, System.Collections.Generic.List<HatchPolyline> polygons, bool largestOnly)
+        private static void A(System.Collections.Generic.List<SplitPart> parts, System.Collections.Generic.List<HatchPolyline> polygons, bool largestOnly)
         {
-            UB start, next, current, candidate;
-            System.Collections.Generic.List<UB> matches = new List<UB>();
+            SplitPart start, next, current, candidate;
+            System.Collections.Generic.List<SplitPart> matches = new List<SplitPart>();
             System.Collections.Generic.List<HatchPolyline> results = new List<HatchPolyline>();
             int count, index;
             for (count = parts.Count, index = 0; index < count; ++index)
@@ -464,7 +464,7 @@ namespace A
                             if (current.Points[(current.Points.Count - 1)].X == candidate.Twin.Points[(candidate.Twin.Points.Count - 1)].X && current.Points[(current.Points.Count - 1)].Y == candidate.Twin.Points[(candidate.Twin.Points.Count - 1)].Y)
                                 matches.Add(candidate);
                         }
-                        matches.Sort(UB.A);
+                        matches.Sort(SplitPart.CompareByAngle);
                         int position = matches.IndexOf(current.Twin) - 1;
                         position = (position + matches.Count) % matches.Count;
                         next = matches[position];
@@ -495,7 +495,7 @@ namespace A
         /// Lists the polygon's segments with their start index, adding the closing segment only
         /// when the polygon's flag allows, then sorts them.
         /// </summary>
-        private static void A(HatchPolyline polygon, System.Collections.Generic.List<PB> segments)
+        private static void A(HatchPolyline polygon, System.Collections.Generic.List<PolygonSegment> segments)
         {
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             int last = points.Count - 1;
@@ -505,16 +505,16 @@ namespace A
             for (int i = 0; i < last; ++i)
             {
                 end = points[(i + 1)];
-                segments.Add(new PB(start, end, i));
+                segments.Add(new PolygonSegment(start, end, i));
                 start = end;
             }
             if (polygon.Closed && last != 0)
             {
                 start = points[last];
                 end = points[0];
-                segments.Add(new PB(start, end, last));
+                segments.Add(new PolygonSegment(start, end, last));
             }
-            segments.Sort(PB.A);
+            segments.Sort(PolygonSegment.CompareByMinX);
         }
 
         /// <summary>
@@ -545,12 +545,12 @@ namespace A
         /// Joins the points of each part in the loop, skipping each part's last point because it
         /// repeats the next part's first point.
         /// </summary>
-        private static void A(System.Collections.Generic.List<HatchPolyline> polygons, UB start)
+        private static void A(System.Collections.Generic.List<HatchPolyline> polygons, SplitPart start)
         {
             HatchPolyline polygon = new HatchPolyline();
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> partPoints;
-            UB part = start;
+            SplitPart part = start;
             do
             {
                 partPoints = part.Points;
@@ -595,10 +595,10 @@ namespace A
         {
             bool intersected = false;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
-            PB first, second;
+            PolygonSegment first, second;
             SegmentRelation relation;
-            System.Collections.Generic.List<PB> segments = new List<PB>();
-            System.Collections.Generic.List<QB> splits = new List<QB>();
+            System.Collections.Generic.List<PolygonSegment> segments = new List<PolygonSegment>();
+            System.Collections.Generic.List<SplitPoint> splits = new List<SplitPoint>();
             SB.A(polygon, segments);
             for (int i = 0; i < segments.Count; ++i)
             {
@@ -622,8 +622,8 @@ namespace A
                     relation = SegmentClassifier.Classify(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
                     if (relation == SegmentRelation.Crossing)
                     {
-                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
-                        splits.Add(new QB(x, y, (second.StartIndex + 1), second));
+                        splits.Add(new SplitPoint(x, y, (first.StartIndex + 1), first));
+                        splits.Add(new SplitPoint(x, y, (second.StartIndex + 1), second));
                         if (!intersected) intersected = true;
                     }
                     else if (relation == SegmentRelation.Collinear)
@@ -640,29 +640,29 @@ namespace A
                         double secondEndPosition = secondEndX * cos + secondEndY * sin;
                         if ((firstStartPosition - secondStartPosition) * (firstStartPosition - secondEndPosition) < 0)
                         {
-                            splits.Add(new QB(firstStartX, firstStartY, (second.StartIndex + 1), second));
-                            splits.Add(new QB(firstStartX, firstStartY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(firstStartX, firstStartY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(firstStartX, firstStartY, (first.StartIndex + 1), first));
                         }
                         if ((firstEndPosition - secondStartPosition) * (firstEndPosition - secondEndPosition) < 0)
                         {
-                            splits.Add(new QB(firstEndX, firstEndY, (second.StartIndex + 1), second));
-                            splits.Add(new QB(firstEndX, firstEndY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(firstEndX, firstEndY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(firstEndX, firstEndY, (first.StartIndex + 1), first));
                         }
                         if ((secondStartPosition - firstStartPosition) * (secondStartPosition - firstEndPosition) < 0)
                         {
-                            splits.Add(new QB(secondStartX, secondStartY, (first.StartIndex + 1), first));
-                            splits.Add(new QB(secondStartX, secondStartY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(secondStartX, secondStartY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(secondStartX, secondStartY, (second.StartIndex + 1), second));
                         }
                         if ((secondEndPosition - firstStartPosition) * (secondEndPosition - firstEndPosition) < 0)
                         {
-                            splits.Add(new QB(secondEndX, secondEndY, (first.StartIndex + 1), first));
-                            splits.Add(new QB(secondEndX, secondEndY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(secondEndX, secondEndY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(secondEndX, secondEndY, (second.StartIndex + 1), second));
                         }
                     }
                     else if (relation == SegmentRelation.SecondStartInside)
-                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
+                        splits.Add(new SplitPoint(x, y, (first.StartIndex + 1), first));
                     else if (relation == SegmentRelation.SecondEndInside)
-                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
+                        splits.Add(new SplitPoint(x, y, (first.StartIndex + 1), first));
                     else if (relation == SegmentRelation.SharedEnd)
                     {
                         // A touch between segments that are not two apart is recorded by index
@@ -673,8 +673,8 @@ namespace A
                             {
                                 if (first.StartIndex != 0)
                                 {
-                                    splits.Add(new QB((first.StartIndex + 1), first));
-                                    splits.Add(new QB((second.StartIndex + 1), second));
+                                    splits.Add(new SplitPoint((first.StartIndex + 1), first));
+                                    splits.Add(new SplitPoint((second.StartIndex + 1), second));
                                 }
                             }
                         }
@@ -685,14 +685,14 @@ namespace A
             int splitCount = splits.Count;
             if (splitCount > 1)
             {
-                splits.Sort(QB.A);
-                System.Collections.Generic.List<UB> parts = new List<UB>();
+                splits.Sort(SplitPoint.CompareAlongEdges);
+                System.Collections.Generic.List<SplitPart> parts = new List<SplitPart>();
                 int inserted = 0;
                 int partStart = 0;
                 int nextStart;
                 for (int i = 0; i < splitCount; ++i)
                 {
-                    QB split = splits[i];
+                    SplitPoint split = splits[i];
                     int partEnd;
                     // When the split already lies on a vertex, no point is inserted and the next
                     // part starts at that vertex.
@@ -713,20 +713,20 @@ namespace A
 
                     if (partEnd - partStart >= 2)
                     {
-                        UB part = new UB();
-                        part.A(points, partStart, (partEnd - partStart));
-                        var forwardValue = part.gjm();
-                        var backwardValue = part.B();
+                        SplitPart part = new SplitPart();
+                        part.AddPoints(points, partStart, (partEnd - partStart));
+                        var forwardAngle = part.StartAngle();
+                        var backwardAngle = part.ReversedStartAngle();
 
                         if (!SB.A(part, parts))
                         {
-                            UB reversed = new UB();
+                            SplitPart reversed = new SplitPart();
                             reversed.Points.AddRange(part.Points);
                             reversed.Points.Reverse();
                             part.Twin = reversed;
                             reversed.Twin = part;
-                            part.Angle = forwardValue;
-                            reversed.Angle = backwardValue;
+                            part.Angle = forwardAngle;
+                            reversed.Angle = backwardAngle;
                             parts.Add(part);
                             parts.Add(reversed);
                         }
@@ -735,25 +735,25 @@ namespace A
                 }
 
                 // The last part runs from the last split back to point 0, which closes the ring.
-                UB closing = new UB();
+                SplitPart closing = new SplitPart();
                 var pointCount = points.Count;
                 for (int i = partStart; i < pointCount; ++i)
                 {
                     closing.Points.Add(points[i]);
                 }
                 closing.Points.Add(points[0]);
-                var closingForwardValue = closing.gjm();
-                var closingBackwardValue = closing.B();
+                var closingForwardAngle = closing.StartAngle();
+                var closingBackwardAngle = closing.ReversedStartAngle();
 
                 if (!SB.A(closing, parts))
                 {
-                    UB reversed = new UB();
+                    SplitPart reversed = new SplitPart();
                     reversed.Points.AddRange(closing.Points);
                     reversed.Points.Reverse();
                     closing.Twin = reversed;
                     reversed.Twin = closing;
-                    closing.Angle = closingForwardValue;
-                    reversed.Angle = closingBackwardValue;
+                    closing.Angle = closingForwardAngle;
+                    reversed.Angle = closingBackwardAngle;
                     parts.Add(closing);
                     parts.Add(reversed);
                 }
@@ -801,21 +801,21 @@ namespace A
             HatchPolyline polygon;
             double area;
             int i;
-            System.Collections.Generic.List<TB> nodes = new List<TB>();
-            TB root = new TB(null, 3E-08, false);
+            System.Collections.Generic.List<ContainmentNode> nodes = new List<ContainmentNode>();
+            ContainmentNode root = new ContainmentNode(null, 3E-08, false);
 
             for (i = 0; i < count; ++i)
             {
                 polygon = polygons[i];
                 area = polygon.SignedArea();
-                nodes.Add(new TB(polygon, Math.Abs(area), area > 0));
+                nodes.Add(new ContainmentNode(polygon, Math.Abs(area), area > 0));
             }
             var nodeCount = nodes.Count;
-            nodes.Sort(TB.A);
+            nodes.Sort(ContainmentNode.CompareByAreaDescending);
             root.OuterPolyline = null;
             for (int j = 0; j < nodeCount; ++j)
             {
-                TB node = nodes[j];
+                ContainmentNode node = nodes[j];
                 bool nested = false;
                 var topLevel = root.InnerPolyNodeList;
                 for (int k = 0; k < topLevel.Count; ++k)

@@ -6,22 +6,22 @@ namespace A
     /// A containment tree node that holds a polyline, its area and orientation, and its directly
     /// nested child nodes.
     /// </summary>
-    internal class TB
+    internal class ContainmentNode
     {
-        private System.Collections.Generic.List<TB> innerNodes;
+        private System.Collections.Generic.List<ContainmentNode> innerNodes;
         private HatchPolyline outerPolyline;
         private bool clockwise;
         private double outerArea;
 
-        public TB(HatchPolyline polyline, double area, bool isClockwise)
+        public ContainmentNode(HatchPolyline polyline, double area, bool isClockwise)
         {
             this.OuterPolyline = polyline;
             this.OuterPolyArea = area;
             this.ClockwisePolygon = isClockwise;
-            this.InnerPolyNodeList = new System.Collections.Generic.List<TB>();
+            this.InnerPolyNodeList = new System.Collections.Generic.List<ContainmentNode>();
         }
 
-        public System.Collections.Generic.List<TB> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
+        public System.Collections.Generic.List<ContainmentNode> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
 
         public HatchPolyline OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
 
@@ -33,7 +33,7 @@ namespace A
         /// Compares nodes by area with the arguments swapped, so sorting puts the largest area
         /// first.
         /// </summary>
-        public static int A(TB first, TB second)
+        public static int CompareByAreaDescending(ContainmentNode first, ContainmentNode second)
         {
             var value = second.OuterPolyArea;
             return value.CompareTo(first.OuterPolyArea);

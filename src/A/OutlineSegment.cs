@@ -6,7 +6,7 @@ namespace A
   /// Segment of an existing outline with an ordered bounding box, used for the proximity scan in
   /// OB.
   /// </summary>
-  internal class RB
+  internal class OutlineSegment
   {
     private HatchPoint startPoint;
     private HatchPoint endPoint;
@@ -15,7 +15,7 @@ namespace A
     private double yMin;
     private double yMax;
 
-    public RB(HatchPoint start, HatchPoint end)
+    public OutlineSegment(HatchPoint start, HatchPoint end)
     {
       this.StartPoint = start;
       this.EndPoint = end;
@@ -80,7 +80,7 @@ namespace A
     /// <summary>
     /// Sorts by XMin, which lets the X sweep in OB stop at the first segment beyond the right edge.
     /// </summary>
-    public static int A(RB first, RB second)
+    public static int CompareByXMin(OutlineSegment first, OutlineSegment second)
     {
       double a = first.XMin;
       return a.CompareTo(second.XMin);
@@ -89,7 +89,7 @@ namespace A
     /// <summary>
     /// Sorts by YMin for the Y sweep.
     /// </summary>
-    public static int B(RB first, RB second)
+    public static int CompareByYMin(OutlineSegment first, OutlineSegment second)
     {
       double a = first.YMin;
       return a.CompareTo(second.YMin);

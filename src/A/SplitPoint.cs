@@ -5,15 +5,15 @@ namespace A
   /// <summary>
   /// Point on a polygon edge together with the index of that edge.
   /// </summary>
-  internal class QB
+  internal class SplitPoint
   {
     private int index;
-    private PB polyEdge;
+    private PolygonSegment polyEdge;
     private double x;
     private double y;
     private bool isExists;
 
-    public QB(double xValue, double yValue, int edgeIndex, PB edge)
+    public SplitPoint(double xValue, double yValue, int edgeIndex, PolygonSegment edge)
     {
       this.X = xValue;
       this.Y = yValue;
@@ -22,7 +22,7 @@ namespace A
       this.IsExists = GD.A(24480) != 0;
     }
 
-    public QB(int edgeIndex, PB edge)
+    public SplitPoint(int edgeIndex, PolygonSegment edge)
     {
       this.X = GD.gik(24484);
       this.Y = GD.gik(24492);
@@ -37,7 +37,7 @@ namespace A
       set => this.index = value;
     }
 
-    public PB PolyEdge
+    public PolygonSegment PolyEdge
     {
       get => this.polyEdge;
       set => this.polyEdge = value;
@@ -63,16 +63,16 @@ namespace A
 
     /// <summary>
     /// Orders points by edge index and then along the edge's direction. Near-vertical edges compare
-    /// by the value read through CHD, and descending edges reverse the order.
+    /// by the Y coordinates of points, and descending edges reverse the order.
     /// </summary>
-    public static int A(QB first, QB second)
+    public static int CompareAlongEdges(SplitPoint first, SplitPoint second)
     {
       double tolerance = GD.gik(24472);
       int firstIndex = first.Index;
       int result = firstIndex.CompareTo(second.Index);
       if (result == 0)
       {
-        PB edge = first.PolyEdge;
+        PolygonSegment edge = first.PolyEdge;
         double value;
         // Edges whose X values match within the tolerance count as vertical, so position along
         // them is taken from the other coordinate.

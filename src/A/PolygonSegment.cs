@@ -6,14 +6,14 @@ namespace A
   /// <summary>
   /// Polygon edge with its lower X cached at construction, used as the sort key.
   /// </summary>
-  internal class PB
+  internal class PolygonSegment
   {
     private int startIndex;
     private HatchPoint startPoint;
     private HatchPoint endPoint;
     private double minX;
 
-    public PB(HatchPoint start, HatchPoint end, int index)
+    public PolygonSegment(HatchPoint start, HatchPoint end, int index)
     {
       this.StartPoint = start;
       this.EndPoint = end;
@@ -41,6 +41,6 @@ namespace A
       set => this.endPoint = value;
     }
 
-    public static int A(PB first, PB second) => first.minX.CompareTo(second.minX);
+    public static int CompareByMinX(PolygonSegment first, PolygonSegment second) => first.minX.CompareTo(second.minX);
   }
 }
