@@ -16,10 +16,10 @@ namespace A
     /// points; loops whose area is at or below distance squared are dropped. For example, distance
     /// 2 needs area above 4.
     /// </summary>
-    private static void A(List<NB> loops, List<HatchPolyline> results, double distance)
+    private static void A(List<OffsetLoop> loops, List<HatchPolyline> results, double distance)
     {
       int loopCount = loops.Count;
-      NB loop;
+      OffsetLoop loop;
       HatchPolyline mjb;
       List<HatchPoint> vertexesStartPoints;
       double minArea = distance * distance;
@@ -232,7 +232,7 @@ namespace A
     /// Follows NextEdge from each edge that has no loop yet and collects a loop; a chain that
     /// breaks on a null link still becomes a loop with the edges reached.
     /// </summary>
-    private static void A(List<OffsetEdge> edges, List<NB> loops)
+    private static void A(List<OffsetEdge> edges, List<OffsetLoop> loops)
     {
       int count = edges.Count;
       for (int index = GD.A(24464); index < count; index += GD.A(24468))
@@ -240,7 +240,7 @@ namespace A
         OffsetEdge lb = edges[index];
         if (lb.Loop == null)
         {
-          NB sp = new NB();
+          OffsetLoop sp = new OffsetLoop();
           List<OffsetEdge> offsetEdges = sp.OffsetEdges;
           OffsetEdge nextEdge = lb;
           do
@@ -264,7 +264,7 @@ namespace A
     public static List<HatchPolyline> A(List<HatchPolyline> results, List<HatchPolyline> source, List<HatchPolyline> existingBulges, double distance)
     {
       List<OffsetEdge> edgesList = new List<OffsetEdge>();
-      List<NB> loopsList = new List<NB>();
+      List<OffsetLoop> loopsList = new List<OffsetLoop>();
       SB.A(source, edgesList);
       OB.A(edgesList, loopsList);
       OB.A(edgesList, existingBulges, distance);

@@ -11,7 +11,7 @@ namespace A
   {
     private HatchPoint startPoint;
     private HatchPoint endPoint;
-    private NB loop;
+    private OffsetLoop loop;
     private OffsetEdge nextEdge;
     private EdgeDirection edgeDirection;
     private double minX;
@@ -68,7 +68,7 @@ namespace A
       set => this.endPoint = value;
     }
 
-    public NB Loop
+    public OffsetLoop Loop
     {
       get => this.loop;
       set => this.loop = value;
@@ -139,7 +139,7 @@ namespace A
     }
 
     /// <summary>
-    /// Orders edges by lower X, then upper X, then lower Y, then upper Y, so the sweep in NB can
+    /// Orders edges by lower X, then upper X, then lower Y, then upper Y, so the sweep in OffsetLoop can
     /// stop its inner scan once edges no longer overlap in X.
     /// </summary>
     public static int CompareByExtent(OffsetEdge first, OffsetEdge second)

@@ -173,7 +173,7 @@ namespace A
             OffsetEdge first, edge;
             HatchPolyline polygon;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points;
-            NB marker = new NB();
+            OffsetLoop marker = new OffsetLoop();
             for (int i = 0; i < count; ++i)
             {
                 first = edges[i];
