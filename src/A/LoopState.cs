@@ -1,7 +1,7 @@
 namespace A
 {
   /// <summary>
-  /// State of an OffsetLoop loop; the default state is a loop that has not been rejected.
+  /// State of OffsetLoop; the default state is a loop that has not been rejected.
   /// </summary>
   internal enum LoopState
   {
