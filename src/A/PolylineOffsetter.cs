@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace A
 {
-  internal class MB
+  internal class PolylineOffsetter
   {
-    public MB()
+    public PolylineOffsetter()
       : base()
     {
     }
@@ -14,7 +14,7 @@ namespace A
     /// Offsets an open source, or passes a closed one through unsplit; the starting index then
     /// depends on which branch ran.
     /// </summary>
-    private static void A(HatchPolyline source, List<HatchPolyline> results, bool skipReverse, double offset)
+    private static void SplitIntoPieces(HatchPolyline source, List<HatchPolyline> results, bool skipReverse, double offset)
     {
       HatchPolyline bulge;
       int startIndex = GD.A(24100);
@@ -40,42 +40,42 @@ namespace A
       }
     }
 
-    private static void A(double offset, List<HatchPolyline> results, HatchPolyline source, bool skipSplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle)
+    private static void OffsetPieces(double offset, List<HatchPolyline> results, HatchPolyline source, bool skipSplit, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle)
     {
-      List<HatchPolyline> resultantOffsetBulges1 = new List<HatchPolyline>();
-      List<HatchPolyline> resultantOffsetBulges2 = new List<HatchPolyline>();
+      List<HatchPolyline> pieces = new List<HatchPolyline>();
+      List<HatchPolyline> offsetPieces = new List<HatchPolyline>();
       HatchPolyline offsetBulge;
       HatchPolyline candidate;
       // The flag is set when the signed area and the offset have opposite signs; it is passed to
       // the split and offset steps and chooses the area test below.
-      bool flag = source.SignedArea() * offset < GD.gik(24124);
+      bool growing = source.SignedArea() * offset < GD.gik(24124);
       source.RemoveRepeatedPoints(offset);
       if (!skipSplit)
-        SB.A(source, resultantOffsetBulges1, flag, offset);
+        SB.A(source, pieces, growing, offset);
       else
-        resultantOffsetBulges1.Add(source);
-      int count = resultantOffsetBulges1.Count;
+        pieces.Add(source);
+      int count = pieces.Count;
       for (int i = GD.A(24132); i < count; i += GD.A(24164))
       {
-        HatchPolyline piece = resultantOffsetBulges1[i];
+        HatchPolyline piece = pieces[i];
         double pieceArea = piece.SignedArea();
         // Pieces with exactly the threshold area are skipped and never offset.
         if (pieceArea != GD.gik(24136))
         {
-          resultantOffsetBulges2.Clear();
+          offsetPieces.Clear();
           offsetBulge = new HatchPolyline();
-          piece.OffsetInto(offsetBulge, offset, flag, cornerStyle);
+          piece.OffsetInto(offsetBulge, offset, growing, cornerStyle);
           offsetBulge.RemoveRepeatedPoints(offset);
-          SB.A(offsetBulge, resultantOffsetBulges2, flag, offset);
-          for (int index = GD.A(24144); index < resultantOffsetBulges2.Count; index += GD.A(24160))
+          SB.A(offsetBulge, offsetPieces, growing, offset);
+          for (int index = GD.A(24144); index < offsetPieces.Count; index += GD.A(24160))
           {
-            candidate = resultantOffsetBulges2[index];
+            candidate = offsetPieces[index];
             if (candidate.Points.Count > GD.A(24148))
             {
               double candidateArea = candidate.SignedArea();
               // Candidates are kept only if their absolute area moves the right way against the
               // piece: larger when the flag is set, smaller otherwise.
-              if ((flag && Math.Abs(candidateArea) > Math.Abs(pieceArea)) || (!flag && Math.Abs(candidateArea) < Math.Abs(pieceArea)))
+              if ((growing && Math.Abs(candidateArea) > Math.Abs(pieceArea)) || (!growing && Math.Abs(candidateArea) < Math.Abs(pieceArea)))
               {
                 // A negative product means the candidate's area sign differs from the piece's, so
                 // its vertex list is passed to PFD.
@@ -93,17 +93,17 @@ namespace A
     /// The source's closed state is changed for the offset run and put back afterwards, so the
     /// caller's polyline keeps its closed state.
     /// </summary>
-    public static void B(double offset, HatchPolyline source, List<HatchPolyline> results, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool skipReverse)
+    public static void Offset(double offset, HatchPolyline source, List<HatchPolyline> results, Ixtador.Framework.Hatch.HatchCornerStyle cornerStyle, bool skipReverse)
     {
       List<HatchPolyline> resultantOffsetBulges = new List<HatchPolyline>();
       HatchPolyline bulge;
       bool wasClosed = source.Closed;
       source.Closed = GD.A(24168) != 0;
-      MB.A(source, resultantOffsetBulges, skipReverse, offset);
+      PolylineOffsetter.SplitIntoPieces(source, resultantOffsetBulges, skipReverse, offset);
       for (int count = resultantOffsetBulges.Count, index = GD.A(24172); index < count; index += GD.A(24180))
       {
         bulge = resultantOffsetBulges[index];
-        MB.A(offset, results, bulge, GD.A(24176) != 0, cornerStyle);
+        PolylineOffsetter.OffsetPieces(offset, results, bulge, GD.A(24176) != 0, cornerStyle);
       }
       source.Closed = wasClosed;
     }
