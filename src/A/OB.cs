@@ -4,9 +4,9 @@ using Ixtador.Framework.Hatching;
 
 namespace A
 {
-  internal class OB
+  internal class OffsetLoopFilter
   {
-    public OB()
+    public OffsetLoopFilter()
       : base()
     {
     }
@@ -16,29 +16,29 @@ namespace A
     /// points; loops whose area is at or below distance squared are dropped. For example, distance
     /// 2 needs area above 4.
     /// </summary>
-    private static void A(List<OffsetLoop> loops, List<HatchPolyline> results, double distance)
+    private static void CollectKeptLoops(List<OffsetLoop> loops, List<HatchPolyline> results, double distance)
     {
       int loopCount = loops.Count;
       OffsetLoop loop;
-      HatchPolyline mjb;
-      List<HatchPoint> vertexesStartPoints;
+      HatchPolyline polyline;
+      List<HatchPoint> points;
       double minArea = distance * distance;
-      for (int index1 = GD.A(24324); index1 < loopCount; index1 += GD.A(24344))
+      for (int loopIndex = GD.A(24324); loopIndex < loopCount; loopIndex += GD.A(24344))
       {
-        loop = loops[index1];
+        loop = loops[loopIndex];
         if (loop.LoopState == default(LoopState))
         {
-          mjb = new HatchPolyline();
-          mjb.Closed = GD.A(24328) != 0;
-          vertexesStartPoints = mjb.Points;
+          polyline = new HatchPolyline();
+          polyline.Closed = GD.A(24328) != 0;
+          points = polyline.Points;
           List<OffsetEdge> offsetEdges = loop.OffsetEdges;
           int count = offsetEdges.Count;
-          for (int index2 = GD.A(24332); index2 < count; index2 += GD.A(24336))
-            vertexesStartPoints.Add(offsetEdges[index2].StartPoint.Copy());
-          if (Math.Abs(mjb.SignedArea()) > minArea)
+          for (int edgeIndex = GD.A(24332); edgeIndex < count; edgeIndex += GD.A(24336))
+            points.Add(offsetEdges[edgeIndex].StartPoint.Copy());
+          if (Math.Abs(polyline.SignedArea()) > minArea)
           {
-            mjb.Simple = GD.A(24340) != 0;
-            results.Add(mjb);
+            polyline.Simple = GD.A(24340) != 0;
+            results.Add(polyline);
           }
         }
       }
@@ -48,56 +48,56 @@ namespace A
     /// Rejects offset edges that come within the scaled distance of any segment of the existing
     /// outlines.
     /// </summary>
-    private static void A(List<OffsetEdge> edges, List<HatchPolyline> bulges, double distance)
+    private static void RejectLoopsNearOutlines(List<OffsetEdge> edges, List<HatchPolyline> bulges, double distance)
     {
       distance = Math.Abs(distance) * GD.gik(24348);
       double squaredDistance = distance * distance;
-      List<OutlineSegment> rectPolyBulgeEdges = new List<OutlineSegment>();
-      OB.A(bulges, rectPolyBulgeEdges);
-      List<OutlineSegment> sortedByY = new List<OutlineSegment>(rectPolyBulgeEdges);
+      List<OutlineSegment> sortedByX = new List<OutlineSegment>();
+      OffsetLoopFilter.CollectSegments(bulges, sortedByX);
+      List<OutlineSegment> sortedByY = new List<OutlineSegment>(sortedByX);
       int edgeCount = edges.Count;
-      int segmentCount = rectPolyBulgeEdges.Count;
+      int segmentCount = sortedByX.Count;
       // Returns early when either list is empty: with no segments no edge can come too close,
       // and the first element reads below need segments to be present.
       if (edgeCount == 0 || segmentCount == 0)
         return;
-      rectPolyBulgeEdges.Sort(new Comparison<OutlineSegment>(OutlineSegment.CompareByXMin));
+      sortedByX.Sort(new Comparison<OutlineSegment>(OutlineSegment.CompareByXMin));
       sortedByY.Sort(new Comparison<OutlineSegment>(OutlineSegment.CompareByYMin));
-      OffsetEdge lb;
-      OutlineSegment lrb;
-      double firstX = rectPolyBulgeEdges[GD.A(24356)].XMin;
+      OffsetEdge edge;
+      OutlineSegment segment;
+      double firstX = sortedByX[GD.A(24356)].XMin;
       double firstY = sortedByY[GD.A(24360)].YMin;
-      for (int offIndex = GD.A(24364); offIndex < edgeCount; offIndex += GD.A(24392))
+      for (int edgeIndex = GD.A(24364); edgeIndex < edgeCount; edgeIndex += GD.A(24392))
       {
-        lb = edges[offIndex];
-        if (lb.Loop.LoopState == default(LoopState))
+        edge = edges[edgeIndex];
+        if (edge.Loop.LoopState == default(LoopState))
         {
-          double low = lb.MinY - distance;
-          double high = lb.MaxY + distance;
-          double left = lb.MinX - distance;
-          double right = lb.MaxX + distance;
+          double low = edge.MinY - distance;
+          double high = edge.MaxY + distance;
+          double left = edge.MinX - distance;
+          double right = edge.MaxX + distance;
           // Picks whichever sorted list gives the shorter scan, by X or by Y, based on how far the
           // padded box lies from the first segment.
           if (left - firstX < low - firstY)
           {
             for (int index = GD.A(24368); index < segmentCount; index += GD.A(24376))
             {
-              lrb = rectPolyBulgeEdges[index];
-              if (lrb.XMax > left)
+              segment = sortedByX[index];
+              if (segment.XMax > left)
               {
                 // Segments are sorted by lower X, so once one starts beyond the right edge no
                 // later segment can overlap.
-                if (!(right > lrb.XMin))
+                if (!(right > segment.XMin))
                   break;
-                if (lrb.YMin < high)
+                if (segment.YMin < high)
                 {
-                  if (lrb.YMax > low)
+                  if (segment.YMax > low)
                   {
-                    if (OB.A(lb.StartPoint.X, lb.StartPoint.Y, lb.EndPoint.X, lb.EndPoint.Y, lrb.StartPoint.X, lrb.StartPoint.Y, lrb.EndPoint.X, lrb.EndPoint.Y, distance, squaredDistance))
+                    if (OffsetLoopFilter.SegmentsClose(edge.StartPoint.X, edge.StartPoint.Y, edge.EndPoint.X, edge.EndPoint.Y, segment.StartPoint.X, segment.StartPoint.Y, segment.EndPoint.X, segment.EndPoint.Y, distance, squaredDistance))
                     {
                       // One close segment is enough to reject the whole loop, so the scan stops
                       // there.
-                      lb.Loop.LoopState = (LoopState)GD.A(24372);
+                      edge.Loop.LoopState = (LoopState)GD.A(24372);
                       break;
                     }
                   }
@@ -109,16 +109,16 @@ namespace A
           {
             for (int index = GD.A(24380); index < segmentCount; index += GD.A(24388))
             {
-              lrb = sortedByY[index];
-              if (lrb.YMax > low)
+              segment = sortedByY[index];
+              if (segment.YMax > low)
               {
-                if (!(high > lrb.YMin))
+                if (!(high > segment.YMin))
                   break;
-                if (!(lrb.XMin >= right) && !(lrb.XMax <= left))
+                if (!(segment.XMin >= right) && !(segment.XMax <= left))
                 {
-                  if (OB.A(lb.StartPoint.X, lb.StartPoint.Y, lb.EndPoint.X, lb.EndPoint.Y, lrb.StartPoint.X, lrb.StartPoint.Y, lrb.EndPoint.X, lrb.EndPoint.Y, distance, squaredDistance))
+                  if (OffsetLoopFilter.SegmentsClose(edge.StartPoint.X, edge.StartPoint.Y, edge.EndPoint.X, edge.EndPoint.Y, segment.StartPoint.X, segment.StartPoint.Y, segment.EndPoint.X, segment.EndPoint.Y, distance, squaredDistance))
                   {
-                    lb.Loop.LoopState = (LoopState)GD.A(24384);
+                    edge.Loop.LoopState = (LoopState)GD.A(24384);
                     break;
                   }
                 }
@@ -133,28 +133,28 @@ namespace A
     /// Splits each polyline into consecutive segments, and adds a closing segment from the last
     /// vertex back to the first when the polyline is closed.
     /// </summary>
-    private static void A(List<HatchPolyline> bulges, List<OutlineSegment> segments)
+    private static void CollectSegments(List<HatchPolyline> bulges, List<OutlineSegment> segments)
     {
-      HatchPolyline mjb;
-      List<HatchPoint> vertexesStartPoints1;
-      HatchPoint hatchPoint1;
-      HatchPoint hatchPoint2 = null;
-      for (int count = bulges.Count, index1 = GD.A(24396); index1 < count; index1 += GD.A(24420))
+      HatchPolyline polyline;
+      List<HatchPoint> points;
+      HatchPoint previous;
+      HatchPoint current = null;
+      for (int count = bulges.Count, polylineIndex = GD.A(24396); polylineIndex < count; polylineIndex += GD.A(24420))
       {
-        mjb = bulges[index1];
-        vertexesStartPoints1 = mjb.Points;
-        int pointCount = vertexesStartPoints1.Count;
+        polyline = bulges[polylineIndex];
+        points = polyline.Points;
+        int pointCount = points.Count;
         if (pointCount > GD.A(24400))
         {
-          hatchPoint1 = vertexesStartPoints1[GD.A(24404)];
-          for (int index2 = GD.A(24408); index2 < pointCount; index2 += GD.A(24412))
+          previous = points[GD.A(24404)];
+          for (int pointIndex = GD.A(24408); pointIndex < pointCount; pointIndex += GD.A(24412))
           {
-            hatchPoint2 = vertexesStartPoints1[index2];
-            segments.Add(new OutlineSegment(hatchPoint1, hatchPoint2));
-            hatchPoint1 = hatchPoint2;
+            current = points[pointIndex];
+            segments.Add(new OutlineSegment(previous, current));
+            previous = current;
           }
-          if (mjb.Closed)
-            segments.Add(new OutlineSegment(hatchPoint2, vertexesStartPoints1[GD.A(24416)]));
+          if (polyline.Closed)
+            segments.Add(new OutlineSegment(current, points[GD.A(24416)]));
         }
       }
     }
@@ -163,7 +163,7 @@ namespace A
     /// Segments are close if either start point lies within distance of the other segment, or if
     /// the two segments intersect properly.
     /// </summary>
-    private static bool A(
+    private static bool SegmentsClose(
       double firstStartX,
       double firstStartY,
       double firstEndX,
@@ -175,53 +175,53 @@ namespace A
       double distance,
       double squaredDistance)
     {
-      bool flag = OB.B(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, distance, squaredDistance);
-      if (!flag)
-        flag = OB.B(secondStartX, secondStartY, secondEndX, secondEndY, firstStartX, firstStartY, distance, squaredDistance);
-      if (!flag)
-        flag = OB.C(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY);
-      return flag;
+      bool close = OffsetLoopFilter.PointNearSegment(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, distance, squaredDistance);
+      if (!close)
+        close = OffsetLoopFilter.PointNearSegment(secondStartX, secondStartY, secondEndX, secondEndY, firstStartX, firstStartY, distance, squaredDistance);
+      if (!close)
+        close = OffsetLoopFilter.SegmentsCross(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY);
+      return close;
     }
 
-    private static bool B(double startX, double startY, double endX, double endY, double pointX, double pointY, double distance, double squaredDistance)
+    private static bool PointNearSegment(double startX, double startY, double endX, double endY, double pointX, double pointY, double distance, double squaredDistance)
     {
-      double num1 = endX - startX;
-      double num2 = endY - startY;
-      double num3 = pointX - startX;
-      double num4 = pointY - startY;
-      double num5 = (num1 * num3) + (num2 * num4);
+      double deltaX = endX - startX;
+      double deltaY = endY - startY;
+      double toPointX = pointX - startX;
+      double toPointY = pointY - startY;
+      double dot = (deltaX * toPointX) + (deltaY * toPointY);
       // The projection falls before the start, so the start point is the nearest point; it falls
       // past the end when the squared length is at or below the dot product.
-      if (num5 <= GD.gik(24424))
+      if (dot <= GD.gik(24424))
         return ((startX - pointX) * (startX - pointX)) + ((startY - pointY) * (startY - pointY)) < squaredDistance;
-      double num6 = (num1 * num1) + (num2 * num2);
-      if (num6 <= num5)
+      double squaredLength = (deltaX * deltaX) + (deltaY * deltaY);
+      if (squaredLength <= dot)
         return ((endX - pointX) * (endX - pointX)) + ((endY - pointY) * (endY - pointY)) < squaredDistance;
-      double num7 = num5 / num6;
-      return (((num7 * num1) + startX - pointX) * ((num7 * num1) + startX - pointX)) + (((num7 * num2) + startY - pointY) * ((num7 * num2) + startY - pointY)) < squaredDistance;
+      double fraction = dot / squaredLength;
+      return (((fraction * deltaX) + startX - pointX) * ((fraction * deltaX) + startX - pointX)) + (((fraction * deltaY) + startY - pointY) * ((fraction * deltaY) + startY - pointY)) < squaredDistance;
     }
 
     /// <summary>
     /// Proper intersection test; parallel segments, including collinear overlaps, count as not
     /// crossing.
     /// </summary>
-    private static bool C(double firstStartX, double firstStartY, double firstEndX, double firstEndY, double secondStartX, double secondStartY, double secondEndX, double secondEndY)
+    private static bool SegmentsCross(double firstStartX, double firstStartY, double firstEndX, double firstEndY, double secondStartX, double secondStartY, double secondEndX, double secondEndY)
     {
-      double num1 = secondEndX - secondStartX;
-      double num2 = secondEndY - secondStartY;
-      double num3 = firstEndX - firstStartX;
-      double num4 = firstEndY - firstStartY;
-      double num5 = firstStartY - secondStartY;
-      double num6 = firstStartX - secondStartX;
-      double num7 = (num2 * num3) - (num1 * num4);
-      double num8 = (num1 * num5) - (num2 * num6);
-      double num9 = (num3 * num5) - (num4 * num6);
-      if (num7 != GD.gik(24432))
+      double secondDeltaX = secondEndX - secondStartX;
+      double secondDeltaY = secondEndY - secondStartY;
+      double firstDeltaX = firstEndX - firstStartX;
+      double firstDeltaY = firstEndY - firstStartY;
+      double startDeltaY = firstStartY - secondStartY;
+      double startDeltaX = firstStartX - secondStartX;
+      double denominator = (secondDeltaY * firstDeltaX) - (secondDeltaX * firstDeltaY);
+      double numeratorFirst = (secondDeltaX * startDeltaY) - (secondDeltaY * startDeltaX);
+      double numeratorSecond = (firstDeltaX * startDeltaY) - (firstDeltaY * startDeltaX);
+      if (denominator != GD.gik(24432))
       {
-        if (num8 > GD.gik(24440))
+        if (numeratorFirst > GD.gik(24440))
         {
-          if (num9 > GD.gik(24448) && num8 < num7)
-            return num9 < num7;
+          if (numeratorSecond > GD.gik(24448) && numeratorFirst < denominator)
+            return numeratorSecond < denominator;
         }
         return GD.A(24456) != 0;
       }
@@ -232,27 +232,27 @@ namespace A
     /// Follows NextEdge from each edge that has no loop yet and collects a loop; a chain that
     /// breaks on a null link still becomes a loop with the edges reached.
     /// </summary>
-    private static void A(List<OffsetEdge> edges, List<OffsetLoop> loops)
+    private static void BuildLoops(List<OffsetEdge> edges, List<OffsetLoop> loops)
     {
       int count = edges.Count;
       for (int index = GD.A(24464); index < count; index += GD.A(24468))
       {
-        OffsetEdge lb = edges[index];
-        if (lb.Loop == null)
+        OffsetEdge start = edges[index];
+        if (start.Loop == null)
         {
-          OffsetLoop sp = new OffsetLoop();
-          List<OffsetEdge> offsetEdges = sp.OffsetEdges;
-          OffsetEdge nextEdge = lb;
+          OffsetLoop loop = new OffsetLoop();
+          List<OffsetEdge> offsetEdges = loop.OffsetEdges;
+          OffsetEdge nextEdge = start;
           do
           {
             if (nextEdge == null)
               break;
             offsetEdges.Add(nextEdge);
-            nextEdge.Loop = sp;
+            nextEdge.Loop = loop;
             nextEdge = nextEdge.NextEdge;
           }
-          while (lb != nextEdge);
-          loops.Add(sp);
+          while (start != nextEdge);
+          loops.Add(loop);
         }
       }
     }
@@ -261,14 +261,14 @@ namespace A
     /// Splits into edges, builds loops, rejects loops near existing outlines, then keeps the large
     /// enough closed ones; the loops must be built before the proximity pass marks them.
     /// </summary>
-    public static List<HatchPolyline> A(List<HatchPolyline> results, List<HatchPolyline> source, List<HatchPolyline> existingBulges, double distance)
+    public static List<HatchPolyline> Filter(List<HatchPolyline> results, List<HatchPolyline> source, List<HatchPolyline> existingBulges, double distance)
     {
       List<OffsetEdge> edgesList = new List<OffsetEdge>();
       List<OffsetLoop> loopsList = new List<OffsetLoop>();
       SB.A(source, edgesList);
-      OB.A(edgesList, loopsList);
-      OB.A(edgesList, existingBulges, distance);
-      OB.A(loopsList, results, distance);
+      OffsetLoopFilter.BuildLoops(edgesList, loopsList);
+      OffsetLoopFilter.RejectLoopsNearOutlines(edgesList, existingBulges, distance);
+      OffsetLoopFilter.CollectKeptLoops(loopsList, results, distance);
       return results;
     }
   }

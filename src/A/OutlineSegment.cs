@@ -4,7 +4,7 @@ namespace A
 {
   /// <summary>
   /// Segment of an existing outline with an ordered bounding box, used for the proximity scan in
-  /// OB.
+  /// OffsetLoopFilter.
   /// </summary>
   internal class OutlineSegment
   {
@@ -78,7 +78,7 @@ namespace A
     }
 
     /// <summary>
-    /// Sorts by XMin, which lets the X sweep in OB stop at the first segment beyond the right edge.
+    /// Sorts by XMin, which lets the X sweep in OffsetLoopFilter stop at the first segment beyond the right edge.
     /// </summary>
     public static int CompareByXMin(OutlineSegment first, OutlineSegment second)
     {
