@@ -22,7 +22,7 @@ namespace A
       if (!source.Simple)
       {
         source.RemoveRepeatedPoints(offset);
-        SB.A(source, resultantOffsetBulges, GD.A(24104) != 0, offset);
+        PolygonSplitter.SplitSelfCrossing(source, resultantOffsetBulges, GD.A(24104) != 0, offset);
       }
       else
       {
@@ -51,7 +51,7 @@ namespace A
       bool growing = source.SignedArea() * offset < GD.gik(24124);
       source.RemoveRepeatedPoints(offset);
       if (!skipSplit)
-        SB.A(source, pieces, growing, offset);
+        PolygonSplitter.SplitSelfCrossing(source, pieces, growing, offset);
       else
         pieces.Add(source);
       int count = pieces.Count;
@@ -66,7 +66,7 @@ namespace A
           offsetBulge = new HatchPolyline();
           piece.OffsetInto(offsetBulge, offset, growing, cornerStyle);
           offsetBulge.RemoveRepeatedPoints(offset);
-          SB.A(offsetBulge, offsetPieces, growing, offset);
+          PolygonSplitter.SplitSelfCrossing(offsetBulge, offsetPieces, growing, offset);
           for (int index = GD.A(24144); index < offsetPieces.Count; index += GD.A(24160))
           {
             candidate = offsetPieces[index];

@@ -265,7 +265,7 @@ namespace A
     {
       List<OffsetEdge> edgesList = new List<OffsetEdge>();
       List<OffsetLoop> loopsList = new List<OffsetLoop>();
-      SB.A(source, edgesList);
+      PolygonSplitter.BuildCutEdges(source, edgesList);
       OffsetLoopFilter.BuildLoops(edgesList, loopsList);
       OffsetLoopFilter.RejectLoopsNearOutlines(edgesList, existingBulges, distance);
       OffsetLoopFilter.CollectKeptLoops(loopsList, results, distance);

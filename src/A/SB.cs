@@ -3,25 +3,25 @@ using Ixtador.Framework.Hatching;
 using System.Collections.Generic;
 namespace A
 {
-    internal class SB
+    internal class PolygonSplitter
     {
-        public SB() { }
+        public PolygonSplitter() { }
 
         /// <summary>
         /// Places inner under outer in the containment tree, descending into a child that also
         /// contains it. Only a larger area can contain a smaller one. The winding flag alternates
         /// at each level, so holes and outer shapes alternate in point order.
         /// </summary>
-        private static bool A(ContainmentNode outer, ContainmentNode inner, bool reverseIfClockwise)
+        private static bool TryNest(ContainmentNode outer, ContainmentNode inner, bool reverseIfClockwise)
         {
             if (outer.OuterPolyArea > inner.OuterPolyArea)
             {
-                if (SB.A(outer.OuterPolyline, inner.OuterPolyline))
+                if (PolygonSplitter.Contains(outer.OuterPolyline, inner.OuterPolyline))
                 {
                     var children = outer.InnerPolyNodeList;
                     for (var i = 0; i < children.Count; i += 1)
                     {
-                        if (SB.A(children[i], inner, reverseIfClockwise == false))
+                        if (PolygonSplitter.TryNest(children[i], inner, reverseIfClockwise == false))
                             return true;
                     }
                     children.Add(inner);
@@ -39,7 +39,7 @@ namespace A
         /// Tests whether every vertex of inner lies inside outer or on its boundary, using a
         /// quadrant winding count around each vertex. Returns true for an inner with no vertices.
         /// </summary>
-        private static bool A(HatchPolyline outer, HatchPolyline inner)
+        private static bool Contains(HatchPolyline outer, HatchPolyline inner)
         {
             //ie is inner inside outer?
             var result = true;
@@ -51,7 +51,7 @@ namespace A
                 double y = point.Y;
                 int outerCount = outerPoints.Count;
                 HatchPoint previous = outerPoints[outerCount - 1];
-                int previousQuadrant = SB.A(previous, x, y);
+                int previousQuadrant = PolygonSplitter.Quadrant(previous, x, y);
                 int winding = 0;
                 bool onEdge = false;
                 for (int j = 0; j < outerCount; ++j)
@@ -81,9 +81,9 @@ namespace A
                             }
                         }
                     }
-                    int quadrant = SB.A(current, x, y);
+                    int quadrant = PolygonSplitter.Quadrant(current, x, y);
                     int delta = quadrant - previousQuadrant;
-                    SB.A(ref delta, previous, current, x, y);
+                    PolygonSplitter.AdjustQuadrantStep(ref delta, previous, current, x, y);
                     winding += delta;
                     previousQuadrant = quadrant;
                     previous = current;
@@ -113,7 +113,7 @@ namespace A
         /// lower left and 3 lower right. Points level with or left of the origin fall into the left
         /// or lower quadrants.
         /// </summary>
-        private static int A(Ixtador.Framework.Hatching.HatchPoint point, double x, double y)
+        private static int Quadrant(Ixtador.Framework.Hatching.HatchPoint point, double x, double y)
         {
             if (point.X > x)
             {
@@ -132,7 +132,7 @@ namespace A
         /// The caller only uses it when the two points lie in opposite quadrants, so their y values
         /// differ.
         /// </summary>
-        private static double B(Ixtador.Framework.Hatching.HatchPoint first, Ixtador.Framework.Hatching.HatchPoint second, double y)
+        private static double CrossingX(Ixtador.Framework.Hatching.HatchPoint first, Ixtador.Framework.Hatching.HatchPoint second, double y)
         {
             return second.X - (second.Y - y) * (first.X - second.X) / (first.Y - second.Y);
         }
@@ -143,13 +143,13 @@ namespace A
         /// on which side of x the edge crosses the horizontal through y. For example, going from
         /// quadrant 0 to 3 is a difference of 3, which becomes -1.
         /// </summary>
-        private static void A(ref int delta, Ixtador.Framework.Hatching.HatchPoint previous, Ixtador.Framework.Hatching.HatchPoint current, double x, double y)
+        private static void AdjustQuadrantStep(ref int delta, Ixtador.Framework.Hatching.HatchPoint previous, Ixtador.Framework.Hatching.HatchPoint current, double x, double y)
         {
             switch (delta)
             {
                 case -2:
                 case 2:
-                    if (SB.B(previous, current, y) >= x)
+                    if (PolygonSplitter.CrossingX(previous, current, y) >= x)
                         delta = -delta;
                     break;
                 case 3:
@@ -167,7 +167,7 @@ namespace A
         /// end point into a new polygon. Each edge is marked as it is visited, so every cycle is
         /// emitted once. The walk stops at a missing link or at an edge that is already marked.
         /// </summary>
-        private static void A(System.Collections.Generic.List<OffsetEdge> edges, System.Collections.Generic.List<HatchPolyline> polygons)
+        private static void CollectPolygons(System.Collections.Generic.List<OffsetEdge> edges, System.Collections.Generic.List<HatchPolyline> polygons)
         {
             int count = edges.Count;
             OffsetEdge first, edge;
@@ -202,7 +202,7 @@ namespace A
         /// a ring. The edge kind follows the x direction, and vertical edges are split by their y
         /// direction.
         /// </summary>
-        private static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.IList<OffsetEdge> edges)
+        private static void BuildEdges(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.IList<OffsetEdge> edges)
         {
             OffsetEdge edge = default(OffsetEdge);
             OffsetEdge firstEdge = null;
@@ -306,7 +306,7 @@ namespace A
         /// cuts both edges at that point and cross-links their tails, so that later walks switch
         /// outlines at crossings.
         /// </summary>
-        private static bool A(System.Collections.Generic.List<OffsetEdge> edges)
+        private static bool CutAtCrossings(System.Collections.Generic.List<OffsetEdge> edges)
         {
             edges.Sort(OffsetEdge.CompareByMinX);
             int count = edges.Count;
@@ -409,7 +409,7 @@ namespace A
         /// <summary>
         /// Reports whether existing already holds a part with the same points in the same order.
         /// </summary>
-        private static bool A(SplitPart candidate, System.Collections.Generic.List<SplitPart> existing)
+        private static bool IsDuplicate(SplitPart candidate, System.Collections.Generic.List<SplitPart> existing)
         {
             SplitPart other;
             int count = existing.Count;
@@ -444,7 +444,7 @@ namespace A
         /// reverse is taken, with wraparound. The walk turns the same way at every junction. For
         /// example, with 3 matches and the reverse at index 0, the position is (-1 + 3) % 3 = 2.
         /// </summary>
-        private static void A(System.Collections.Generic.List<SplitPart> parts, System.Collections.Generic.List<HatchPolyline> polygons, bool largestOnly)
+        private static void TraceLoops(System.Collections.Generic.List<SplitPart> parts, System.Collections.Generic.List<HatchPolyline> polygons, bool largestOnly)
         {
             SplitPart start, next, current, candidate;
             System.Collections.Generic.List<SplitPart> matches = new List<SplitPart>();
@@ -473,13 +473,13 @@ namespace A
                         matches.Clear();
                         current = next;
                     } while (start != current);
-                    SB.A(results, start);
+                    PolygonSplitter.JoinLoop(results, start);
                 }
             }
 
             // Moves the loop with the largest absolute area to index 0 so that largestOnly can
             // take the first entry. This expects at least one loop.
-            SB.A(results);
+            PolygonSplitter.MoveLargestFirst(results);
             if (largestOnly)
             {
                 polygons.Add(results[0]);
@@ -495,7 +495,7 @@ namespace A
         /// Lists the polygon's segments with their start index, adding the closing segment only
         /// when the polygon's flag allows, then sorts them.
         /// </summary>
-        private static void A(HatchPolyline polygon, System.Collections.Generic.List<PolygonSegment> segments)
+        private static void CollectSegments(HatchPolyline polygon, System.Collections.Generic.List<PolygonSegment> segments)
         {
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
             int last = points.Count - 1;
@@ -521,7 +521,7 @@ namespace A
         /// Swaps the largest-area polygon into index 0. Ties go to the later polygon because the
         /// comparison uses &lt;.
         /// </summary>
-        private static void A(System.Collections.Generic.List<HatchPolyline> polygons)
+        private static void MoveLargestFirst(System.Collections.Generic.List<HatchPolyline> polygons)
         {
             double largestArea = 0;
             double area;
@@ -545,7 +545,7 @@ namespace A
         /// Joins the points of each part in the loop, skipping each part's last point because it
         /// repeats the next part's first point.
         /// </summary>
-        private static void A(System.Collections.Generic.List<HatchPolyline> polygons, SplitPart start)
+        private static void JoinLoop(System.Collections.Generic.List<HatchPolyline> polygons, SplitPart start)
         {
             HatchPolyline polygon = new HatchPolyline();
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
@@ -569,7 +569,7 @@ namespace A
         /// Writes the polygon's bounding box into min and max. An empty polygon leaves the ±1E+300
         /// sentinels.
         /// </summary>
-        private static void A(HatchPolyline polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
+        private static void GetBounds(HatchPolyline polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
             for (int i = 0; i < polygon.Points.Count; ++i)
@@ -591,7 +591,7 @@ namespace A
         /// with its reverse, and then walks those parts into simple loops. The results are given
         /// the winding sign of the input. Returns whether any proper crossing was found.
         /// </summary>
-        public static bool A(HatchPolyline polygon, System.Collections.Generic.List<HatchPolyline> results, bool largestOnly, double precision)
+        public static bool SplitSelfCrossing(HatchPolyline polygon, System.Collections.Generic.List<HatchPolyline> results, bool largestOnly, double precision)
         {
             bool intersected = false;
             System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
@@ -599,7 +599,7 @@ namespace A
             SegmentRelation relation;
             System.Collections.Generic.List<PolygonSegment> segments = new List<PolygonSegment>();
             System.Collections.Generic.List<SplitPoint> splits = new List<SplitPoint>();
-            SB.A(polygon, segments);
+            PolygonSplitter.CollectSegments(polygon, segments);
             for (int i = 0; i < segments.Count; ++i)
             {
                 first = segments[i];
@@ -718,7 +718,7 @@ namespace A
                         var forwardAngle = part.StartAngle();
                         var backwardAngle = part.ReversedStartAngle();
 
-                        if (!SB.A(part, parts))
+                        if (!PolygonSplitter.IsDuplicate(part, parts))
                         {
                             SplitPart reversed = new SplitPart();
                             reversed.Points.AddRange(part.Points);
@@ -745,7 +745,7 @@ namespace A
                 var closingForwardAngle = closing.StartAngle();
                 var closingBackwardAngle = closing.ReversedStartAngle();
 
-                if (!SB.A(closing, parts))
+                if (!PolygonSplitter.IsDuplicate(closing, parts))
                 {
                     SplitPart reversed = new SplitPart();
                     reversed.Points.AddRange(closing.Points);
@@ -758,7 +758,7 @@ namespace A
                     parts.Add(reversed);
                 }
 
-                SB.A(parts, results, largestOnly);
+                PolygonSplitter.TraceLoops(parts, results, largestOnly);
             }
             else
                 results.Add(polygon.Copy());
@@ -775,25 +775,25 @@ namespace A
             return intersected;
         }
 
-        public static void A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
+        public static void SplitAtCrossings(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
         {
             System.Collections.Generic.List<OffsetEdge> edges = new List<OffsetEdge>();
-            bool intersected = SB.A(polygons, edges);
-            SB.A(edges, results);
+            bool intersected = PolygonSplitter.BuildCutEdges(polygons, edges);
+            PolygonSplitter.CollectPolygons(edges, results);
         }
 
-        public static bool A(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<OffsetEdge> edges)
+        public static bool BuildCutEdges(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<OffsetEdge> edges)
         {
             System.Collections.Generic.IList<OffsetEdge> edgeList = edges;
-            SB.A(polygons, edgeList);
-            return SB.A(edges);
+            PolygonSplitter.BuildEdges(polygons, edgeList);
+            return PolygonSplitter.CutAtCrossings(edges);
         }
 
         /// <summary>
         /// Nests polygons by containment under a root node. Nodes are sorted by area first, so
         /// containers are placed before their contents. Top-level clockwise shapes are reversed.
         /// </summary>
-        public static void B(System.Collections.Generic.List<HatchPolyline> polygons)
+        public static void Nest(System.Collections.Generic.List<HatchPolyline> polygons)
         {
             int count = polygons.Count;
             if (count == 0)
@@ -820,7 +820,7 @@ namespace A
                 var topLevel = root.InnerPolyNodeList;
                 for (int k = 0; k < topLevel.Count; ++k)
                 {
-                    if (SB.A(topLevel[k], node, false))
+                    if (PolygonSplitter.TryNest(topLevel[k], node, false))
                     {
                         nested = true;
                         break;
@@ -842,13 +842,13 @@ namespace A
         /// Returns the diagonal length of the bounding box around all the polygons. For example, a
         /// box from (0,0) to (3,4) gives 5.
         /// </summary>
-        public static double A(System.Collections.Generic.IList<HatchPolyline> polygons)
+        public static double BoundingDiagonal(System.Collections.Generic.IList<HatchPolyline> polygons)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
             Ixtador.Framework.Hatching.HatchPoint min = new HatchPoint(), max = new HatchPoint();
             for (int i = 0; i < polygons.Count; ++i)
             {
-                SB.A(polygons[i], min, max);
+                PolygonSplitter.GetBounds(polygons[i], min, max);
                 if (max.X > maxX) maxX = max.X;
                 if (max.Y > maxY) maxY = max.Y;
                 if (min.X < minX) minX = min.X;
@@ -857,7 +857,7 @@ namespace A
             return Math.Sqrt((maxX - minX) * (maxX - minX) + (maxY - minY) * (maxY - minY));
         }
 
-        public static void A(System.Collections.Generic.List<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
+        public static void CollectSimple(System.Collections.Generic.List<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
         {
             int count = polygons.Count;
             for (int i = 0; i < count; ++i)
