@@ -113,7 +113,7 @@ namespace A
         /// lower left and 3 lower right. Points level with or left of the origin fall into the left
         /// or lower quadrants.
         /// </summary>
-        private static int Quadrant(Ixtador.Framework.Hatching.HatchPoint point, double x, double y)
+        private static int Quadrant(HatchPoint point, double x, double y)
         {
             if (point.X > x)
             {
@@ -132,7 +132,7 @@ namespace A
         /// The caller only uses it when the two points lie in opposite quadrants, so their y values
         /// differ.
         /// </summary>
-        private static double CrossingX(Ixtador.Framework.Hatching.HatchPoint first, Ixtador.Framework.Hatching.HatchPoint second, double y)
+        private static double CrossingX(HatchPoint first, HatchPoint second, double y)
         {
             return second.X - (second.Y - y) * (first.X - second.X) / (first.Y - second.Y);
         }
@@ -143,7 +143,7 @@ namespace A
         /// on which side of x the edge crosses the horizontal through y. For example, going from
         /// quadrant 0 to 3 is a difference of 3, which becomes -1.
         /// </summary>
-        private static void AdjustQuadrantStep(ref int delta, Ixtador.Framework.Hatching.HatchPoint previous, Ixtador.Framework.Hatching.HatchPoint current, double x, double y)
+        private static void AdjustQuadrantStep(ref int delta, HatchPoint previous, HatchPoint current, double x, double y)
         {
             switch (delta)
             {
@@ -167,12 +167,12 @@ namespace A
         /// end point into a new polygon. Each edge is marked as it is visited, so every cycle is
         /// emitted once. The walk stops at a missing link or at an edge that is already marked.
         /// </summary>
-        private static void CollectPolygons(System.Collections.Generic.List<OffsetEdge> edges, System.Collections.Generic.List<HatchPolyline> polygons)
+        private static void CollectPolygons(List<OffsetEdge> edges, List<HatchPolyline> polygons)
         {
             int count = edges.Count;
             OffsetEdge first, edge;
             HatchPolyline polygon;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points;
+            List<HatchPoint> points;
             OffsetLoop marker = new OffsetLoop();
             for (int i = 0; i < count; ++i)
             {
@@ -202,7 +202,7 @@ namespace A
         /// a ring. The edge kind follows the x direction, and vertical edges are split by their y
         /// direction.
         /// </summary>
-        private static void BuildEdges(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.IList<OffsetEdge> edges)
+        private static void BuildEdges(IList<HatchPolyline> polygons, IList<OffsetEdge> edges)
         {
             OffsetEdge edge = default(OffsetEdge);
             OffsetEdge firstEdge = null;
@@ -213,7 +213,7 @@ namespace A
                 int last = points.Count - 1;
                 for (int i = 0; i < last; ++i)
                 {
-                    Ixtador.Framework.Hatching.HatchPoint start = points[i], end = points[(i + 1)];
+                    HatchPoint start = points[i], end = points[i + 1];
                     if (end.X > start.X)
                     {
                         while (end.X > start.X)
@@ -266,8 +266,8 @@ namespace A
                         previousEdge = edge;
                     }
                 }
-                Ixtador.Framework.Hatching.HatchPoint closingStart = points[last];
-                Ixtador.Framework.Hatching.HatchPoint closingEnd = points[0];
+                HatchPoint closingStart = points[last];
+                HatchPoint closingEnd = points[0];
                 if (closingStart.X < closingEnd.X)
                 {
                     edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XIncreasing);
@@ -306,12 +306,12 @@ namespace A
         /// cuts both edges at that point and cross-links their tails, so that later walks switch
         /// outlines at crossings.
         /// </summary>
-        private static bool CutAtCrossings(System.Collections.Generic.List<OffsetEdge> edges)
+        private static bool CutAtCrossings(List<OffsetEdge> edges)
         {
             edges.Sort(OffsetEdge.CompareByMinX);
             int count = edges.Count;
             double x, y;
-            System.Collections.Generic.List<EdgeCrossing> intersections = new List<EdgeCrossing>();
+            List<EdgeCrossing> intersections = new List<EdgeCrossing>();
             bool found = false;
             for (int i = 0; i < count; ++i)
             {
@@ -409,7 +409,7 @@ namespace A
         /// <summary>
         /// Reports whether existing already holds a part with the same points in the same order.
         /// </summary>
-        private static bool IsDuplicate(SplitPart candidate, System.Collections.Generic.List<SplitPart> existing)
+        private static bool IsDuplicate(SplitPart candidate, List<SplitPart> existing)
         {
             SplitPart other;
             int count = existing.Count;
@@ -444,11 +444,11 @@ namespace A
         /// reverse is taken, with wraparound. The walk turns the same way at every junction. For
         /// example, with 3 matches and the reverse at index 0, the position is (-1 + 3) % 3 = 2.
         /// </summary>
-        private static void TraceLoops(System.Collections.Generic.List<SplitPart> parts, System.Collections.Generic.List<HatchPolyline> polygons, bool largestOnly)
+        private static void TraceLoops(List<SplitPart> parts, List<HatchPolyline> polygons, bool largestOnly)
         {
             SplitPart start, next, current, candidate;
-            System.Collections.Generic.List<SplitPart> matches = new List<SplitPart>();
-            System.Collections.Generic.List<HatchPolyline> results = new List<HatchPolyline>();
+            List<SplitPart> matches = new List<SplitPart>();
+            List<HatchPolyline> results = new List<HatchPolyline>();
             int count, index;
             for (count = parts.Count, index = 0; index < count; ++index)
             {
@@ -495,13 +495,13 @@ namespace A
         /// Lists the polygon's segments with their start index, adding the closing segment only
         /// when the polygon's flag allows, then sorts them.
         /// </summary>
-        private static void CollectSegments(HatchPolyline polygon, System.Collections.Generic.List<PolygonSegment> segments)
+        private static void CollectSegments(HatchPolyline polygon, List<PolygonSegment> segments)
         {
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
+            List<HatchPoint> points = polygon.Points;
             int last = points.Count - 1;
             if (points.Count <= 1)
                 return;
-            Ixtador.Framework.Hatching.HatchPoint start = points[0], end;
+            HatchPoint start = points[0], end;
             for (int i = 0; i < last; ++i)
             {
                 end = points[(i + 1)];
@@ -521,7 +521,7 @@ namespace A
         /// Swaps the largest-area polygon into index 0. Ties go to the later polygon because the
         /// comparison uses &lt;.
         /// </summary>
-        private static void MoveLargestFirst(System.Collections.Generic.List<HatchPolyline> polygons)
+        private static void MoveLargestFirst(List<HatchPolyline> polygons)
         {
             double largestArea = 0;
             double area;
@@ -545,11 +545,11 @@ namespace A
         /// Joins the points of each part in the loop, skipping each part's last point because it
         /// repeats the next part's first point.
         /// </summary>
-        private static void JoinLoop(System.Collections.Generic.List<HatchPolyline> polygons, SplitPart start)
+        private static void JoinLoop(List<HatchPolyline> polygons, SplitPart start)
         {
             HatchPolyline polygon = new HatchPolyline();
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> partPoints;
+            List<HatchPoint> points = polygon.Points;
+            List<HatchPoint> partPoints;
             SplitPart part = start;
             do
             {
@@ -569,12 +569,12 @@ namespace A
         /// Writes the polygon's bounding box into min and max. An empty polygon leaves the ±1E+300
         /// sentinels.
         /// </summary>
-        private static void GetBounds(HatchPolyline polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
+        private static void GetBounds(HatchPolyline polygon, HatchPoint min, HatchPoint max)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
             for (int i = 0; i < polygon.Points.Count; ++i)
             {
-                Ixtador.Framework.Hatching.HatchPoint point = polygon.Points[i];
+                HatchPoint point = polygon.Points[i];
                 if (point.X > maxX) maxX = point.X;
                 if (point.Y > maxY) maxY = point.Y;
                 if (point.X < minX) minX = point.X;
@@ -591,19 +591,19 @@ namespace A
         /// with its reverse, and then walks those parts into simple loops. The results are given
         /// the winding sign of the input. Returns whether any proper crossing was found.
         /// </summary>
-        public static bool SplitSelfCrossing(HatchPolyline polygon, System.Collections.Generic.List<HatchPolyline> results, bool largestOnly, double precision)
+        public static bool SplitSelfCrossing(HatchPolyline polygon, List<HatchPolyline> results, bool largestOnly, double precision)
         {
             bool intersected = false;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
+            List<HatchPoint> points = polygon.Points;
             PolygonSegment first, second;
             SegmentRelation relation;
-            System.Collections.Generic.List<PolygonSegment> segments = new List<PolygonSegment>();
-            System.Collections.Generic.List<SplitPoint> splits = new List<SplitPoint>();
+            List<PolygonSegment> segments = new List<PolygonSegment>();
+            List<SplitPoint> splits = new List<SplitPoint>();
             PolygonSplitter.CollectSegments(polygon, segments);
             for (int i = 0; i < segments.Count; ++i)
             {
                 first = segments[i];
-                Ixtador.Framework.Hatching.HatchPoint firstStart = first.StartPoint, firstEnd = first.EndPoint;
+                HatchPoint firstStart = first.StartPoint, firstEnd = first.EndPoint;
                 double firstStartX = firstStart.X, firstEndX = firstEnd.X;
                 double firstStartY = firstStart.Y, firstEndY = firstEnd.Y;
                 double firstMinX = Math.Min(firstStartX, firstEndX);
@@ -611,7 +611,7 @@ namespace A
                 for (int j = (i + 1); j < segments.Count; ++j)
                 {
                     second = segments[j];
-                    Ixtador.Framework.Hatching.HatchPoint secondStart = second.StartPoint, secondEnd = second.EndPoint;
+                    HatchPoint secondStart = second.StartPoint, secondEnd = second.EndPoint;
                     double secondStartX = secondStart.X, secondEndX = secondEnd.X;
                     double secondMinX = Math.Min(secondStartX, secondEndX);
                     // This relies on the sort to stop the scan early once second starts outside
@@ -686,7 +686,7 @@ namespace A
             if (splitCount > 1)
             {
                 splits.Sort(SplitPoint.CompareAlongEdges);
-                System.Collections.Generic.List<SplitPart> parts = new List<SplitPart>();
+                List<SplitPart> parts = new List<SplitPart>();
                 int inserted = 0;
                 int partStart = 0;
                 int nextStart;
@@ -775,16 +775,16 @@ namespace A
             return intersected;
         }
 
-        public static void SplitAtCrossings(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
+        public static void SplitAtCrossings(IList<HatchPolyline> polygons, List<HatchPolyline> results)
         {
-            System.Collections.Generic.List<OffsetEdge> edges = new List<OffsetEdge>();
+            List<OffsetEdge> edges = new List<OffsetEdge>();
             bool intersected = PolygonSplitter.BuildCutEdges(polygons, edges);
             PolygonSplitter.CollectPolygons(edges, results);
         }
 
-        public static bool BuildCutEdges(System.Collections.Generic.IList<HatchPolyline> polygons, System.Collections.Generic.List<OffsetEdge> edges)
+        public static bool BuildCutEdges(IList<HatchPolyline> polygons, List<OffsetEdge> edges)
         {
-            System.Collections.Generic.IList<OffsetEdge> edgeList = edges;
+            IList<OffsetEdge> edgeList = edges;
             PolygonSplitter.BuildEdges(polygons, edgeList);
             return PolygonSplitter.CutAtCrossings(edges);
         }
@@ -793,7 +793,7 @@ namespace A
         /// Nests polygons by containment under a root node. Nodes are sorted by area first, so
         /// containers are placed before their contents. Top-level clockwise shapes are reversed.
         /// </summary>
-        public static void Nest(System.Collections.Generic.List<HatchPolyline> polygons)
+        public static void Nest(List<HatchPolyline> polygons)
         {
             int count = polygons.Count;
             if (count == 0)
@@ -801,7 +801,7 @@ namespace A
             HatchPolyline polygon;
             double area;
             int i;
-            System.Collections.Generic.List<ContainmentNode> nodes = new List<ContainmentNode>();
+            List<ContainmentNode> nodes = new List<ContainmentNode>();
             ContainmentNode root = new ContainmentNode(null, 3E-08, false);
 
             for (i = 0; i < count; ++i)
@@ -842,10 +842,10 @@ namespace A
         /// Returns the diagonal length of the bounding box around all the polygons. For example, a
         /// box from (0,0) to (3,4) gives 5.
         /// </summary>
-        public static double BoundingDiagonal(System.Collections.Generic.IList<HatchPolyline> polygons)
+        public static double BoundingDiagonal(IList<HatchPolyline> polygons)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
-            Ixtador.Framework.Hatching.HatchPoint min = new HatchPoint(), max = new HatchPoint();
+            HatchPoint min = new HatchPoint(), max = new HatchPoint();
             for (int i = 0; i < polygons.Count; ++i)
             {
                 PolygonSplitter.GetBounds(polygons[i], min, max);
@@ -857,7 +857,7 @@ namespace A
             return Math.Sqrt((maxX - minX) * (maxX - minX) + (maxY - minY) * (maxY - minY));
         }
 
-        public static void CollectSimple(System.Collections.Generic.List<HatchPolyline> polygons, System.Collections.Generic.List<HatchPolyline> results)
+        public static void CollectSimple(List<HatchPolyline> polygons, List<HatchPolyline> results)
         {
             int count = polygons.Count;
             for (int i = 0; i < count; ++i)
