@@ -8,7 +8,7 @@ namespace A
     /// </summary>
     internal class ContainmentNode
     {
-        private System.Collections.Generic.List<ContainmentNode> innerNodes;
+        private List<ContainmentNode> innerNodes;
         private HatchPolyline outerPolyline;
         private bool clockwise;
         private double outerArea;
@@ -18,10 +18,10 @@ namespace A
             this.OuterPolyline = polyline;
             this.OuterPolyArea = area;
             this.ClockwisePolygon = isClockwise;
-            this.InnerPolyNodeList = new System.Collections.Generic.List<ContainmentNode>();
+            this.InnerPolyNodeList = new List<ContainmentNode>();
         }
 
-        public System.Collections.Generic.List<ContainmentNode> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
+        public List<ContainmentNode> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
 
         public HatchPolyline OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
 
