@@ -178,14 +178,12 @@ namespace A
 
     public static int CompareByMinX(OffsetEdge first, OffsetEdge second)
     {
-      double a = first.MinX;
-      return a.CompareTo(second.MinX);
+      return first.MinX.CompareTo(second.MinX);
     }
 
     public static int CompareByMinY(OffsetEdge first, OffsetEdge second)
     {
-      double a = first.MinY;
-      return a.CompareTo(second.MinY);
+      return first.MinY.CompareTo(second.MinY);
     }
 
     /// <summary>
@@ -205,8 +203,7 @@ namespace A
 
     public override string ToString()
     {
-      double value = this.MinX;
-      return value.ToString();
+      return this.MinX.ToString();
     }
   }
 }
