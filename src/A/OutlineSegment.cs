@@ -82,8 +82,7 @@ namespace A
     /// </summary>
     public static int CompareByXMin(OutlineSegment first, OutlineSegment second)
     {
-      double a = first.XMin;
-      return a.CompareTo(second.XMin);
+      return first.XMin.CompareTo(second.XMin);
     }
 
     /// <summary>
@@ -91,8 +90,7 @@ namespace A
     /// </summary>
     public static int CompareByYMin(OutlineSegment first, OutlineSegment second)
     {
-      double a = first.YMin;
-      return a.CompareTo(second.YMin);
+      return first.YMin.CompareTo(second.YMin);
     }
   }
 }
