@@ -35,8 +35,7 @@ namespace A
         /// </summary>
         public static int CompareByAreaDescending(ContainmentNode first, ContainmentNode second)
         {
-            var value = second.OuterPolyArea;
-            return value.CompareTo(first.OuterPolyArea);
+            return second.OuterPolyArea.CompareTo(first.OuterPolyArea);
         }
     }
 }
