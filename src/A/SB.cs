@@ -556,8 +556,7 @@ namespace A
                 partPoints = part.Points;
                 for (int i = 0, j = (partPoints.Count - 1); i < j; ++i)
                 {
-                    var point = partPoints[i].Copy();
-                    points.Add(point);
+                    points.Add(partPoints[i].Copy());
                 }
                 part = part.Next;
             }
@@ -784,8 +783,7 @@ namespace A
 
         public static bool BuildCutEdges(IList<HatchPolyline> polygons, List<OffsetEdge> edges)
         {
-            IList<OffsetEdge> edgeList = edges;
-            PolygonSplitter.BuildEdges(polygons, edgeList);
+            PolygonSplitter.BuildEdges(polygons, edges);
             return PolygonSplitter.CutAtCrossings(edges);
         }
 
