@@ -374,22 +374,22 @@ namespace A
                     for (int j = i + 1; j < intersectionCount; ++j)
                     {
                         intersection = intersections[j];
-                        if (intersection.First == first && first.EdgeDirection == 0)
+                        if (intersection.First == first && first.EdgeDirection == EdgeDirection.XIncreasing)
                         {
                             intersection.First = firstTail;
                             continue;
                         }
-                        if (intersection.First == second && second.EdgeDirection == 0)
+                        if (intersection.First == second && second.EdgeDirection == EdgeDirection.XIncreasing)
                         {
                             intersection.First = secondTail;
                             continue;
                         }
-                        if (intersection.Second == first && first.EdgeDirection == 0)
+                        if (intersection.Second == first && first.EdgeDirection == EdgeDirection.XIncreasing)
                         {
                             intersection.Second = firstTail;
                             continue;
                         }
-                        if (intersection.Second == second && (second.EdgeDirection == 0 || second.EdgeDirection == EdgeDirection.VerticalUp))
+                        if (intersection.Second == second && (second.EdgeDirection == EdgeDirection.XIncreasing || second.EdgeDirection == EdgeDirection.VerticalUp))
                         {
                             if (second.EdgeDirection == EdgeDirection.VerticalUp)
                                 intersection.Second = secondTail;
