@@ -777,7 +777,7 @@ namespace A
         public static void SplitAtCrossings(IList<HatchPolyline> polygons, List<HatchPolyline> results)
         {
             List<OffsetEdge> edges = new List<OffsetEdge>();
-            bool intersected = PolygonSplitter.BuildCutEdges(polygons, edges);
+            PolygonSplitter.BuildCutEdges(polygons, edges);
             PolygonSplitter.CollectPolygons(edges, results);
         }
 
