@@ -3,25 +3,25 @@ using Ixtador.Framework.Hatching;
 using System.Collections.Generic;
 namespace A
 {
-    internal class SB
+    internal class PolygonSplitter
     {
-        public SB() { }
+        public PolygonSplitter() { }
 
         /// <summary>
         /// Places inner under outer in the containment tree, descending into a child that also
         /// contains it. Only a larger area can contain a smaller one. The winding flag alternates
         /// at each level, so holes and outer shapes alternate in point order.
         /// </summary>
-        private static bool A(TB outer, TB inner, bool reverseIfClockwise)
+        private static bool TryNest(ContainmentNode outer, ContainmentNode inner, bool reverseIfClockwise)
         {
             if (outer.OuterPolyArea > inner.OuterPolyArea)
             {
-                if (SB.A(outer.OuterPolyline, inner.OuterPolyline))
+                if (PolygonSplitter.Contains(outer.OuterPolyline, inner.OuterPolyline))
                 {
                     var children = outer.InnerPolyNodeList;
                     for (var i = 0; i < children.Count; i += 1)
                     {
-                        if (SB.A(children[i], inner, reverseIfClockwise == false))
+                        if (PolygonSplitter.TryNest(children[i], inner, reverseIfClockwise == false))
                             return true;
                     }
                     children.Add(inner);
@@ -39,7 +39,7 @@ namespace A
         /// Tests whether every vertex of inner lies inside outer or on its boundary, using a
         /// quadrant winding count around each vertex. Returns true for an inner with no vertices.
         /// </summary>
-        private static bool A(JB outer, JB inner)
+        private static bool Contains(HatchPolyline outer, HatchPolyline inner)
         {
             //ie is inner inside outer?
             var result = true;
@@ -51,7 +51,7 @@ namespace A
                 double y = point.Y;
                 int outerCount = outerPoints.Count;
                 HatchPoint previous = outerPoints[outerCount - 1];
-                int previousQuadrant = SB.A(previous, x, y);
+                int previousQuadrant = PolygonSplitter.Quadrant(previous, x, y);
                 int winding = 0;
                 bool onEdge = false;
                 for (int j = 0; j < outerCount; ++j)
@@ -81,9 +81,9 @@ namespace A
                             }
                         }
                     }
-                    int quadrant = SB.A(current, x, y);
+                    int quadrant = PolygonSplitter.Quadrant(current, x, y);
                     int delta = quadrant - previousQuadrant;
-                    SB.A(ref delta, previous, current, x, y);
+                    PolygonSplitter.AdjustQuadrantStep(ref delta, previous, current, x, y);
                     winding += delta;
                     previousQuadrant = quadrant;
                     previous = current;
@@ -113,7 +113,7 @@ namespace A
         /// lower left and 3 lower right. Points level with or left of the origin fall into the left
         /// or lower quadrants.
         /// </summary>
-        private static int A(Ixtador.Framework.Hatching.HatchPoint point, double x, double y)
+        private static int Quadrant(HatchPoint point, double x, double y)
         {
             if (point.X > x)
             {
@@ -132,7 +132,7 @@ namespace A
         /// The caller only uses it when the two points lie in opposite quadrants, so their y values
         /// differ.
         /// </summary>
-        private static double B(Ixtador.Framework.Hatching.HatchPoint first, Ixtador.Framework.Hatching.HatchPoint second, double y)
+        private static double CrossingX(HatchPoint first, HatchPoint second, double y)
         {
             return second.X - (second.Y - y) * (first.X - second.X) / (first.Y - second.Y);
         }
@@ -143,13 +143,13 @@ namespace A
         /// on which side of x the edge crosses the horizontal through y. For example, going from
         /// quadrant 0 to 3 is a difference of 3, which becomes -1.
         /// </summary>
-        private static void A(ref int delta, Ixtador.Framework.Hatching.HatchPoint previous, Ixtador.Framework.Hatching.HatchPoint current, double x, double y)
+        private static void AdjustQuadrantStep(ref int delta, HatchPoint previous, HatchPoint current, double x, double y)
         {
             switch (delta)
             {
                 case -2:
                 case 2:
-                    if (SB.B(previous, current, y) >= x)
+                    if (PolygonSplitter.CrossingX(previous, current, y) >= x)
                         delta = -delta;
                     break;
                 case 3:
@@ -167,26 +167,26 @@ namespace A
         /// end point into a new polygon. Each edge is marked as it is visited, so every cycle is
         /// emitted once. The walk stops at a missing link or at an edge that is already marked.
         /// </summary>
-        private static void A(System.Collections.Generic.List<LB> edges, System.Collections.Generic.List<JB> polygons)
+        private static void CollectPolygons(List<OffsetEdge> edges, List<HatchPolyline> polygons)
         {
             int count = edges.Count;
-            LB first, edge;
-            JB polygon;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points;
-            NB marker = new NB();
+            OffsetEdge first, edge;
+            HatchPolyline polygon;
+            List<HatchPoint> points;
+            OffsetLoop marker = new OffsetLoop();
             for (int i = 0; i < count; ++i)
             {
                 first = edges[i];
                 if (first.Loop == null)
                 {
-                    polygon = new JB();
+                    polygon = new HatchPolyline();
                     points = polygon.Points;
                     edge = first;
                     do
                     {
                         if (edge == null || edge.Loop != null)
                             break;
-                        points.Add(edge.EndPoint.A());
+                        points.Add(edge.EndPoint.Copy());
                         edge.Loop = marker;
                         edge = edge.NextEdge;
                     }
@@ -202,23 +202,23 @@ namespace A
         /// a ring. The edge kind follows the x direction, and vertical edges are split by their y
         /// direction.
         /// </summary>
-        private static void A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.IList<LB> edges)
+        private static void BuildEdges(IList<HatchPolyline> polygons, IList<OffsetEdge> edges)
         {
-            LB edge = default(LB);
-            LB firstEdge = null;
+            OffsetEdge edge = default(OffsetEdge);
+            OffsetEdge firstEdge = null;
             for (int count = polygons.Count, index = 0; index < count; ++index)
             {
                 var points = polygons[index].Points;
-                LB previousEdge = null;
+                OffsetEdge previousEdge = null;
                 int last = points.Count - 1;
                 for (int i = 0; i < last; ++i)
                 {
-                    Ixtador.Framework.Hatching.HatchPoint start = points[i], end = points[(i + 1)];
+                    HatchPoint start = points[i], end = points[i + 1];
                     if (end.X > start.X)
                     {
                         while (end.X > start.X)
                         {
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.A);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.XIncreasing);
                             if (previousEdge != null)
                                 previousEdge.NextEdge = edge;
                             else
@@ -238,7 +238,7 @@ namespace A
                     {
                         while (end.X < start.X)
                         {
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.B);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
                             edges.Add(edge);
                             if (previousEdge != null)
                                 previousEdge.NextEdge = edge;
@@ -255,9 +255,9 @@ namespace A
                     else
                     {
                         if (end.Y > start.Y)
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.C);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.VerticalUp);
                         else
-                            edge = new LB(start.X, start.Y, end.X, end.Y, FB.B);
+                            edge = new OffsetEdge(start.X, start.Y, end.X, end.Y, EdgeDirection.XDecreasing);
                         edges.Add(edge);
                         if (previousEdge != null)
                             previousEdge.NextEdge = edge;
@@ -266,11 +266,11 @@ namespace A
                         previousEdge = edge;
                     }
                 }
-                Ixtador.Framework.Hatching.HatchPoint closingStart = points[last];
-                Ixtador.Framework.Hatching.HatchPoint closingEnd = points[0];
+                HatchPoint closingStart = points[last];
+                HatchPoint closingEnd = points[0];
                 if (closingStart.X < closingEnd.X)
                 {
-                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.A);
+                    edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XIncreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -278,7 +278,7 @@ namespace A
                 }
                 else if (closingStart.X > closingEnd.X)
                 {
-                    edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.B);
+                    edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -287,9 +287,9 @@ namespace A
                 else
                 {
                     if (closingEnd.Y > closingStart.Y)
-                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.C);
+                        edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.VerticalUp);
                     else
-                        edge = new LB(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, FB.B);
+                        edge = new OffsetEdge(closingStart.X, closingStart.Y, closingEnd.X, closingEnd.Y, EdgeDirection.XDecreasing);
                     edges.Add(edge);
                     if (previousEdge != null)
                         previousEdge.NextEdge = edge;
@@ -306,22 +306,22 @@ namespace A
         /// cuts both edges at that point and cross-links their tails, so that later walks switch
         /// outlines at crossings.
         /// </summary>
-        private static bool A(System.Collections.Generic.List<LB> edges)
+        private static bool CutAtCrossings(List<OffsetEdge> edges)
         {
-            edges.Sort(LB.B);
+            edges.Sort(OffsetEdge.CompareByMinX);
             int count = edges.Count;
             double x, y;
-            System.Collections.Generic.List<EB> intersections = new List<EB>();
+            List<EdgeCrossing> intersections = new List<EdgeCrossing>();
             bool found = false;
             for (int i = 0; i < count; ++i)
             {
-                LB first = edges[i];
+                OffsetEdge first = edges[i];
                 double startX = first.StartPoint.X, startY = first.StartPoint.Y;
                 double endX = first.EndPoint.X, endY = first.EndPoint.Y;
                 double minY = first.MinY, maxY = first.MaxY, maxX = first.MaxX;
                 for (int j = (i + 1); j < count; ++j)
                 {
-                    LB second = edges[j];
+                    OffsetEdge second = edges[j];
                     double otherMinX = second.MinX;
                     // Edges are sorted by minimum x, so once a later edge starts at or beyond this
                     // edge's maximum x, no later edge can overlap it.
@@ -330,10 +330,10 @@ namespace A
                     double otherMaxY = second.MaxY;
                     if (otherMinY >= maxY || otherMaxY <= minY)
                         continue;
-                    if (GB.A(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == CB.A)
+                    if (SegmentClassifier.Classify(startX, startY, endX, endY, second.StartPoint.X, second.StartPoint.Y, second.EndPoint.X, second.EndPoint.Y, out x, out y) == SegmentRelation.Crossing)
                     {
                         //AddIntersection
-                        EB intersection = new EB(x, y, first, second);
+                        EdgeCrossing intersection = new EdgeCrossing(x, y, first, second);
                         intersections.Add(intersection);
                         found = true;
                     }
@@ -341,21 +341,21 @@ namespace A
             }
 
             int intersectionCount = intersections.Count;
-            if (intersectionCount > 0) intersections.Sort(EB.B);
+            if (intersectionCount > 0) intersections.Sort(EdgeCrossing.CompareByPosition);
             if (intersectionCount != 0)
             {
                 for (int i = 0; i < intersectionCount; ++i)
                 {
-                    EB intersection = intersections[i];
-                    LB first = intersection.First;
-                    LB second = intersection.Second;
+                    EdgeCrossing intersection = intersections[i];
+                    OffsetEdge first = intersection.First;
+                    OffsetEdge second = intersection.Second;
                     x = intersection.X; y = intersection.Y;
                     // The tail takes the remainder of the edge beyond the crossing. The original
                     // edge's end point is moved onto the crossing.
-                    LB firstTail = new LB(x, y, first.EndPoint.X, first.EndPoint.Y, first.EdgeDirection);
+                    OffsetEdge firstTail = new OffsetEdge(x, y, first.EndPoint.X, first.EndPoint.Y, first.EdgeDirection);
                     first.EndPoint.X = x;
                     first.EndPoint.Y = y;
-                    LB secondTail = new LB(x, y, second.EndPoint.X, second.EndPoint.Y, second.EdgeDirection);
+                    OffsetEdge secondTail = new OffsetEdge(x, y, second.EndPoint.X, second.EndPoint.Y, second.EdgeDirection);
                     second.EndPoint.X = x;
                     second.EndPoint.Y = y;
                     // The tails are linked to the original successors before the originals are
@@ -365,8 +365,8 @@ namespace A
                     firstTail.NextEdge = first.NextEdge;
                     first.NextEdge = secondTail;
                     second.NextEdge = firstTail;
-                    first.A();
-                    second.A();
+                    first.UpdateBounds();
+                    second.UpdateBounds();
                     edges.Add(firstTail);
                     edges.Add(secondTail);
                     // Later crossings that still reference an edge just cut are moved to its tail,
@@ -374,24 +374,24 @@ namespace A
                     for (int j = i + 1; j < intersectionCount; ++j)
                     {
                         intersection = intersections[j];
-                        if (intersection.First == first && first.EdgeDirection == 0)
+                        if (intersection.First == first && first.EdgeDirection == EdgeDirection.XIncreasing)
                         {
                             intersection.First = firstTail;
                             continue;
                         }
-                        if (intersection.First == second && second.EdgeDirection == 0)
+                        if (intersection.First == second && second.EdgeDirection == EdgeDirection.XIncreasing)
                         {
                             intersection.First = secondTail;
                             continue;
                         }
-                        if (intersection.Second == first && first.EdgeDirection == 0)
+                        if (intersection.Second == first && first.EdgeDirection == EdgeDirection.XIncreasing)
                         {
                             intersection.Second = firstTail;
                             continue;
                         }
-                        if (intersection.Second == second && (second.EdgeDirection == 0 || second.EdgeDirection == FB.C))
+                        if (intersection.Second == second && (second.EdgeDirection == EdgeDirection.XIncreasing || second.EdgeDirection == EdgeDirection.VerticalUp))
                         {
-                            if (second.EdgeDirection == FB.C)
+                            if (second.EdgeDirection == EdgeDirection.VerticalUp)
                                 intersection.Second = secondTail;
                             else if (second.StartPoint.X < second.EndPoint.X)
                             {
@@ -409,9 +409,9 @@ namespace A
         /// <summary>
         /// Reports whether existing already holds a part with the same points in the same order.
         /// </summary>
-        private static bool A(UB candidate, System.Collections.Generic.List<UB> existing)
+        private static bool IsDuplicate(SplitPart candidate, List<SplitPart> existing)
         {
-            UB other;
+            SplitPart other;
             int count = existing.Count;
             int pointCount = candidate.Points.Count;
             bool duplicate = false;
@@ -444,11 +444,11 @@ namespace A
         /// reverse is taken, with wraparound. The walk turns the same way at every junction. For
         /// example, with 3 matches and the reverse at index 0, the position is (-1 + 3) % 3 = 2.
         /// </summary>
-        private static void A(System.Collections.Generic.List<UB> parts, System.Collections.Generic.List<JB> polygons, bool largestOnly)
+        private static void TraceLoops(List<SplitPart> parts, List<HatchPolyline> polygons, bool largestOnly)
         {
-            UB start, next, current, candidate;
-            System.Collections.Generic.List<UB> matches = new List<UB>();
-            System.Collections.Generic.List<JB> results = new List<JB>();
+            SplitPart start, next, current, candidate;
+            List<SplitPart> matches = new List<SplitPart>();
+            List<HatchPolyline> results = new List<HatchPolyline>();
             int count, index;
             for (count = parts.Count, index = 0; index < count; ++index)
             {
@@ -464,7 +464,7 @@ namespace A
                             if (current.Points[(current.Points.Count - 1)].X == candidate.Twin.Points[(candidate.Twin.Points.Count - 1)].X && current.Points[(current.Points.Count - 1)].Y == candidate.Twin.Points[(candidate.Twin.Points.Count - 1)].Y)
                                 matches.Add(candidate);
                         }
-                        matches.Sort(UB.A);
+                        matches.Sort(SplitPart.CompareByAngle);
                         int position = matches.IndexOf(current.Twin) - 1;
                         position = (position + matches.Count) % matches.Count;
                         next = matches[position];
@@ -473,13 +473,13 @@ namespace A
                         matches.Clear();
                         current = next;
                     } while (start != current);
-                    SB.A(results, start);
+                    PolygonSplitter.JoinLoop(results, start);
                 }
             }
 
             // Moves the loop with the largest absolute area to index 0 so that largestOnly can
             // take the first entry. This expects at least one loop.
-            SB.A(results);
+            PolygonSplitter.MoveLargestFirst(results);
             if (largestOnly)
             {
                 polygons.Add(results[0]);
@@ -495,42 +495,42 @@ namespace A
         /// Lists the polygon's segments with their start index, adding the closing segment only
         /// when the polygon's flag allows, then sorts them.
         /// </summary>
-        private static void A(JB polygon, System.Collections.Generic.List<PB> segments)
+        private static void CollectSegments(HatchPolyline polygon, List<PolygonSegment> segments)
         {
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
+            List<HatchPoint> points = polygon.Points;
             int last = points.Count - 1;
             if (points.Count <= 1)
                 return;
-            Ixtador.Framework.Hatching.HatchPoint start = points[0], end;
+            HatchPoint start = points[0], end;
             for (int i = 0; i < last; ++i)
             {
                 end = points[(i + 1)];
-                segments.Add(new PB(start, end, i));
+                segments.Add(new PolygonSegment(start, end, i));
                 start = end;
             }
             if (polygon.Closed && last != 0)
             {
                 start = points[last];
                 end = points[0];
-                segments.Add(new PB(start, end, last));
+                segments.Add(new PolygonSegment(start, end, last));
             }
-            segments.Sort(PB.A);
+            segments.Sort(PolygonSegment.CompareByMinX);
         }
 
         /// <summary>
         /// Swaps the largest-area polygon into index 0. Ties go to the later polygon because the
         /// comparison uses &lt;.
         /// </summary>
-        private static void A(System.Collections.Generic.List<JB> polygons)
+        private static void MoveLargestFirst(List<HatchPolyline> polygons)
         {
             double largestArea = 0;
             double area;
             int count = polygons.Count, largestIndex = 0;
-            JB polygon;
+            HatchPolyline polygon;
             for (int i = 0; i < count; ++i)
             {
                 polygon = polygons[i];
-                area = Math.Abs(polygon.gjk());
+                area = Math.Abs(polygon.SignedArea());
                 if (area < largestArea)
                     continue;
                 largestArea = area;
@@ -545,19 +545,18 @@ namespace A
         /// Joins the points of each part in the loop, skipping each part's last point because it
         /// repeats the next part's first point.
         /// </summary>
-        private static void A(System.Collections.Generic.List<JB> polygons, UB start)
+        private static void JoinLoop(List<HatchPolyline> polygons, SplitPart start)
         {
-            JB polygon = new JB();
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> partPoints;
-            UB part = start;
+            HatchPolyline polygon = new HatchPolyline();
+            List<HatchPoint> points = polygon.Points;
+            List<HatchPoint> partPoints;
+            SplitPart part = start;
             do
             {
                 partPoints = part.Points;
                 for (int i = 0, j = (partPoints.Count - 1); i < j; ++i)
                 {
-                    var point = partPoints[i].A();
-                    points.Add(point);
+                    points.Add(partPoints[i].Copy());
                 }
                 part = part.Next;
             }
@@ -569,12 +568,12 @@ namespace A
         /// Writes the polygon's bounding box into min and max. An empty polygon leaves the ±1E+300
         /// sentinels.
         /// </summary>
-        private static void A(JB polygon, Ixtador.Framework.Hatching.HatchPoint min, Ixtador.Framework.Hatching.HatchPoint max)
+        private static void GetBounds(HatchPolyline polygon, HatchPoint min, HatchPoint max)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
             for (int i = 0; i < polygon.Points.Count; ++i)
             {
-                Ixtador.Framework.Hatching.HatchPoint point = polygon.Points[i];
+                HatchPoint point = polygon.Points[i];
                 if (point.X > maxX) maxX = point.X;
                 if (point.Y > maxY) maxY = point.Y;
                 if (point.X < minX) minX = point.X;
@@ -591,19 +590,19 @@ namespace A
         /// with its reverse, and then walks those parts into simple loops. The results are given
         /// the winding sign of the input. Returns whether any proper crossing was found.
         /// </summary>
-        public static bool A(JB polygon, System.Collections.Generic.List<JB> results, bool largestOnly, double precision)
+        public static bool SplitSelfCrossing(HatchPolyline polygon, List<HatchPolyline> results, bool largestOnly, double precision)
         {
             bool intersected = false;
-            System.Collections.Generic.List<Ixtador.Framework.Hatching.HatchPoint> points = polygon.Points;
-            PB first, second;
-            CB relation;
-            System.Collections.Generic.List<PB> segments = new List<PB>();
-            System.Collections.Generic.List<QB> splits = new List<QB>();
-            SB.A(polygon, segments);
+            List<HatchPoint> points = polygon.Points;
+            PolygonSegment first, second;
+            SegmentRelation relation;
+            List<PolygonSegment> segments = new List<PolygonSegment>();
+            List<SplitPoint> splits = new List<SplitPoint>();
+            PolygonSplitter.CollectSegments(polygon, segments);
             for (int i = 0; i < segments.Count; ++i)
             {
                 first = segments[i];
-                Ixtador.Framework.Hatching.HatchPoint firstStart = first.StartPoint, firstEnd = first.EndPoint;
+                HatchPoint firstStart = first.StartPoint, firstEnd = first.EndPoint;
                 double firstStartX = firstStart.X, firstEndX = firstEnd.X;
                 double firstStartY = firstStart.Y, firstEndY = firstEnd.Y;
                 double firstMinX = Math.Min(firstStartX, firstEndX);
@@ -611,7 +610,7 @@ namespace A
                 for (int j = (i + 1); j < segments.Count; ++j)
                 {
                     second = segments[j];
-                    Ixtador.Framework.Hatching.HatchPoint secondStart = second.StartPoint, secondEnd = second.EndPoint;
+                    HatchPoint secondStart = second.StartPoint, secondEnd = second.EndPoint;
                     double secondStartX = secondStart.X, secondEndX = secondEnd.X;
                     double secondMinX = Math.Min(secondStartX, secondEndX);
                     // This relies on the sort to stop the scan early once second starts outside
@@ -619,14 +618,14 @@ namespace A
                     if (secondMinX < firstMinX || secondMinX > firstMaxX) break;
                     double secondStartY = secondStart.Y;
                     var secondEndY = secondEnd.Y;
-                    relation = GB.A(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
-                    if (relation == CB.A)
+                    relation = SegmentClassifier.Classify(firstStartX, firstStartY, firstEndX, firstEndY, secondStartX, secondStartY, secondEndX, secondEndY, out var x, out var y);
+                    if (relation == SegmentRelation.Crossing)
                     {
-                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
-                        splits.Add(new QB(x, y, (second.StartIndex + 1), second));
+                        splits.Add(new SplitPoint(x, y, (first.StartIndex + 1), first));
+                        splits.Add(new SplitPoint(x, y, (second.StartIndex + 1), second));
                         if (!intersected) intersected = true;
                     }
-                    else if (relation == CB.B)
+                    else if (relation == SegmentRelation.Collinear)
                     {
                         // For collinear segments, each endpoint is projected onto the shared
                         // direction. An endpoint strictly inside the other segment, shown by a
@@ -640,30 +639,30 @@ namespace A
                         double secondEndPosition = secondEndX * cos + secondEndY * sin;
                         if ((firstStartPosition - secondStartPosition) * (firstStartPosition - secondEndPosition) < 0)
                         {
-                            splits.Add(new QB(firstStartX, firstStartY, (second.StartIndex + 1), second));
-                            splits.Add(new QB(firstStartX, firstStartY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(firstStartX, firstStartY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(firstStartX, firstStartY, (first.StartIndex + 1), first));
                         }
                         if ((firstEndPosition - secondStartPosition) * (firstEndPosition - secondEndPosition) < 0)
                         {
-                            splits.Add(new QB(firstEndX, firstEndY, (second.StartIndex + 1), second));
-                            splits.Add(new QB(firstEndX, firstEndY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(firstEndX, firstEndY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(firstEndX, firstEndY, (first.StartIndex + 1), first));
                         }
                         if ((secondStartPosition - firstStartPosition) * (secondStartPosition - firstEndPosition) < 0)
                         {
-                            splits.Add(new QB(secondStartX, secondStartY, (first.StartIndex + 1), first));
-                            splits.Add(new QB(secondStartX, secondStartY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(secondStartX, secondStartY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(secondStartX, secondStartY, (second.StartIndex + 1), second));
                         }
                         if ((secondEndPosition - firstStartPosition) * (secondEndPosition - firstEndPosition) < 0)
                         {
-                            splits.Add(new QB(secondEndX, secondEndY, (first.StartIndex + 1), first));
-                            splits.Add(new QB(secondEndX, secondEndY, (second.StartIndex + 1), second));
+                            splits.Add(new SplitPoint(secondEndX, secondEndY, (first.StartIndex + 1), first));
+                            splits.Add(new SplitPoint(secondEndX, secondEndY, (second.StartIndex + 1), second));
                         }
                     }
-                    else if (relation == CB.C)
-                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
-                    else if (relation == CB.E)
-                        splits.Add(new QB(x, y, (first.StartIndex + 1), first));
-                    else if (relation == CB.D)
+                    else if (relation == SegmentRelation.SecondStartInside)
+                        splits.Add(new SplitPoint(x, y, (first.StartIndex + 1), first));
+                    else if (relation == SegmentRelation.SecondEndInside)
+                        splits.Add(new SplitPoint(x, y, (first.StartIndex + 1), first));
+                    else if (relation == SegmentRelation.SharedEnd)
                     {
                         // A touch between segments that are not two apart is recorded by index
                         // only, and never for segment 0.
@@ -673,8 +672,8 @@ namespace A
                             {
                                 if (first.StartIndex != 0)
                                 {
-                                    splits.Add(new QB((first.StartIndex + 1), first));
-                                    splits.Add(new QB((second.StartIndex + 1), second));
+                                    splits.Add(new SplitPoint((first.StartIndex + 1), first));
+                                    splits.Add(new SplitPoint((second.StartIndex + 1), second));
                                 }
                             }
                         }
@@ -685,14 +684,14 @@ namespace A
             int splitCount = splits.Count;
             if (splitCount > 1)
             {
-                splits.Sort(QB.A);
-                System.Collections.Generic.List<UB> parts = new List<UB>();
+                splits.Sort(SplitPoint.CompareAlongEdges);
+                List<SplitPart> parts = new List<SplitPart>();
                 int inserted = 0;
                 int partStart = 0;
                 int nextStart;
                 for (int i = 0; i < splitCount; ++i)
                 {
-                    QB split = splits[i];
+                    SplitPoint split = splits[i];
                     int partEnd;
                     // When the split already lies on a vertex, no point is inserted and the next
                     // part starts at that vertex.
@@ -713,20 +712,20 @@ namespace A
 
                     if (partEnd - partStart >= 2)
                     {
-                        UB part = new UB();
-                        part.A(points, partStart, (partEnd - partStart));
-                        var forwardValue = part.gjm();
-                        var backwardValue = part.B();
+                        SplitPart part = new SplitPart();
+                        part.AddPoints(points, partStart, (partEnd - partStart));
+                        var forwardAngle = part.StartAngle();
+                        var backwardAngle = part.ReversedStartAngle();
 
-                        if (!SB.A(part, parts))
+                        if (!PolygonSplitter.IsDuplicate(part, parts))
                         {
-                            UB reversed = new UB();
+                            SplitPart reversed = new SplitPart();
                             reversed.Points.AddRange(part.Points);
                             reversed.Points.Reverse();
                             part.Twin = reversed;
                             reversed.Twin = part;
-                            part.Angle = forwardValue;
-                            reversed.Angle = backwardValue;
+                            part.Angle = forwardAngle;
+                            reversed.Angle = backwardAngle;
                             parts.Add(part);
                             parts.Add(reversed);
                         }
@@ -735,92 +734,91 @@ namespace A
                 }
 
                 // The last part runs from the last split back to point 0, which closes the ring.
-                UB closing = new UB();
+                SplitPart closing = new SplitPart();
                 var pointCount = points.Count;
                 for (int i = partStart; i < pointCount; ++i)
                 {
                     closing.Points.Add(points[i]);
                 }
                 closing.Points.Add(points[0]);
-                var closingForwardValue = closing.gjm();
-                var closingBackwardValue = closing.B();
+                var closingForwardAngle = closing.StartAngle();
+                var closingBackwardAngle = closing.ReversedStartAngle();
 
-                if (!SB.A(closing, parts))
+                if (!PolygonSplitter.IsDuplicate(closing, parts))
                 {
-                    UB reversed = new UB();
+                    SplitPart reversed = new SplitPart();
                     reversed.Points.AddRange(closing.Points);
                     reversed.Points.Reverse();
                     closing.Twin = reversed;
                     reversed.Twin = closing;
-                    closing.Angle = closingForwardValue;
-                    reversed.Angle = closingBackwardValue;
+                    closing.Angle = closingForwardAngle;
+                    reversed.Angle = closingBackwardAngle;
                     parts.Add(closing);
                     parts.Add(reversed);
                 }
 
-                SB.A(parts, results, largestOnly);
+                PolygonSplitter.TraceLoops(parts, results, largestOnly);
             }
             else
-                results.Add(polygon.A());
+                results.Add(polygon.Copy());
             // Results whose signed area has the opposite sign to the input are reversed, so they
             // keep the input's orientation.
-            var area = polygon.gjk();
+            var area = polygon.SignedArea();
             var resultCount = results.Count;
             for (int i = 0; i < resultCount; ++i)
             {
                 polygon = results[i];
-                if (area * polygon.gjk() < 0)
+                if (area * polygon.SignedArea() < 0)
                     polygon.Points.Reverse();
             }
             return intersected;
         }
 
-        public static void A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.List<JB> results)
+        public static void SplitAtCrossings(IList<HatchPolyline> polygons, List<HatchPolyline> results)
         {
-            System.Collections.Generic.List<LB> edges = new List<LB>();
-            bool intersected = SB.A(polygons, edges);
-            SB.A(edges, results);
+            List<OffsetEdge> edges = new List<OffsetEdge>();
+            PolygonSplitter.BuildCutEdges(polygons, edges);
+            PolygonSplitter.CollectPolygons(edges, results);
         }
 
-        public static bool A(System.Collections.Generic.IList<JB> polygons, System.Collections.Generic.List<LB> edges)
+        public static bool BuildCutEdges(IList<HatchPolyline> polygons, List<OffsetEdge> edges)
         {
-            System.Collections.Generic.IList<LB> edgeList = edges;
-            SB.A(polygons, edgeList);
-            return SB.A(edges);
+            PolygonSplitter.BuildEdges(polygons, edges);
+            return PolygonSplitter.CutAtCrossings(edges);
         }
 
         /// <summary>
         /// Nests polygons by containment under a root node. Nodes are sorted by area first, so
         /// containers are placed before their contents. Top-level clockwise shapes are reversed.
         /// </summary>
-        public static void B(System.Collections.Generic.List<JB> polygons)
+        public static void Nest(List<HatchPolyline> polygons)
         {
             int count = polygons.Count;
             if (count == 0)
                 return;
-            JB polygon;
+            HatchPolyline polygon;
             double area;
             int i;
-            System.Collections.Generic.List<TB> nodes = new List<TB>();
-            TB root = new TB(null, 3E-08, false);
+            List<ContainmentNode> nodes = new List<ContainmentNode>();
+            ContainmentNode root = new ContainmentNode(null, 3E-08, false);
 
             for (i = 0; i < count; ++i)
             {
                 polygon = polygons[i];
-                area = polygon.gjk();
-                nodes.Add(new TB(polygon, Math.Abs(area), area > 0));
+                area = polygon.SignedArea();
+                nodes.Add(new ContainmentNode(polygon, Math.Abs(area), area > 0));
             }
             var nodeCount = nodes.Count;
-            nodes.Sort(TB.A);
+            nodes.Sort(ContainmentNode.CompareByAreaDescending);
             root.OuterPolyline = null;
             for (int j = 0; j < nodeCount; ++j)
             {
-                TB node = nodes[j];
+                ContainmentNode node = nodes[j];
                 bool nested = false;
                 var topLevel = root.InnerPolyNodeList;
                 for (int k = 0; k < topLevel.Count; ++k)
                 {
-                    if (SB.A(topLevel[k], node, false))
+                    if (PolygonSplitter.TryNest(topLevel[k], node, false))
                     {
                         nested = true;
                         break;
@@ -842,13 +840,13 @@ namespace A
         /// Returns the diagonal length of the bounding box around all the polygons. For example, a
         /// box from (0,0) to (3,4) gives 5.
         /// </summary>
-        public static double A(System.Collections.Generic.IList<JB> polygons)
+        public static double BoundingDiagonal(IList<HatchPolyline> polygons)
         {
             double maxX = -1E+300, maxY = -1E+300, minX = 1E+300, minY = 1E+300;
-            Ixtador.Framework.Hatching.HatchPoint min = new HatchPoint(), max = new HatchPoint();
+            HatchPoint min = new HatchPoint(), max = new HatchPoint();
             for (int i = 0; i < polygons.Count; ++i)
             {
-                SB.A(polygons[i], min, max);
+                PolygonSplitter.GetBounds(polygons[i], min, max);
                 if (max.X > maxX) maxX = max.X;
                 if (max.Y > maxY) maxY = max.Y;
                 if (min.X < minX) minX = min.X;
@@ -857,7 +855,7 @@ namespace A
             return Math.Sqrt((maxX - minX) * (maxX - minX) + (maxY - minY) * (maxY - minY));
         }
 
-        public static void A(System.Collections.Generic.List<JB> polygons, System.Collections.Generic.List<JB> results)
+        public static void CollectSimple(List<HatchPolyline> polygons, List<HatchPolyline> results)
         {
             int count = polygons.Count;
             for (int i = 0; i < count; ++i)

@@ -6,24 +6,24 @@ namespace A
     /// A containment tree node that holds a polyline, its area and orientation, and its directly
     /// nested child nodes.
     /// </summary>
-    internal class TB
+    internal class ContainmentNode
     {
-        private System.Collections.Generic.List<TB> innerNodes;
-        private JB outerPolyline;
+        private List<ContainmentNode> innerNodes;
+        private HatchPolyline outerPolyline;
         private bool clockwise;
         private double outerArea;
 
-        public TB(JB polyline, double area, bool isClockwise)
+        public ContainmentNode(HatchPolyline polyline, double area, bool isClockwise)
         {
             this.OuterPolyline = polyline;
             this.OuterPolyArea = area;
             this.ClockwisePolygon = isClockwise;
-            this.InnerPolyNodeList = new System.Collections.Generic.List<TB>();
+            this.InnerPolyNodeList = new List<ContainmentNode>();
         }
 
-        public System.Collections.Generic.List<TB> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
+        public List<ContainmentNode> InnerPolyNodeList { get { return innerNodes; } set { innerNodes = value; } }
 
-        public JB OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
+        public HatchPolyline OuterPolyline { get { return outerPolyline; } set { outerPolyline = value; } }
 
         public bool ClockwisePolygon { get { return clockwise; } set { clockwise = value; } }
 
@@ -33,10 +33,9 @@ namespace A
         /// Compares nodes by area with the arguments swapped, so sorting puts the largest area
         /// first.
         /// </summary>
-        public static int A(TB first, TB second)
+        public static int CompareByAreaDescending(ContainmentNode first, ContainmentNode second)
         {
-            var value = second.OuterPolyArea;
-            return value.CompareTo(first.OuterPolyArea);
+            return second.OuterPolyArea.CompareTo(first.OuterPolyArea);
         }
     }
 }

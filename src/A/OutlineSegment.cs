@@ -4,9 +4,9 @@ namespace A
 {
   /// <summary>
   /// Segment of an existing outline with an ordered bounding box, used for the proximity scan in
-  /// OB.
+  /// OffsetLoopFilter.
   /// </summary>
-  internal class RB
+  internal class OutlineSegment
   {
     private HatchPoint startPoint;
     private HatchPoint endPoint;
@@ -15,7 +15,7 @@ namespace A
     private double yMin;
     private double yMax;
 
-    public RB(HatchPoint start, HatchPoint end)
+    public OutlineSegment(HatchPoint start, HatchPoint end)
     {
       this.StartPoint = start;
       this.EndPoint = end;
@@ -78,21 +78,19 @@ namespace A
     }
 
     /// <summary>
-    /// Sorts by XMin, which lets the X sweep in OB stop at the first segment beyond the right edge.
+    /// Sorts by XMin, which lets the X sweep in OffsetLoopFilter stop at the first segment beyond the right edge.
     /// </summary>
-    public static int A(RB first, RB second)
+    public static int CompareByXMin(OutlineSegment first, OutlineSegment second)
     {
-      double a = first.XMin;
-      return a.CompareTo(second.XMin);
+      return first.XMin.CompareTo(second.XMin);
     }
 
     /// <summary>
     /// Sorts by YMin for the Y sweep.
     /// </summary>
-    public static int B(RB first, RB second)
+    public static int CompareByYMin(OutlineSegment first, OutlineSegment second)
     {
-      double a = first.YMin;
-      return a.CompareTo(second.YMin);
+      return first.YMin.CompareTo(second.YMin);
     }
   }
 }
