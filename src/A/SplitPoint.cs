@@ -63,7 +63,7 @@ namespace A
 
     /// <summary>
     /// Orders points by edge index and then along the edge's direction. Near-vertical edges compare
-    /// by the value read through CHD, and descending edges reverse the order.
+    /// by Y, and descending edges reverse the order.
     /// </summary>
     public static int CompareAlongEdges(SplitPoint first, SplitPoint second)
     {

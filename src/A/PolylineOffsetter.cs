@@ -33,7 +33,7 @@ namespace A
       {
         bulge = resultantOffsetBulges[i];
         results.Add(bulge);
-        // Pieces with area above the threshold have their vertex list passed to PFD, unless
+        // Pieces with area above the threshold have their vertex list reversed, unless
         // skipReverse is set.
         if (!skipReverse && bulge.SignedArea() > GD.gik(24112))
           bulge.Points.Reverse();
@@ -78,7 +78,7 @@ namespace A
               if ((growing && Math.Abs(candidateArea) > Math.Abs(pieceArea)) || (!growing && Math.Abs(candidateArea) < Math.Abs(pieceArea)))
               {
                 // A negative product means the candidate's area sign differs from the piece's, so
-                // its vertex list is passed to PFD.
+                // its vertex list is reversed.
                 if (pieceArea * candidateArea < GD.gik(24152))
                   candidate.Points.Reverse();
                 results.Add(candidate);
