@@ -3,8 +3,9 @@ namespace A
   internal static class SegmentClassifier
   {
     /// <summary>
-    /// Classifies the segment (x1,y1)-(x2,y2) against (x3,y3)-(x4,y4). For Crossing, SecondStartInside and SecondEndInside, x and y
-    /// are the contact point; for SecondStartInside and SecondEndInside they are exactly the second segment's endpoint.
+    /// Classifies the segment (x1,y1)-(x2,y2) against (x3,y3)-(x4,y4). For Crossing,
+    /// SecondStartInside and SecondEndInside, x and y are the contact point; for SecondStartInside
+    /// and SecondEndInside they are exactly the second segment's endpoint.
     /// </summary>
     public static SegmentRelation Classify(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, out double x, out double y)
     {
